@@ -46,8 +46,8 @@ public class DeathPanel : MonoBehaviour
         CommonFunction.SetObjActive(btnInvited, false);
         CommonFunction.SetObjActive(btnLeaveRoom, false);
 
-        // PvE AI battles offer only the leave button and run no countdown.
-        if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == (int)Scene_312Type.PvE_AI) 
+        // Lava (warlock) battles, where death is final, offer only the leave button and no countdown.
+        if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == (int)BattleType.Warlock) 
         {
             CommonFunction.SetObjActive(btnReborn, false);
             CommonFunction.SetObjActive(btnInvited, false);

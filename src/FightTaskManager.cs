@@ -22,8 +22,8 @@ public class FightTaskManager
 		// Counts start empty each Init, so one manager tracks one match.
 		_taskDic = new Dictionary<int, int>();
 		//增加任务可直接在这里修改监听
-		_notify.add<FightTaskInfo>((ushort)MsgEnum.CALCULATE_FIGHT_TASK, CalculateFightTask);
-		_notify.add((ushort)MsgEnum.BATTLE_END_SCORE_RESULT, CalculateTaskResult);
+		_notify.add<FightTaskInfo>((ushort)ModeMsg.CalculateFightTask, CalculateFightTask);
+		_notify.add((ushort)ModeMsg.CalculateTaskResult, CalculateTaskResult);
 	}
 
 	/// <summary>

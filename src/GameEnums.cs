@@ -26,7 +26,7 @@ public enum AttackPoolType
 }
 
 /// <summary>
-/// Values are explicit, so reordering members does not change them. Values 4 to 8 are unused here.
+/// Values are explicit, so reordering members does not change them. Values 6 to 8 are unused here.
 /// </summary>
 public enum BattleType
 {
@@ -34,6 +34,9 @@ public enum BattleType
     Rank = 1,
     CustomRoom = 2,
     Robot = 3,
+    // BURST and LocalPvp only hide the wait window's cancel button (MgrGameRoom); 4 and 5 were free.
+    BURST = 4,
+    LocalPvp = 5,
     Warlock = 9,
 }
 
@@ -239,16 +242,6 @@ public enum LoginPlatform
     WeChat = 1,
 }
 
-public enum LookAtAxis
-{
-    X = 0,
-    Y = 1,
-    Z = 2,
-    X_against = 3,
-    Y_against = 4,
-    Z_against = 5,
-}
-
 public enum ModeMsg
 {
     GameStart = 401,
@@ -261,6 +254,7 @@ public enum ModeMsg
     CalculateTaskResult = 408,
     CountDownOver = 409,
     GetDisConnectList = 410,
+    GameOver = 411,
 }
 
 public enum PickupCharacterState
@@ -300,6 +294,19 @@ public enum PlayerState
     ImmuneDeBuff = 19,
     BeDamageInCrease = 20,
     Vacuum = 21,
+    // PlayerCtrl's names for the states above, and two AI-only states nothing sets.
+    BeFreeze = Freeze,
+    ShoveMove = Shoving,
+    InJump = Jump,
+    InEffectSpeedUp = EffectSelfSpeed,
+    InEffectSpeedDown = EffectSeftDeceleration,
+    InReduceDamage = DamageReduction,
+    Stop = STOP,
+    EffectHpStop = RecoverHP,
+    InBeHurtInCrease = BeDamageInCrease,
+    InVacuum = Vacuum,
+    AIFight = 22,
+    AIHit = 23,
 }
 
 public enum RandomTipsShowType
@@ -322,6 +329,15 @@ public enum RewardItemType
     FacePiece = 8,
     Skin = 9,
     BuffShopItem = 10,
+    // Further reward-string types the event and summon-book windows name.
+    NameCardChageNum = 11,
+    Key = 12,
+    Charm = 13,
+    Item = 14,
+    Ability = 15,
+    ActivityScore = 16,
+    League = 17,
+    Ticket = 18,
 }
 
 public enum SDKCommand
@@ -452,16 +468,11 @@ public enum TimeDelegateType
     CommonTimeEvent = 25,
 }
 
-public enum ToastType
-{
-    SHORT = 0,
-    LONG = 1,
-}
-
 public enum TraceType
 {
     Trace = 0,
     BounceTrace = 1,
+    LineTrace = Trace,
 }
 
 public enum TrailPoolType

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TimerSystem;
 
 /// <summary>
 /// Base for game modes: lifecycle state, a per-mode event hub and a game timer.
@@ -10,12 +9,14 @@ public abstract class GameModeBase  {
 		None = 0,
 		Start = 1,
 		End = 2,
+		// The warlock mode's state before its countdown ends: the default value, as None.
+		Init = None,
 	}
 	protected ModeState _modeState;
 
 	protected EventNotifyBase<ushort> _notify;
 
-	protected Timer _gameTime = new Timer();
+	protected TimerSystem.Timer _gameTime = new TimerSystem.Timer();
 
 	/// <summary>
 	/// Read-only; only subclasses change the state.

@@ -29,7 +29,7 @@ public class GameModeBasic : GameModeBase
 	{
 		// A new hub each Init so listeners from an earlier round are not kept.
 		_notify =new EventNotifyBase<ushort>();
-		_notify.add<object[]>((ushort)MsgEnum.ENTER_GAME_MODE, GameStart);
+		_notify.add<object[]>((ushort)ModeMsg.GameStart, GameStart);
 		_taskManger = new FightTaskManager();
 		_taskManger.Init(_notify);
 	}

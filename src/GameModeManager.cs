@@ -47,11 +47,11 @@ public class GameModeManager : MonoBehaviour
         int gameMode = BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType();
         switch (gameMode)
         {
-            case (int)BattleType.EA_NORMAL:
-            case (int)BattleType.EA_TEAM:
+            case (int)BattleType.Rank:
+            case (int)BattleType.CustomRoom:
                 _gameMode = new GameModeNormal();
                 break;
-            case (int)BattleType.EA_WARLOCK:
+            case (int)BattleType.Warlock:
                 _gameMode = new GameMode_WarlockBattle();
                 break;
             // Any unlisted battle type falls back to the basic mode, so _gameMode is never null

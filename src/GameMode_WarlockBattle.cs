@@ -50,12 +50,12 @@ public class GameMode_WarlockBattle : GameModeBasic
         _deadIdList = new Dictionary<int, int>();
         // Handlers are registered before GameStart so messages arriving during the countdown are
         // not lost.
-        _notify.add(GameNotifyDefine.SCENE_COMPLETED, CheckPlanIndexByMaster);
-        _notify.add<int>(GameNotifyDefine.WARLOCK_PLAYERDIE, PlayerDie);
-        _notify.add<int>(GameNotifyDefine.WARLOCK_DROPAREA, DropArea);
-        _notify.add(GameNotifyDefine.WARLOCK_WARNING,ShowWarning);
-        _notify.add(GameNotifyDefine.WARLOCK_COUNTDOWNOVER, CountDownOver);
-        _notify.add<int>(GameNotifyDefine.WARLOCK_SYNC_DISCONNECT_LIST, GetDisconnectList);
+        _notify.add((ushort)ModeMsg.CheckMaster, CheckPlanIndexByMaster);
+        _notify.add<int>((ushort)ModeMsg.PlayerDie, PlayerDie);
+        _notify.add<int>((ushort)ModeMsg.DropArea, DropArea);
+        _notify.add((ushort)ModeMsg.ShowWarning,ShowWarning);
+        _notify.add((ushort)ModeMsg.CountDownOver, CountDownOver);
+        _notify.add<int>((ushort)ModeMsg.GetDisConnectList, GetDisconnectList);
         _warlockScene = GameModeManager.Instance.GetComponent<WarLockScene>();
         MyGameManager.Instance.PanelRank.SetActive(false);
         MyGameManager.Instance.TowerCountPanel.SetActive(false);
@@ -156,7 +156,7 @@ public class GameMode_WarlockBattle : GameModeBasic
         {
             GraphicRaycaster graphigRaycaster = PlayerButtonEventReg.instance.GetComponent<GraphicRaycaster>();
             graphigRaycaster.enabled = false;
-            _notify.broadcast(GameNotifyDefine.GAME_STATE_CHANGE, _modeState);
+            _notify.broadcast((ushort)ModeMsg.SendModeState, _modeState);
         }
         // The master decrements and publishes the count; other clients only copy it, so all
         // screens show the master's value.
@@ -190,7 +190,7 @@ public class GameMode_WarlockBattle : GameModeBasic
         TimerSystem.Inst.AddTimer(_gameTime);
 
         MyGameManager.Instance.countDownText.gameObject.SetActive(false);
-        _notify.broadcast(GameNotifyDefine.GAME_STATE_CHANGE, _modeState);
+        _notify.broadcast((ushort)ModeMsg.SendModeState, _modeState);
     }
     void ShowWarning()
     {
@@ -356,9 +356,9 @@ public class GameMode_WarlockBattle : GameModeBasic
         if (_modeState != ModeState.End)
         {
             _modeState = ModeState.End;
-            _notify.broadcast(GameNotifyDefine.GAME_STATE_CHANGE, _modeState);
+            _notify.broadcast((ushort)ModeMsg.SendModeState, _modeState);
             LaunchManager.instance.SetGameOverDelegate();
-            GameModeManager.Instance.GameMode.Notify.broadcast(GameNotifyDefine.GAME_OVER);
+            GameModeManager.Instance.GameMode.Notify.broadcast((ushort)ModeMsg.GameOver);
             TimerSystem.Inst.Remove(_gameTime);
             CalculateRank();
         }

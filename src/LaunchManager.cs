@@ -5,11 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Photon.Chat;
 using System;
-using CHelper;
-using OpCommon;
-using Map;
-using IO.Packet;
-using IO.Message;
 using Newtonsoft.Json;
 using IO.Operations;
 public class LaunchManager :Photon.PunBehaviour {
@@ -229,7 +224,7 @@ public class LaunchManager :Photon.PunBehaviour {
     {
        teamFlagCountArray = new byte[3];
        gameTimeInt = _gameStartTime + GameTimeSet - BaseMgrSingleton<MgrLogin>.Instance.serverTime;
-       if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == (int)BattleType.BattleType_Mode_Lava) {
+       if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == (int)BattleType.Warlock) {
            gameTimeInt = 9999;
         }
         DebugGame.Log("游戏开始时间：" + _gameStartTime + "，当前时间：" + BaseMgrSingleton<MgrLogin>.Instance.serverTime+"，剩余时间：" + gameTimeInt, DebugColor.Blue);
@@ -267,7 +262,7 @@ public class LaunchManager :Photon.PunBehaviour {
                     RoomDataManager.instance.RefreshShowData();
                 }
 
-                if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() != (int)BattleType.BattleType_Mode_Lava)
+                if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() != (int)BattleType.Warlock)
                 {
                     //旗帜逻辑处理
                     if (teamFlagCountArray.Length >= 3 && (gameTimeInt % 3)==0 && gameTimeInt>0)
@@ -503,7 +498,7 @@ public class LaunchManager :Photon.PunBehaviour {
                 {
                     RewardInfo info = new RewardInfo();
                     info.summonType = (int)MySummonType.SUMMON_OPERA;
-                    info.itemType = (int)MyItemType.ITEM_TYPE_HERO;
+                    info.itemType = (int)RewardItemType.Hero;
                     info.itemId = hI.heroId;
                     info.refItem = BaseRefDataSingleton<RefItemList>.Instance.GetRefItemByID(info.itemId);
                     info.itemExchangeCount = info.itemAddCount = 1;
@@ -515,7 +510,7 @@ public class LaunchManager :Photon.PunBehaviour {
                 {
                     RewardInfo info = new RewardInfo();
                     info.summonType = (int)MySummonType.SUMMON_SKILL;
-                    info.itemType = (int)MyItemType.ITEM_TYPE_SKILL;
+                    info.itemType = (int)RewardItemType.Skill;
                     info.itemId = sI.skillId;
                     info.refItem = BaseRefDataSingleton<RefItemList>.Instance.GetRefItemByID(info.itemId);
                     info.itemExchangeCount = info.itemAddCount = 1;
@@ -527,7 +522,7 @@ public class LaunchManager :Photon.PunBehaviour {
                 {
                     RewardInfo info = new RewardInfo();
                     info.summonType = (int)MySummonType.SUMMON_OPERA_SKILL_EQUIPMENT;
-                    info.itemType = (int)MyItemType.ITEM_TYPE_EQUIP;
+                    info.itemType = (int)ItemType.EA_EQUIPMENT;
                     info.itemId = iI.itemId;
                     info.refItem = BaseRefDataSingleton<RefItemList>.Instance.GetRefItemByID(info.itemId);
                     info.itemExchangeCount = info.itemAddCount = 1;
@@ -674,7 +669,7 @@ public class LaunchManager :Photon.PunBehaviour {
         }
         List<RefRandomRobotNameInfo> _nameList = BaseRefDataSingleton<RefRandomRobotName>.Instance.refList;
 
-        if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == (int)BattleType.BattleType_Team)
+        if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == (int)BattleType.CustomRoom)
         {
             for (int i = 0; i < BaseMgrSingleton<MgrTeam>.Instance.teamList.Count; i++)
             {
@@ -1335,7 +1330,7 @@ public class LaunchManager :Photon.PunBehaviour {
             {
                 int _teamId = 0;
                 GameRoomItemClass playIdItem = new GameRoomItemClass(itemValue);
-                if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() != (int)BattleType.BattleType_Mode_Lava)
+                if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() != (int)BattleType.Warlock)
                 {
                     _teamId = playIdItem.TeamId;
                 } else {
@@ -1396,7 +1391,7 @@ public class LaunchManager :Photon.PunBehaviour {
         int _curWarModeType = BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType();
         switch (_curWarModeType)
         {
-            case (int)BattleType.BattleType_Mode_Lava:
+            case (int)BattleType.Warlock:
                 RoomDataExtensions.SetRoomLavaPlan(PhotonNetwork.room, UnityEngine.Random.Range(0, GameMode_WarlockBattle.planList.Length));
                 RoomDataExtensions.SetCurAreaIndex(PhotonNetwork.room,0);
                 RoomDataExtensions.SetStartCountDown(PhotonNetwork.room, 7);
@@ -1526,7 +1521,7 @@ public class LaunchManager :Photon.PunBehaviour {
     /// </summary>
     private void InitGameRoom() {
         DebugGame.Log("准备进入游戏初始化数据！！", DebugColor.Red);
-        if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() != (int)BattleType.BattleType_Mode_Lava)
+        if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() != (int)BattleType.Warlock)
         {
             LocalTeamDic = RoomDataExtensions.GetTeamID_Dic(PhotonNetwork.room);
             if (LocalTeamDic.ContainsKey(BaseMgrSingleton<MgrLogin>.Instance.UserInfo.Id))
@@ -1588,7 +1583,7 @@ public class LaunchManager :Photon.PunBehaviour {
         {
             PhotonNetwork.LoadLevel(GameMapName.PunBasics_Room_7.ToString());
         }
-        else if(BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() !=(int)BattleType.BattleType_Mode_Lava){
+        else if(BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() !=(int)BattleType.Warlock){
             PhotonNetwork.LoadLevel(GameMapName.PunBasics_Room_7.ToString());
         }else{
             PhotonNetwork.LoadLevel("PunBasics_Room_10001");

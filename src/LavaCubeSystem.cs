@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using TdsCommon;
 
 public class LavaCubeSystem : MonoBehaviour
 {

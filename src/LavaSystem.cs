@@ -1,5 +1,4 @@
 using UnityEngine;
-using TdsCommon;
 
 /// <summary>
 /// Only the master client applies lava damage, so each hit is counted once per room, not once per

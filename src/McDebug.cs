@@ -91,7 +91,7 @@ public class McDebug : MonoBehaviour
                 for (int i = 0; i < BaseRefDataSingleton<RefSkillList>.Instance.refList.Count; i++)
                 {
                     if (BaseRefDataSingleton<RefSkillList>.Instance.refList[i].skillIsReady == true &&
-                        BaseRefDataSingleton<RefSkillList>.Instance.refList[i].skillType == SkillType.NORMAL)
+                        BaseRefDataSingleton<RefSkillList>.Instance.refList[i].skillType == MySkillType.NORMAL)
                     {
                         rewardString = rewardString + BaseRefDataSingleton<RefSkillList>.Instance.refList[i].skillId + ":" + BaseRefDataSingleton<RefSkillList>.Instance.refList[i].skillExchangeCost + ";";
                     }

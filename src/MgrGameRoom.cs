@@ -1,4 +1,3 @@
-using Launch.Scripts;
 using LitJson;
 using UnityEngine;
 using ExitGames.Client.Photon;

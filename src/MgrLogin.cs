@@ -63,7 +63,7 @@ public class MgrLogin : BaseMgrSingleton<MgrLogin>
         json.Add("UserName", DeviceUniqueId);
         json.Add("PassWord", DeviceUniqueId);
         json.Add("RoleName", string.Empty);
-        json.Add("UserSex", (int)UserSexType.Boy);
+        json.Add("UserSex", (int)UserSexType.Man);
         json.Add("UserToken", string.Empty);
         json.Add("OperType", 2);
         json.Add("AutoReg", 1);

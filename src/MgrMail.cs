@@ -47,7 +47,7 @@ public class MgrMail : BaseMgrSingleton<MgrMail>
         for (int i = 0; i < BaseRefDataSingleton<RefSkillList>.Instance.refList.Count; i++)
         {
             if (BaseRefDataSingleton<RefSkillList>.Instance.refList[i].skillIsReady 
-                && BaseRefDataSingleton<RefSkillList>.Instance.refList[i].skillType == SkillType.ACTIVESKILL)
+                && BaseRefDataSingleton<RefSkillList>.Instance.refList[i].skillType == MySkillType.ACTIVE)
             {
                 strSkill += BaseRefDataSingleton<RefSkillList>.Instance.refList[i].skillId + ":" + BaseRefDataSingleton<RefSkillList>.Instance.refList[i].skillExchangeCost + ";";
             }

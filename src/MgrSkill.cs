@@ -180,12 +180,12 @@ public class MgrSkill : BaseMgrSingleton<MgrSkill>
             {
                 List<RewardInfo> rewardList = new List<RewardInfo>();
                 RewardInfo rewardInfo = new RewardInfo();
-                rewardInfo.itemType = (byte)RewardType.Skill;
+                rewardInfo.itemType = (byte)RewardItemType.Skill;
                 rewardInfo.itemId = refSkill.skillId;
                 rewardInfo.itemConvertValue = 0;
 
                 rewardList.Add(rewardInfo);
-                BaseWndSingleton<WndReward, WndRewardMono>.Instance.SetRewardAndOpen(rewardList);
+                BaseWndSingleton<WndReward, WndRewardMono>.Instance.SetRewardAndOpen(rewardList, true);
             }
 
             

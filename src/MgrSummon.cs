@@ -12,7 +12,7 @@ public class MgrSummon : BaseMgrSingleton<MgrSummon>
     {
         JsonValue data = new JsonValue();
         data.Add("BookId", _bookId);
-        BaseProtocolRequest.SendProtocalContent((ushort)IO.Operations.MyOperationCode.MySummon, (byte)IO.Operations.MySubOperationCode.AddItem, data, true);
+        BaseProtocolRequest.SendProtocalContent(IO.Operations.MyOperationCode.MySummon, IO.Operations.MySubOperationCode.AddItem, data, true);
     }
     #endregion 召唤书
 

@@ -83,7 +83,7 @@ public class MgrTasks : BaseMgrSingleton<MgrTasks>
     /// </summary>
     public void RequestTaskList()
     {
-        BaseProtocolRequest.SendProtocalContent((ushort)IO.Operations.MyOperationCode.MyTasks, (byte)IO.Operations.MySubOperationCode.GetList, new JsonValue(), true);
+        BaseProtocolRequest.SendProtocalContent(IO.Operations.MyOperationCode.MyTasks, IO.Operations.MySubOperationCode.GetList, new JsonValue(), true);
     }
 
     /// <summary>
@@ -91,7 +91,7 @@ public class MgrTasks : BaseMgrSingleton<MgrTasks>
     /// </summary>
     public void RequestDayTask()
     {
-        BaseProtocolRequest.SendProtocalContent((ushort)IO.Operations.MyOperationCode.MyDayTask, (byte)IO.Operations.MySubOperationCode.GetList, new JsonValue(), true);
+        BaseProtocolRequest.SendProtocalContent(IO.Operations.MyOperationCode.MyDayTask, IO.Operations.MySubOperationCode.GetList, new JsonValue(), true);
     }
 
     /// <summary>
@@ -99,7 +99,7 @@ public class MgrTasks : BaseMgrSingleton<MgrTasks>
     /// </summary>
     public void RequestTaskRewardTask()
     {
-        BaseProtocolRequest.SendProtocalContent((ushort)IO.Operations.MyOperationCode.MyTaskReward, (byte)IO.Operations.MySubOperationCode.GetList, new JsonValue(), true);
+        BaseProtocolRequest.SendProtocalContent(IO.Operations.MyOperationCode.MyTaskReward, IO.Operations.MySubOperationCode.GetList, new JsonValue(), true);
     }
     #endregion
 
@@ -225,7 +225,7 @@ public class MgrTasks : BaseMgrSingleton<MgrTasks>
                 if (curDayTaskInfo == null)
                 {
                     curDayTaskInfo = item.Value;
-                    BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate(TimeDelegateType.DayTaskDeleteTime);
+                    BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate((int)TimeDelegateType.DayTaskDeleteTime);
                     BaseMgrSingleton<MgrTimeDelegate>.Instance.OnReginTimeDelegate(TimeDelegateType.DayTaskDeleteTime, DeleteDayTaskTime, 1);
                     break;
                 }
@@ -233,7 +233,7 @@ public class MgrTasks : BaseMgrSingleton<MgrTasks>
                     && curDayTaskInfo.refDayTask.DayTaskIndex + 1 == item.Value.refDayTask.DayTaskIndex)
                 {
                     curDayTaskInfo = item.Value;
-                    BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate(TimeDelegateType.DayTaskDeleteTime);
+                    BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate((int)TimeDelegateType.DayTaskDeleteTime);
                     BaseMgrSingleton<MgrTimeDelegate>.Instance.OnReginTimeDelegate(TimeDelegateType.DayTaskDeleteTime, DeleteDayTaskTime, 1);
                     break;
                 }
@@ -343,7 +343,7 @@ public class MgrTasks : BaseMgrSingleton<MgrTasks>
         }
         else
         {
-            BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate(TimeDelegateType.DayTaskDeleteTime);
+            BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate((int)TimeDelegateType.DayTaskDeleteTime);
         }
 
         if (BaseWndSingleton<WndDailyQuest, WndDailyQuestMono>.Instance.isOpen)
@@ -362,7 +362,7 @@ public class MgrTasks : BaseMgrSingleton<MgrTasks>
     {
         JsonValue data = new JsonValue();
         data.Add("TaskId", _TasksId);
-        BaseProtocolRequest.SendProtocalContent((ushort)IO.Operations.MyOperationCode.MyTasks, (byte)IO.Operations.MySubOperationCode.AddItem, data, true);
+        BaseProtocolRequest.SendProtocalContent(IO.Operations.MyOperationCode.MyTasks, IO.Operations.MySubOperationCode.AddItem, data, true);
     }
 
     /// <summary>
@@ -373,7 +373,7 @@ public class MgrTasks : BaseMgrSingleton<MgrTasks>
     {
         JsonValue data = new JsonValue();
         data.Add("DayTaskId", _DayTaskId);
-        BaseProtocolRequest.SendProtocalContent((ushort)IO.Operations.MyOperationCode.MyDayTask, (byte)IO.Operations.MySubOperationCode.AddItem, data, true);
+        BaseProtocolRequest.SendProtocalContent(IO.Operations.MyOperationCode.MyDayTask, IO.Operations.MySubOperationCode.AddItem, data, true);
     }
 
     /// <summary>
@@ -382,7 +382,7 @@ public class MgrTasks : BaseMgrSingleton<MgrTasks>
     public void GetBoxReward()
     {
         JsonValue data = new JsonValue();
-        BaseProtocolRequest.SendProtocalContent((ushort)IO.Operations.MyOperationCode.MyTaskReward, (byte)IO.Operations.MySubOperationCode.AddItem, data, true);
+        BaseProtocolRequest.SendProtocalContent(IO.Operations.MyOperationCode.MyTaskReward, IO.Operations.MySubOperationCode.AddItem, data, true);
     }
 
     /// <summary>
@@ -431,7 +431,7 @@ public class MgrTasks : BaseMgrSingleton<MgrTasks>
 
             JsonValue data = new JsonValue();
             data.Add("TaskId", taskId);
-            BaseProtocolRequest.SendProtocalContent((ushort)IO.Operations.MyOperationCode.MyTasks, (byte)IO.Operations.MySubOperationCode.UpdateItem, data, true);
+            BaseProtocolRequest.SendProtocalContent(IO.Operations.MyOperationCode.MyTasks, IO.Operations.MySubOperationCode.UpdateItem, data, true);
         }
     }
     /// <summary>
@@ -445,7 +445,7 @@ public class MgrTasks : BaseMgrSingleton<MgrTasks>
         data.Add("TaskId", _taskId);
         data.Add("Count", count);
         // The skill-use count is reported with the DeleteItem sub-code on the task channel.
-        BaseProtocolRequest.SendProtocalContent((ushort)IO.Operations.MyOperationCode.MyTasks, (byte)IO.Operations.MySubOperationCode.DeleteItem, data, true);
+        BaseProtocolRequest.SendProtocalContent(IO.Operations.MyOperationCode.MyTasks, IO.Operations.MySubOperationCode.DeleteItem, data, true);
     }
 
     #endregion fun
@@ -517,7 +517,7 @@ public class MgrTasks : BaseMgrSingleton<MgrTasks>
                 }
                 if (data.Type!=0)
                 {
-                    GameModeManager.Instance.GameMode.Notify.broadcast<FightTaskInfo>((ushort)GameModeEvent.ClickSkillForFightTask, data);
+                    GameModeManager.Instance.GameMode.Notify.broadcast<FightTaskInfo>((ushort)ModeMsg.CalculateFightTask, data);
                 }
             }
         }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TdsCommon;
 
 public class MyCameraFollow : MonoBehaviour
 {

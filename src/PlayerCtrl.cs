@@ -163,7 +163,7 @@ public class PlayerCtrl : PunBehaviour, IPunObservable {
 	}
 	public int SideID {
 		get {
-			if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == (int)BatteType.SingleGold) {
+			if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == (int)BattleType.Warlock) {
 				isTeamMode = false;
 			} else {
 				isTeamMode = true;
@@ -282,7 +282,7 @@ public class PlayerCtrl : PunBehaviour, IPunObservable {
 
 	protected void Init() {
 		_notify = new EventNotifyBase<ushort>();
-		_notify.add<AIFightState>((ushort)AIEventType.SET_FIGHT_STATE, SetFightState);
+		_notify.add<AIFightState>((ushort)FightMsg.BeAttackState, SetFightState);
 	}
 	void OnDestroy() {
 		if (_notify != null) {
@@ -445,7 +445,7 @@ public class PlayerCtrl : PunBehaviour, IPunObservable {
 		_hp.HpText.text = Health.ToString();
 		//名字与血条颜色
 		string colorHex = null;
-		if (MgrTeam.Instance.GetCurrBattleType() == (int)BatteType.SingleGold) {
+		if (MgrTeam.Instance.GetCurrBattleType() == (int)BattleType.Warlock) {
 			colorHex = ppData.PlayerID == MgrLogin.Instance.UserInfo.Id ? "5EEE3CFF" : "FF8400FF";
 		} else if (ppData.TeamID >= 1 && ppData.TeamID <= 3) {
 			colorHex = LaunchManager.instance.teamColor_Dic[ppData.TeamID];
@@ -785,7 +785,7 @@ public class PlayerCtrl : PunBehaviour, IPunObservable {
 						}
 					}
 				} else {
-					if (MgrTeam.Instance.GetCurrBattleType() != (int)BatteType.SingleGold) {
+					if (MgrTeam.Instance.GetCurrBattleType() != (int)BattleType.Warlock) {
 						StartCoroutine(RobotDelayReborn(3));
 					}
 				}
@@ -799,7 +799,7 @@ public class PlayerCtrl : PunBehaviour, IPunObservable {
 	private void OnReborn() {
 		Dictionary<int, int> teamPosDic = RoomDataExtensions.GetTeamPosID_Dic(PhotonNetwork.room);
 		int usePointID = 0;
-		if (MgrTeam.Instance.GetCurrBattleType() != (int)BatteType.SingleGold) {
+		if (MgrTeam.Instance.GetCurrBattleType() != (int)BattleType.Warlock) {
 			usePointID = teamPosDic[ppData.TeamID];
 		}
 		photonView.RPC("RPC_ChangePos", PhotonTargets.All, MyGameManager.Instance.GetRandomPos(usePointID), true);
@@ -929,13 +929,13 @@ public class PlayerCtrl : PunBehaviour, IPunObservable {
 			damagePC.photonView.RPC("RPC_DamageCallBack", PhotonTargets.All, 1, damagePC.PlayerID, (int)SkillId.VampireAttack_5007, damage);
 		}
 		if (health > (health - damage)) {
-			_notify.broadcast<AIFightState>((ushort)AIEventType.SET_FIGHT_STATE, AIFightState.BeAttack);
+			_notify.broadcast<AIFightState>((ushort)FightMsg.BeAttackState, AIFightState.BeAttack);
 		}
 
 		#endregion
 		#region 特殊判定
 
-		if (MgrTeam.Instance.GetCurrBattleType() == (int)BatteType.SingleGold && damage != 0 && shoterID != 0) {
+		if (MgrTeam.Instance.GetCurrBattleType() == (int)BattleType.Warlock && damage != 0 && shoterID != 0) {
 			RefSkillInfo _skillInfo = BaseRefDataSingleton<RefSkillInfoList>.Instance.GetRefSkillInfoBySkillId(__skillId);
 			damage = Mathf.CeilToInt(damage * 0.1f);
 			float tempRate = 0;
@@ -969,7 +969,7 @@ public class PlayerCtrl : PunBehaviour, IPunObservable {
 				break;
 			}
 		}
-		if (MgrTeam.Instance.GetCurrBattleType() != (int)BatteType.SingleGold) {
+		if (MgrTeam.Instance.GetCurrBattleType() != (int)BattleType.Warlock) {
 			//非金币模式也需要部分被动逻辑
 			switch (ppData.heroPassiveSkillID) {
 			case (int)HeroPassiveSkillId.ThornsAuraID:
@@ -1039,7 +1039,7 @@ public class PlayerCtrl : PunBehaviour, IPunObservable {
 					break;
 				}
 				case SkillEffectType.Shove: {
-					if (MgrTeam.Instance.GetCurrBattleType() != (int)BatteType.SingleGold) {
+					if (MgrTeam.Instance.GetCurrBattleType() != (int)BattleType.Warlock) {
 						SkillEffect newSE = skillEffectList[m];
 						newSE.shoterID = shoterID;
 						string skillEffectStr = JsonUtility.ToStringForJS(newSE.ToJson());
@@ -1069,7 +1069,7 @@ public class PlayerCtrl : PunBehaviour, IPunObservable {
 		if (health <= 0) {
 			PlayerCtrl shotPC = RoomDataManager.instance.GetPlayerCtrl(shoterID);
 			if (shotPC == null) {
-				if (MgrTeam.Instance.GetCurrBattleType() == (int)BatteType.SingleGold) {
+				if (MgrTeam.Instance.GetCurrBattleType() == (int)BattleType.Warlock) {
 					shotPC = RoomDataManager.instance.GetPlayerCtrl(ppData.lastHitPlayerID);
 				} else {
 					DebugGame.LogError("添加分数时无法获取到对应玩家，请检查shoterID=" + shoterID);
@@ -1752,7 +1752,7 @@ public class PlayerCtrl : PunBehaviour, IPunObservable {
 	#endregion
 
 	#region 受击特效
-	public void CreateOneHitEffect(Vector3 pos, HitPoolType hpType, int fromplayerID) {
+	public void CreateOneHitEffect(Vector3 pos, HitPoolType hpType, int fromplayerID = 0) {
 		if (playerStateNum[(int)PlayerState.Invincible] > 0 || playerStateNum[(int)PlayerState.RebornInvincible] > 0) {
 			return;
 		}
@@ -2243,7 +2243,7 @@ public class PlayerCtrl : PunBehaviour, IPunObservable {
 				RefreshState();
 				//本地被杀
 				OnDeath();
-				if (MgrTeam.Instance.GetCurrBattleType() == (int)BatteType.SingleGold) {
+				if (MgrTeam.Instance.GetCurrBattleType() == (int)BattleType.Warlock) {
 					if (ppData.wasKilledby_ID > 0) {
 						PlayerCtrl shoterPC = RoomDataManager.instance.GetPlayerCtrl(ppData.wasKilledby_ID);
 						if (shoterPC != null) {
@@ -2257,7 +2257,7 @@ public class PlayerCtrl : PunBehaviour, IPunObservable {
 					if (!isRobot) {
 						MyGameManager.Instance.transform.GetComponent<RoomDataManager>().OnDeath(this.PlayerID);
 						if (LocalPlayerInstance.PlayerID == this.PlayerID) {
-							if (MgrTeam.Instance.GetCurrBattleType() != (int)BatteType.SingleGold) {
+							if (MgrTeam.Instance.GetCurrBattleType() != (int)BattleType.Warlock) {
 								//单机模式需等待提示框关闭或到时间再显示重生提示框
 								MyGameManager.Instance.Death(OnReborn);
 							}
@@ -2268,7 +2268,7 @@ public class PlayerCtrl : PunBehaviour, IPunObservable {
 						MyGameManager.Instance.transform.GetComponent<RoomDataManager>().OnRobotDeath(this.PlayerID);
 					}
 				}
-				GameModeManager.Instance.GameMode.Notify.broadcast<int>((ushort)SingleGoldModeEvent.OnRobotDied, ppData.PlayerID);
+				GameModeManager.Instance.GameMode.Notify.broadcast<int>((ushort)ModeMsg.PlayerDie, ppData.PlayerID);
 			}
 		}
 	}
@@ -2293,7 +2293,7 @@ public class PlayerCtrl : PunBehaviour, IPunObservable {
 				RefreshState();
 				//本地被杀
 				OnDeath();
-				if (MgrTeam.Instance.GetCurrBattleType() == (int)BatteType.SingleGold) {
+				if (MgrTeam.Instance.GetCurrBattleType() == (int)BattleType.Warlock) {
 					if (ppData.wasKilledby_ID > 0) {
 						PlayerCtrl shoterPC = RoomDataManager.instance.GetPlayerCtrl(ppData.wasKilledby_ID);
 						if (shoterPC != null) {
@@ -2307,7 +2307,7 @@ public class PlayerCtrl : PunBehaviour, IPunObservable {
 					if (!isRobot) {
 						MyGameManager.Instance.transform.GetComponent<RoomDataManager>().OnDeath(this.PlayerID);
 						if (LocalPlayerInstance.PlayerID == this.PlayerID) {
-							if (MgrTeam.Instance.GetCurrBattleType() != (int)BatteType.SingleGold) {
+							if (MgrTeam.Instance.GetCurrBattleType() != (int)BattleType.Warlock) {
 								//单机模式需等待提示框关闭或到时间再显示重生提示框
 								MyGameManager.Instance.Death(OnReborn);
 							}
@@ -2318,7 +2318,7 @@ public class PlayerCtrl : PunBehaviour, IPunObservable {
 						MyGameManager.Instance.transform.GetComponent<RoomDataManager>().OnRobotDeath(this.PlayerID);
 					}
 				}
-				GameModeManager.Instance.GameMode.Notify.broadcast<int>((ushort)SingleGoldModeEvent.OnRobotDied, ppData.PlayerID);
+				GameModeManager.Instance.GameMode.Notify.broadcast<int>((ushort)ModeMsg.PlayerDie, ppData.PlayerID);
 			}
 		}
 	}
@@ -3148,9 +3148,9 @@ public class PlayerCtrl : PunBehaviour, IPunObservable {
 			baseSkillEventDic.Add(skillid, sc2001affectTime);
 			break;
 		case (int)SkillId.ShotOnceBomb_1002: {
-			SkillEvent_ID1002 sc = gameObject.AddComponent<SkillEvent_ID1002>();
-			sc.Init((int)SkillId.ShotOnceBomb_1002, this);
-			baseSkillEventDic.Add(skillid, sc);
+			SkillEvent_ID1002 sc1002 = gameObject.AddComponent<SkillEvent_ID1002>();
+			sc1002.Init((int)SkillId.ShotOnceBomb_1002, this);
+			baseSkillEventDic.Add(skillid, sc1002);
 			break;
 		}
 		case (int)SkillId.SilentAttack_1005:
@@ -3277,7 +3277,7 @@ public class PlayerCtrl : PunBehaviour, IPunObservable {
 		#region 特殊显示逻辑
 
 		//战场王者
-		if (MgrTeam.Instance.GetCurrBattleType() != (int)BatteType.SingleGold && passiveID == (int)HeroPassiveSkillId.BattleKingID) {
+		if (MgrTeam.Instance.GetCurrBattleType() != (int)BattleType.Warlock && passiveID == (int)HeroPassiveSkillId.BattleKingID) {
 			CreateOneAttackEffect(AttackPoolType.ATK_SKILL_ID_80007, this.transform.position, 999);
 		}
 		#endregion
@@ -3298,7 +3298,7 @@ public class PlayerCtrl : PunBehaviour, IPunObservable {
 
 	public override void OnMasterClientSwitched(PhotonPlayer newMasterClient) {
 		BaseRefDataSingleton<AIConfigList>.Instance.ResetAIConfig();
-		GameModeManager.Instance.GameMode.Notify.broadcast((ushort)SingleGoldModeEvent.OnMasterClientSwitched);
+		GameModeManager.Instance.GameMode.Notify.broadcast((ushort)ModeMsg.CheckMaster);
 		if (isRobot && PhotonNetwork.isMasterClient) {
 			Debug.LogWarning("<Color=Blue>机器人重启</Color>");
 			inductorMgr.BeginMoveSearch(this);
@@ -3711,7 +3711,7 @@ public class PlayerCtrl : PunBehaviour, IPunObservable {
 			#endregion
 			#region 影响走动类状态
 			case SkillEffectType.Shove:
-				if (MgrTeam.Instance.GetCurrBattleType() != (int)BatteType.SingleGold) {
+				if (MgrTeam.Instance.GetCurrBattleType() != (int)BattleType.Warlock) {
 					playerStateNum[(int)PlayerState.Haul] = 0;
 					playerStateNum[(int)PlayerState.ShoveMove] = 0;
 					StopCoroutine(Method_HaulState);

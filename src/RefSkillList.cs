@@ -154,8 +154,8 @@ public class RefSkillList : BaseRefDataSingleton<RefSkillList>
             if (!_skill.skillIsReady)
                 continue;
 
-            // A ready skill with a null tag throws here unless the filter is NONE.
-            if (_skillTag == SkillTag.NONE || _skill.tag.Contains(_skillTag.ToString()))
+            // A ready skill with a null tag throws here unless the filter is All.
+            if (_skillTag == SkillTag.All || _skill.tag.Contains(_skillTag.ToString()))
             {
                 // SortNum is written onto the shared row, so it changes for every holder of that
                 // RefSkill.
@@ -281,8 +281,8 @@ public class RefSkillList : BaseRefDataSingleton<RefSkillList>
                     {
                         // For NORMAL skills only the two listed button types qualify; other types
                         // need the skill info row as well.
-                        if (_refSkillInfo.skillButtonType == (int)SkillButtonEnum.InflictButton ||
-                            _refSkillInfo.skillButtonType == (int)SkillButtonEnum.CarryHarrowButton1)
+                        if (_refSkillInfo.skillButtonType == (int)PlayerButtonEventReg.SkillBtnType.Click ||
+                            _refSkillInfo.skillButtonType == (int)PlayerButtonEventReg.SkillBtnType.Ballistic)
                         {
                             _list.Add(_refSkill);
                         }

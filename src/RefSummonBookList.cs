@@ -59,6 +59,7 @@ public class RefSummonBookList : BaseRefDataSingleton<RefSummonBookList>
             case "BookIsBuy": tempRef.bookIsBuy = _value.GetInt(); break;
             case "BookReward": tempRef.bookReward = _value.GetString(); break;
             case "BookDrop": tempRef.bookDrop = _value.GetString(); break;
+            case "CostWay": tempRef.costWay.AddRange(_value.GetString().Split(';')); break;
         }
     }
 
@@ -81,4 +82,5 @@ public class RefSummonBook
     public int bookIsBuy;                      // 是否购买
     public string bookReward;          // 奖励预览
     public string bookDrop;                //额外宝箱掉落
+    public List<string> costWay = new List<string>();  // prices "itemId:count", ";"-separated in "CostWay"
 }

@@ -7,8 +7,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Boomlagoon.JSON;
-using ProgressUI;
 using DG.Tweening;
 
 public class SkillEventComponent : MonoBehaviour

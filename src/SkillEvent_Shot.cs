@@ -71,7 +71,7 @@ public class SkillEvent_Shot : BaseSkillEvent
                 playerCtrl.CreateOneAttackEffect(apType, playerCtrl.bulletShotPoint_T.position, 2f);
                 break;
             case 3105:
-            case SkillID._1001:
+            case SkillId._1001:
                 apType = AttackPoolType.ATK_SKILL_ID_1001;
                 playerCtrl.CreateOneAttackEffect(apType, playerCtrl.bulletShotPoint_T.position, 2f);
                 break;
@@ -159,7 +159,7 @@ public class SkillEvent_Shot : BaseSkillEvent
                 SSP.Step = paraData.step;
                 bullet.GetComponent<SkillSystem>().StartMove(SSP);
                 break;
-            case SkillID._1001:
+            case SkillId._1001:
                 bullet = playerCtrl.CreateOneObj(WeaponPool.instance.GetGO(WeaponPoolType.SKILL_ID_1001), playerCtrl.effectStay_T, paraData.stayTime, Vector3.zero, paraData.bornV3);
                 SSP.hitType = HitPoolType.SKILL_ID_1001;
                 SSP.skillDamageType = SkillDamageType.Skill_Bullet;
@@ -255,7 +255,7 @@ public class SkillEvent_Shot : BaseSkillEvent
         List<SkillEffect> seList = playerCtrl.GetSelfSkillEffectList(skillID);
 
         //技能命中已对自己的buff和单体debuff做处理，不适合技能生产者。
-        if (skillID != SkillID._1001)
+        if (skillID != SkillId._1001)
         {
             bullet.GetComponent<SkillSystem>().SetEffect(seList);
         }
@@ -311,8 +311,72 @@ public class SkillEvent_Shot : BaseSkillEvent
     }
 }
 
-public class SkillID
+public class SkillId
 {
     //脆弱
     public const int _1001 = 1001;
+	// Skill ids named after their skill (the number is the id), as PlayerCtrl uses them.
+	public const int
+		SilentAttack_1001 = 1001,
+		ShotOnceBomb_1002 = 1002,
+		SilentBomb_1003 = 1003,
+		SilentBarrel_1004 = 1004,
+		SilentAttack_1005 = 1005,
+		SelfIgnition_1007 = 1007,
+		SpikeTrap_1101 = 1101,
+		Illusion_2001 = 2001,
+		NormalAttack_2001 = 2001,
+		Shield_2002 = 2002,
+		Blink_2003 = 2003,
+		FlyingSpider_2004 = 2004,
+		Sword_2008 = 2008,
+		Vacuum_2101 = 2101,
+		SwordShow_2102 = 2102,
+		Cutter_2103 = 2103,
+		SwordToSky_2104 = 2104,
+		Skill_3001 = 3001,
+		Poison_3002 = 3002,
+		ChaChaClose_3003 = 3003,
+		MagicChange_3005 = 3005,
+		Skill_3101 = 3101,
+		Magic_Mark_3102 = 3102,
+		Vacuum_3102 = 3102,
+		PoisonGasFire_3103 = 3103,
+		Teleport_3104 = 3104,
+		SkyShelterDamage_4001 = 4001,
+		SkyShelterInvisible_4002 = 4002,
+		SkyShelterInvisible_4003 = 4003,
+		SkyShelterDamage_4004 = 4004,
+		SkyShelterDamage_4005 = 4005,
+		SkyShelterDamage_4007 = 4007,
+		Satellite_4008 = 4008,
+		Arc_Laser_4101 = 4101,
+		VampireAttack_5007 = 5007,
+		Bump_6001 = 6001,
+		Vampire_6002 = 6002,
+		HolyShield_6003 = 6003,
+		SneakAttack_6004 = 6004,
+		Runs_6005 = 6005,
+		Escape_6006 = 6006,
+		SelfIgnition_6007 = 6007,
+		Stealth_6007 = 6007,
+		BarrierMode_6008 = 6008,
+		BarrierMode_6009 = 6009,
+		MagicChange_6010 = 6010,
+		CrystalShield_6101 = 6101,
+		ChaCha_6102 = 6102,
+		CrystalFence_6103 = 6103,
+		Athanasy_6104 = 6104,
+		SwordToSkyInSkill_6105 = 6105,
+		TrueForm_6106 = 6106,
+		Dragon_6107 = 6107,
+		SelfHelp_6108 = 6108,
+		Reflect_7001 = 7001,
+		Umbrella_7002 = 7002,
+		SideJump_7003 = 7003,
+		YourBlades_7004 = 7004,
+		TheWorld_7005 = 7005,
+		Jump_9001 = 9001,
+		Multiple_9007 = 9007,
+		Sprint_80009 = 80009;
 }

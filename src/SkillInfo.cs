@@ -22,7 +22,7 @@ public class SkillInfo
     /// <param name="_skillId"></param>
     /// <param name="_userId"></param>
     /// <param name="_created"></param>
-    public SkillInfo(int _id, int _skillId, int _userId, int _created)
+    public SkillInfo(int _id, int _skillId, int _userId, int _created = 0)
       {
         this.id = _id;
         this.skillId = _skillId;

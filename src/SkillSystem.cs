@@ -1,8 +1,4 @@
 using System;
-using Assets.Scripts.GameSystem;
-using Assets.Scripts.Manager;
-using Assets.Scripts.UI;
-using BehaviorDesigner.Runtime;
 using DG.Tweening;
 using Newtonsoft.Json;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Engine.Utility;
 using IO.Operations;
 
 

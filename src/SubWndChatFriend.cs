@@ -1,7 +1,4 @@
-using Com.Game.Data;
-using Com.Game.Enum;
-using Com.Game.IO.Operations;
-using Com.Game.Module;
+using IO.Operations;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -426,13 +423,13 @@ public class SubWndChatItem : BaseSubWndItem<WndChatItemMono>
         CommonFunction.SetObjActive(mono.Obj_Secret, false);
         switch (_info.userSex)
         {
-            case ResSex.Man:
+            case UserSexType.Man:
                 CommonFunction.SetObjActive(mono.Obj_Man, true);
                 break;
-            case ResSex.Women:
+            case UserSexType.Women:
                 CommonFunction.SetObjActive(mono.Obj_Women, true);
                 break;
-            case ResSex.Secret:
+            case UserSexType.Unknown:
                 CommonFunction.SetObjActive(mono.Obj_Secret, true);
                 break;
             // Unknown sex values fall back to the "secret" marker.
@@ -454,15 +451,15 @@ public class SubWndChatItem : BaseSubWndItem<WndChatItemMono>
         CommonFunction.SetObjActive(mono.Obj_Man, false);
         CommonFunction.SetObjActive(mono.Obj_Women, false);
         CommonFunction.SetObjActive(mono.Obj_Secret, false);
-        switch ((ResSex)_info.sendUserSex)
+        switch ((UserSexType)_info.sendUserSex)
         {
-            case ResSex.Man:
+            case UserSexType.Man:
                 CommonFunction.SetObjActive(mono.Obj_Man, true);
                 break;
-            case ResSex.Women:
+            case UserSexType.Women:
                 CommonFunction.SetObjActive(mono.Obj_Women, true);
                 break;
-            case ResSex.Secret:
+            case UserSexType.Unknown:
                 CommonFunction.SetObjActive(mono.Obj_Secret, true);
                 break;
             default:

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameDataConfigs;
 
 /// <summary>
 /// One day cell in the eight-day sign-in event.
@@ -94,11 +93,11 @@ public class SubWndEvent8DayItem : BaseSubWndItem<WndEvent8dayItemMono>
             RewardStruct reward = rewardList[0];
             switch (reward.Type)
             {
-                case (int)RewardType.RewardTypeGold: // 金币
-                case (int)RewardType.RewardTypeDiamond: // 钻石
-                case (int)RewardType.RewardTypeAbility: // 能力值
-                case (int)RewardType.RewardTypeActivityScore: // 签到
-                case (int)RewardType.RewardTypeItem: // 道具
+                case (int)RewardItemType.Gold: // 金币
+                case (int)RewardItemType.Diamond: // 钻石
+                case (int)RewardItemType.Ability: // 能力值
+                case (int)RewardItemType.ActivityScore: // 签到
+                case (int)RewardItemType.Item: // 道具
                     {
                         CommonFunction.SetObjActive(mono.objPanelCurrency, true);
 
@@ -108,7 +107,7 @@ public class SubWndEvent8DayItem : BaseSubWndItem<WndEvent8dayItemMono>
 
                     }
                     break;
-                case (int)RewardType.RewardTypeHero: // 英雄
+                case (int)RewardItemType.Hero: // 英雄
                     {
                         CommonFunction.SetObjActive(mono.ObjPanelHero, true);
                         RefHero hero = BaseRefDataSingleton<RefHeroList>.Instance.GetRefHeroByHeroId(reward.ID);
@@ -122,7 +121,7 @@ public class SubWndEvent8DayItem : BaseSubWndItem<WndEvent8dayItemMono>
                         mono.txtCurrencyValue.text = string.Empty;
                     }
                     break;
-                case (int)RewardType.RewardTypeSkill: // 技能
+                case (int)RewardItemType.Skill: // 技能
                     {
                         CommonFunction.SetObjActive(mono.ObjPanelSkill, true);
                         RefSkill skill = BaseRefDataSingleton<RefSkillList>.Instance.GetRefSkillBySkillId(reward.ID);
@@ -133,14 +132,14 @@ public class SubWndEvent8DayItem : BaseSubWndItem<WndEvent8dayItemMono>
                         mono.txtCurrencyValue.text = string.Empty;
                     }
                     break;
-                case (int)RewardType.RewardTypeExpression: // 表情
+                case (int)RewardItemType.Face: // 表情
                     {
                         CommonFunction.SetObjActive(mono.imgFace.gameObject, true);
                         RefExpression expression = BaseRefDataSingleton<RefExpressionList>.Instance.GetExpressionByExpressionId(reward.ID);
                         mono.imgFace.sprite = CommonFunction.loadSprite(expression.expressionIcon);
                     }
                     break;
-                case (int)RewardType.RewardTypeHeroShard: // 英雄碎片
+                case (int)RewardItemType.HeroPiece: // 英雄碎片
                     {
                         CommonFunction.SetObjActive(mono.ObjPanelPieceHero, true);
                         RefItem item = BaseRefDataSingleton<RefItemList>.Instance.GetRefItemByID(reward.ID);
@@ -149,7 +148,7 @@ public class SubWndEvent8DayItem : BaseSubWndItem<WndEvent8dayItemMono>
                         mono.imgPieceHeroIcon.sprite = CommonFunction.loadSprite(item.itemIcon);
                     }
                     break;
-                case (int)RewardType.RewardTypeSkillShard: // 技能碎片
+                case (int)RewardItemType.SkillPiece: // 技能碎片
                     {
                         CommonFunction.SetObjActive(mono.ObjPanelPieceSkill, true);
                         RefItem item = BaseRefDataSingleton<RefItemList>.Instance.GetRefItemByID(reward.ID);
@@ -160,9 +159,9 @@ public class SubWndEvent8DayItem : BaseSubWndItem<WndEvent8dayItemMono>
                     }
                     break;
                 // League rewards show no panel, only the title.
-                case (int)RewardType.RewardTypeLeague: // 联盟
+                case (int)RewardItemType.League: // 联盟
                     break;
-                case (int)RewardType.RewardTypeSkin: // 皮肤
+                case (int)RewardItemType.Skin: // 皮肤
                     {
                         CommonFunction.SetObjActive(mono.imgSkin.gameObject, true);
                         RefSkinTrade item = BaseRefDataSingleton<RefSkinTradeList>.Instance.GetRefSkinTradeById(reward.ID);

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameDataConfigs;
 
 /// <summary>
 /// Eight-day sign-in panel: builds the day cells, highlights the current day and sends the claim

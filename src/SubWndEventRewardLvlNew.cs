@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GameDataConfigs;
 using System.Collections.Generic;
 
 /// <summary>

@@ -57,27 +57,27 @@ public class SubWndSummonBookBuy : BaseWndSingleton<SubWndSummonBookBuy, WndSumm
                 if (_bookInfo.costWay.Count == 2)
                 {
                     string[] costList1 = _bookInfo.costWay[0].Split(':');
-                    ItemRefData refItemData1 = BaseRefDataSingleton<RefItemList>.Instance.GetRefItemInfo(costList1[0]);
-                    CommonFunction.SetIcon(mono.buyIcon_1, refItemData1.icon);
+                    RefItem refItemData1 = BaseRefDataSingleton<RefItemList>.Instance.GetRefItemByID(int.Parse(costList1[0]));
+                    CommonFunction.SetIcon(mono.buyIcon_1, refItemData1.itemIcon);
                     CommonFunction.SetText(mono.buyPrice_1, costList1[1]);
-                    CommonFunction.SetIcon(mono.bugMoneyIcon_1, refItemData1.iconSmall);
+                    CommonFunction.SetIcon(mono.bugMoneyIcon_1, refItemData1.itemIcon);
 
                     string[] costList2 = _bookInfo.costWay[1].Split(':');
-                    ItemRefData refItemData2 = BaseRefDataSingleton<RefItemList>.Instance.GetRefItemInfo(costList2[0]);
-                    CommonFunction.SetIcon(mono.buyMoneyIcon_2, refItemData2.iconSmall);
+                    RefItem refItemData2 = BaseRefDataSingleton<RefItemList>.Instance.GetRefItemByID(int.Parse(costList2[0]));
+                    CommonFunction.SetIcon(mono.buyMoneyIcon_2, refItemData2.itemIcon);
                     CommonFunction.SetText(mono.buyPrice_2, costList2[1]);
                 }
                 else
                 {
                     string[] costList1 = _bookInfo.costWay[mono.randomIndex[0]].Split(':');
-                    ItemRefData refItemData1 = BaseRefDataSingleton<RefItemList>.Instance.GetRefItemInfo(costList1[0]);
-                    CommonFunction.SetIcon(mono.buyIcon_1, refItemData1.icon);
+                    RefItem refItemData1 = BaseRefDataSingleton<RefItemList>.Instance.GetRefItemByID(int.Parse(costList1[0]));
+                    CommonFunction.SetIcon(mono.buyIcon_1, refItemData1.itemIcon);
                     CommonFunction.SetText(mono.buyPrice_1, costList1[1]);
-                    CommonFunction.SetIcon(mono.bugMoneyIcon_1, refItemData1.iconSmall);
+                    CommonFunction.SetIcon(mono.bugMoneyIcon_1, refItemData1.itemIcon);
 
                     string[] costList2 = _bookInfo.costWay[mono.randomIndex[1]].Split(':');
-                    ItemRefData refItemData2 = BaseRefDataSingleton<RefItemList>.Instance.GetRefItemInfo(costList2[0]);
-                    CommonFunction.SetIcon(mono.buyMoneyIcon_2, refItemData2.iconSmall);
+                    RefItem refItemData2 = BaseRefDataSingleton<RefItemList>.Instance.GetRefItemByID(int.Parse(costList2[0]));
+                    CommonFunction.SetIcon(mono.buyMoneyIcon_2, refItemData2.itemIcon);
                     CommonFunction.SetText(mono.buyPrice_2, costList2[1]);
                 }
                 

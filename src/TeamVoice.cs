@@ -25,7 +25,7 @@ public class TeamVoice : MonoBehaviour
         // Poll stays off until a room join is attempted.
         bIsStart = false;
 
-        if (Application.platform == RuntimePlatform.Android && BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() != (int)GDEBattleType.BATTLE_TYPE_GUIDE_5V5
+        if (Application.platform == RuntimePlatform.Android && BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() != (int)BattleType.Guild
             && BaseMgrSingleton<MgrLogin>.Instance.UserInfo.IsOpenGuid != (int)EGuideType.BattleStep)
         {
             // Waits one frame at a time until the local player exists and is initialised, because
@@ -182,7 +182,7 @@ public class TeamVoice : MonoBehaviour
         MgrMusic.Instance.isTeamTalk = false;
         // Uses the same conditions as Start, so the room is left only where a join could have
         // happened.
-        if (Application.platform == RuntimePlatform.Android && BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() != (int)GDEBattleType.BATTLE_TYPE_GUIDE_5V5
+        if (Application.platform == RuntimePlatform.Android && BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() != (int)BattleType.Guild
             && BaseMgrSingleton<MgrLogin>.Instance.UserInfo.IsOpenGuid != (int)EGuideType.BattleStep
             && m_voiceengine != null)
         {

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Photon;
 using DG.Tweening;
 
-public class TowerPointCtrl : MonoBehaviour {
+public class TowerPointCtrl : UnityEngine.MonoBehaviour { // qualified: with "using Photon;" the bare name is ambiguous with Photon.MonoBehaviour
 
     public Image Team_1_PointImage;
     public Image Team_2_PointImage;

@@ -2,7 +2,7 @@ using UnityEngine;
 using DG.Tweening;
 using Photon;
 
-public class TraceComponent : MonoBehaviour
+public class TraceComponent : UnityEngine.MonoBehaviour // qualified: with "using Photon;" the bare name is ambiguous with Photon.MonoBehaviour
 {
     private bool needTrace = false;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Photon;
-using Com.Game.Module;
 using DG.Tweening;
 
 public class TraceSystem : PunBehaviour, IPunObservable

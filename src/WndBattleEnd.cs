@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using MyTool;
 using DG.Tweening;
 
 /// <summary>

@@ -1,5 +1,3 @@
-using Com.Game.Enum;
-using Com.Game.Module;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using GameDataConfigs;
 
 /// <summary>
 /// Daily task window: shows the task list, the activity score progress toward the reward chest, the

@@ -1,5 +1,4 @@
 using System;
-using Kit;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -69,14 +68,14 @@ public class WndEventLevelRewardItNewMono : MonoBehaviour
 		objItemReward.GetComponent<Button>().onClick.RemoveAllListeners();
 		objItemReward.GetComponent<Button>().onClick.AddListener(() =>
 			{
-				MgrMusic.Instance.SoundPlayShot((long)IO.Operations.SoundID.BtnConfirmOrCancel,1.0f);
+				MgrMusic.Instance.SoundPlayShot(AudioIndex.Button,1.0f);
 				OnClickGet(objItemReward);
 			});
 
 		objHeroReward.GetComponent<Button>().onClick.RemoveAllListeners();
 		objHeroReward.GetComponent<Button>().onClick.AddListener(() =>
 			{
-				MgrMusic.Instance.SoundPlayShot((long)IO.Operations.SoundID.BtnConfirmOrCancel,1.0f);
+				MgrMusic.Instance.SoundPlayShot(AudioIndex.Button,1.0f);
 				OnClickGet(objHeroReward);
 			});
 
@@ -87,7 +86,7 @@ public class WndEventLevelRewardItNewMono : MonoBehaviour
 			objItemTip.GetComponent<Button>().onClick.RemoveAllListeners();
 			objItemTip.GetComponent<Button>().onClick.AddListener(() =>
 				{
-					MgrMusic.Instance.SoundPlayShot((long)IO.Operations.SoundID.BtnConfirmOrCancel,1.0f);
+					MgrMusic.Instance.SoundPlayShot(AudioIndex.Button,1.0f);
 					OnClickGet(objItemTip);
 				});
 		}
@@ -97,7 +96,7 @@ public class WndEventLevelRewardItNewMono : MonoBehaviour
 			objTipBtnTurn.GetComponent<Button>().onClick.RemoveAllListeners();
 			objTipBtnTurn.GetComponent<Button>().onClick.AddListener(() =>
 				{
-					MgrMusic.Instance.SoundPlayShot((long)IO.Operations.SoundID.BtnConfirmOrCancel,1.0f);
+					MgrMusic.Instance.SoundPlayShot(AudioIndex.Button,1.0f);
 					OnClickTurn(objTipBtnTurn);
 				});
 		}

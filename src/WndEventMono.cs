@@ -12,7 +12,7 @@ public class WndEventMono : BaseMono {
 
 	public List<Toggle> Tog_List;
 
-	public Input Ipt_Exchange;
+	public InputField Ipt_Exchange;
 
 	public WndEvent8dayMono SignOnMono;
 

@@ -71,17 +71,17 @@ public class WndEventRewardItem : MonoBehaviour
             RewardStruct rewardItem = rewardList[0];
             _rewardItem = rewardItem;
             CommonFunction.SetText(txtCount, rewardItem.Count.ToString());
-            // Type is compared as an int against the RewardType values; an unlisted type leaves
+            // Type is compared as an int against the RewardItemType values; an unlisted type leaves
             // only the count text visible.
             switch (rewardItem.Type)
             {
                 // All currency-like rewards share the coin image and the generic name text, looked
                 // up in the item table.
-                case (int)RewardType.Diamond:
-                case (int)RewardType.Gold:
-                case (int)RewardType.NameCardChageNum:
-                case (int)RewardType.Key:
-                case (int)RewardType.Charm:
+                case (int)RewardItemType.Diamond:
+                case (int)RewardItemType.Gold:
+                case (int)RewardItemType.NameCardChageNum:
+                case (int)RewardItemType.Key:
+                case (int)RewardItemType.Charm:
                     RefItem refItemCoin = BaseRefDataSingleton<RefItemList>.Instance.GetRefItemByID(rewardItem.ID);
                     // When the reference row is missing, the coin image and name stay hidden and
                     // only the count shows.
@@ -93,7 +93,7 @@ public class WndEventRewardItem : MonoBehaviour
                         CommonFunction.SetText(txtName, refItemCoin.itemName);
                     }
                     break;
-                case (int)RewardType.Hero:
+                case (int)RewardItemType.Hero:
                     RefHero refHero = BaseRefDataSingleton<RefHeroList>.Instance.GetRefHeroByHeroId(rewardItem.ID);
                     if (refHero != null)
                     {
@@ -103,7 +103,7 @@ public class WndEventRewardItem : MonoBehaviour
                         CommonFunction.SetText(txtHeroName, refHero.heroName);
                     }
                     break;
-                case (int)RewardType.Skill:
+                case (int)RewardItemType.Skill:
                     RefSkill refSkill = BaseRefDataSingleton<RefSkillList>.Instance.GetRefSkillBySkillId(rewardItem.ID);
                     if (refSkill != null)
                     {
@@ -113,7 +113,7 @@ public class WndEventRewardItem : MonoBehaviour
                         CommonFunction.SetText(txtSkillName, refSkill.skillName);
                     }
                     break;
-                case (int)RewardType.Expression:
+                case (int)RewardItemType.Face:
                     RefExpression refExpression = BaseRefDataSingleton<RefExpressionList>.Instance.GetExpressionByExpressionId(rewardItem.ID);
                     if (refExpression != null)
                     {
@@ -123,9 +123,9 @@ public class WndEventRewardItem : MonoBehaviour
                         CommonFunction.SetText(txtName, refExpression.expressionName);
                     }
                     break;
-                case (int)RewardType.HeroChip:
-                case (int)RewardType.SkillChip:
-                case (int)RewardType.ExpresChip:
+                case (int)RewardItemType.HeroPiece:
+                case (int)RewardItemType.SkillPiece:
+                case (int)RewardItemType.FacePiece:
                     RefItem refItemPiece = BaseRefDataSingleton<RefItemList>.Instance.GetRefItemByID(rewardItem.ID);
                     // Chip rewards are routed by the item table's own itemType, not by the reward
                     // Type, so an ExpresChip item or any other item type shows no panel.
@@ -151,7 +151,7 @@ public class WndEventRewardItem : MonoBehaviour
                     break;
                 // The skin is looked up in the hero table by reward ID, so the skin icon and name
                 // come from the hero row.
-                case (int)RewardType.HeroSkin:
+                case (int)RewardItemType.Skin:
                     RefHero refHeroSkin = BaseRefDataSingleton<RefHeroList>.Instance.GetRefHeroByHeroId(rewardItem.ID);
                     if (refHeroSkin != null)
                     {

@@ -32,7 +32,7 @@ public class WndExpression : BaseWndSingleton<WndExpression,WndExpressionMono> {
     public override void OnClose() {
         base.OnClose();
         MgrBroadCast.UnReginBroadCast(BroadCastType.UIRefreshExpressionInfo);
-        MgrTimeDelegate.Instance.OnUnReginTimeDelegate(TimeDelegateType.UIFreeFaceTime);
+        MgrTimeDelegate.Instance.OnUnReginTimeDelegate((int)TimeDelegateType.UIFreeFaceTime);
     }
 
     private void RefreshInfo(params object[] _obj) {

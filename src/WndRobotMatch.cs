@@ -111,13 +111,13 @@ public class WndRobotMatch : BaseWndSingleton<WndRobotMatch, WndRobotMatchMono>
     }
 
     /// <summary>
-    /// The battle type is set to PVE before the room request so the team manager uses it when the
-    /// room comes back.
+    /// The battle type (the robot match is the lava mode, 9) is set before the room request so the
+    /// team manager uses it when the room comes back.
     /// </summary>
     private void OnClickFight(GameObject obj)
     {
-        BaseMgrSingleton<MgrTeam>.Instance.SetCurrBattleType((int)RoomType.RR_PVE);
-        BaseMgrSingleton<MgrGameRoom>.Instance.ReqTeamAddToRoom((int)RoomType.RR_PVE);
+        BaseMgrSingleton<MgrTeam>.Instance.SetCurrBattleType((int)BattleType.Warlock);
+        BaseMgrSingleton<MgrGameRoom>.Instance.ReqTeamAddToRoom((int)BattleType.Warlock);
     }
 
     /// <summary>

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using IO.Protocol;
 using IO.Operations;
-using cmd_game = cmd_game_message;
 
 /// <summary>
 /// Room lobby window for the player-versus-player mode; the fight button queues Combat_v_Combat,
@@ -189,8 +187,8 @@ public class WndRoom : BaseWndSingleton<WndRoom, WndRoomMono>
 
         // The battle type is stored before the join request so later code that reads it sees the
         // mode being joined.
-        BaseMgrSingleton<MgrTeam>.Instance.SetCurrBattleType((int)e_BattleType.Combat_v_Combat);
-        BaseMgrSingleton<MgrGameRoom>.Instance.ReqTeamAddToRoom((sbyte)e_BattleType.Combat_v_Combat);        
+        BaseMgrSingleton<MgrTeam>.Instance.SetCurrBattleType((int)BattleType.CustomRoom);
+        BaseMgrSingleton<MgrGameRoom>.Instance.ReqTeamAddToRoom((sbyte)BattleType.CustomRoom);        
     }
     void RefreshInfo(params object[] _obj)
     {

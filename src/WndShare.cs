@@ -37,7 +37,7 @@ public class WndShare : BaseWndSingleton<WndShare, WndShareMono>
 		base.OnClose ();
 		// Broadcast and timer are removed on close so they do not run while hidden.
 		MgrBroadCast.UnReginBroadCast (BroadCastType.UIRefreshShareInfo);
-		BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate (TimeDelegateType.UIShareTime);
+		BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate ((int)TimeDelegateType.UIShareTime);
 	}
 
 	void OnClickClose (GameObject go)

@@ -305,7 +305,7 @@ public class SubWndShopNormalTrade : BaseSubWndItem<WndShopItemNormalTradeMono> 
 	/// </summary>
 	public override void Hide () {
 		base.Hide ();
-		BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate (TimeDelegateType.UINormalTradeTime);
+		BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate ((int)TimeDelegateType.UINormalTradeTime);
 	}
 }
 
@@ -406,7 +406,7 @@ public class SubWndShopSecretTrade : BaseSubWndItem<WndShopItemSecretTradeMono> 
 
 	public override void Hide () {
 		base.Hide ();
-		BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate (TimeDelegateType.UISecretTradeTime);
+		BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate ((int)TimeDelegateType.UISecretTradeTime);
 	}
 }
 

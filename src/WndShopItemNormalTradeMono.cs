@@ -19,8 +19,8 @@ public class WndShopItemNormalTradeMono : BaseMono
 
     void OnDisable()
     {
-        // Unregisters the ShopItemRefreshCD timer when the panel is hidden, so the countdown stops
-        // updating while it is not shown.
-        BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate((int)TimeDelegateCode.ShopItemRefreshCD);
+        // Unregisters the normal-trade refresh timer (SubWndShopNormalTrade.Show) when the panel is
+        // hidden, so the countdown stops updating while it is not shown.
+        BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate((int)TimeDelegateType.UINormalTradeTime);
     }
 }

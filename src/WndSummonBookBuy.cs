@@ -1,6 +1,7 @@
 using IO.Operations;
 using Newtonsoft.Json;
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -22,6 +23,17 @@ public class WndSummonBookBuyMono : BaseMono
     public GridLayoutGroup itemGrid;
     public Image imgCurrency;
     public Text txtCurrencyValue;
+    // The two price slots and texts SubWndSummonBookBuy fills; randomIndex picks two of more costs.
+    public GameObject buyObj_1;
+    public GameObject buyObj_2;
+    public Image buyIcon_1;
+    public Image bugMoneyIcon_1;
+    public Image buyMoneyIcon_2;
+    public Text buyPrice_1;
+    public Text buyPrice_2;
+    public Text txtTitle;
+    public Text txtDes;
+    public List<int> randomIndex = new List<int>();
 }
 
 /// <summary>
@@ -56,9 +68,9 @@ public class WndSummonBookRewardItemMono : BaseMono
         CommonFunction.SetObjActive(objPanelPiece, false);
         switch (tInfoType) 
         {
-            case (int)PieceType.RewardCoin:
-            case (int)PieceType.RewardTicket:
-            case (int)PieceType.RewardCrystal:
+            case (int)RewardItemType.Gold:
+            case (int)RewardItemType.Ticket:
+            case (int)RewardItemType.Diamond:
                 RefItem item = BaseRefDataSingleton<RefItemList>.Instance.GetRefItemByID(tInfoId);
                 // The currency panel is shown only if the id exists in RefItemList.
                 if (item != null)
@@ -68,23 +80,23 @@ public class WndSummonBookRewardItemMono : BaseMono
                     CommonFunction.SetText(txtCurrencyValue, tInfoCount.ToString());
                 }
                 break;
-            case (int)PieceType.RewardHeroPiece:
-            case (int)PieceType.RewardSkillPiece:
+            case (int)RewardItemType.HeroPiece:
+            case (int)RewardItemType.SkillPiece:
             // This type has no icon set here, so imgItemIcon keeps whatever the cell showed
             // before.
-            case (int)PieceType.RewardUnrealEmotion:
+            case (int)RewardItemType.FacePiece:
                 CommonFunction.SetObjActive(objPanelPiece, true);
-                if (tInfoType == (int)PieceType.RewardHeroPiece) 
+                if (tInfoType == (int)RewardItemType.HeroPiece) 
                 {
                     CommonFunction.SetIcon(imgItemIcon, "Icon_Hero_Piece");
                     CommonFunction.SetText(txtItemName, "英雄碎片");
                 }
-                else if (tInfoType == (int)PieceType.RewardSkillPiece) 
+                else if (tInfoType == (int)RewardItemType.SkillPiece) 
                 {
                     CommonFunction.SetIcon(imgItemIcon, "Icon_Skill_Piece");
                     CommonFunction.SetText(txtItemName, "技能碎片");
                 }
-                else if (tInfoType == (int)PieceType.RewardUnrealEmotion)
+                else if (tInfoType == (int)RewardItemType.FacePiece)
                 {
                     //表情碎片暂无图标
                     CommonFunction.SetText(txtItemName, "表情碎片");

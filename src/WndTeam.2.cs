@@ -1,11 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using IO.Protocol;
 using IO.Operations;
-using cmd_social;
-using cmd_game = cmd_game_message;
-using mProtocol = GameCmd;
 
 /// <summary>
 /// Team lobby window for the versus-AI mode, with a timed invite button and team member slots.
@@ -154,8 +150,8 @@ public class WndTeam : BaseWndSingleton<WndTeam, WndTeamMono>
             return;
         }
 
-        BaseMgrSingleton<MgrTeam>.Instance.SetCurrBattleType((int)e_BattleType.Combat_v_AI);
-        BaseMgrSingleton<MgrGameRoom>.Instance.ReqTeamAddToRoom((sbyte)e_BattleType.Combat_v_AI);       
+        BaseMgrSingleton<MgrTeam>.Instance.SetCurrBattleType((int)BattleType.Rank);
+        BaseMgrSingleton<MgrGameRoom>.Instance.ReqTeamAddToRoom((sbyte)BattleType.Rank);       
     }
 
     private void OnGoldBuffPressDown(GameObject go)
@@ -300,7 +296,7 @@ public class WndTeam : BaseWndSingleton<WndTeam, WndTeamMono>
     void SetTeamFriendList()
     {
         // In guild battles the friend list is left as it is.
-        if(BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == (int)e_BattleType.Guild)
+        if(BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == (int)BattleType.Guild)
         {
             return;
         }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using mProtocol = GameCmd;
 
 public class WndWait : BaseWndSingleton<WndWait, WndWaitMono>
 {
@@ -43,7 +42,7 @@ public class WndWait : BaseWndSingleton<WndWait, WndWaitMono>
             CommonFunction.SetObjActive(mono.btn_Cancel, true);
             
         }
-        if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == (int)e_BattleType.Combat_v_Combat)
+        if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == (int)BattleType.CustomRoom)
         {
         }
 

@@ -167,7 +167,7 @@ public class WndMain : BaseWndSingleton<WndMain, WndMainMono>
     /// <param name="obj"></param>
     void OnBattleRank(GameObject obj)
     {
-        onCheckReConnect((int)RoomType.Rank);
+        onCheckReConnect((int)BattleType.Rank);
     }
     /// <summary>
     /// 点击自建房
@@ -175,7 +175,7 @@ public class WndMain : BaseWndSingleton<WndMain, WndMainMono>
     /// <param name="obj"></param>
     void OnBattleCustomRoom(GameObject obj)
     {
-        onCheckReConnect((int)RoomType.CustomRoom);
+        onCheckReConnect((int)BattleType.CustomRoom);
     }
     /// <summary>
     /// 点击单机战斗
@@ -188,7 +188,7 @@ public class WndMain : BaseWndSingleton<WndMain, WndMainMono>
         if (BaseMgrSingleton<MgrLogin>.Instance.UserInfo != null)
             if (BaseMgrSingleton<MgrLogin>.Instance.UserInfo.RoleLevel >= MyIOPhotonListener.instance.battleLockLevel)//用于单机等级开放
             {
-                onCheckReConnect((int)RoomType.SingleMode);
+                onCheckReConnect((int)BattleType.Warlock);
             }
             else
             {
@@ -215,7 +215,7 @@ public class WndMain : BaseWndSingleton<WndMain, WndMainMono>
             // Offer a rejoin only for a non-single last battle with a known room whose end time,
             // start + GameTimeSet - IgnoreReconnectTime, is still after server time. For example,
             // start 1000, length 600 and margin 60 allow a rejoin until server time 1540.
-            if (BaseMgrSingleton<MgrLogin>.Instance.UserInfo.LastBattleRoomType != (int)RoomType.SingleMode
+            if (BaseMgrSingleton<MgrLogin>.Instance.UserInfo.LastBattleRoomType != (int)BattleType.Warlock
             && BaseMgrSingleton<MgrLogin>.Instance.UserInfo.LastBattleCreatedDate > 0
             && !string.IsNullOrEmpty(BaseMgrSingleton<MgrLogin>.Instance.UserInfo.LastBattleRoomName)
             && BaseMgrSingleton<MgrLogin>.Instance.UserInfo.LastBattleCreatedDate + LaunchManager.instance.GameTimeSet - LaunchManager.instance.IgnoreReconnectTime > BaseMgrSingleton<MgrLogin>.Instance.serverTime)

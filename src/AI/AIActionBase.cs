@@ -39,7 +39,7 @@ namespace AI
         /// <returns></returns>
         public virtual bool CanInterrupt()
         {
-            return _interruptType == (int)AIActionInterruptType.InterruptType1;
+            return _interruptType == (int)InterruptType.Any;
         }
     }
 }

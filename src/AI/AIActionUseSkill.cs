@@ -111,9 +111,9 @@ namespace AI
             float skillRange = _skillDt.skillRange <= 1 ? 4 : _skillDt.skillRange * _skillDt.skillRange;
             if (dis < skillRange)
             {
-                // The skill is cast only while none of the Halt, AIFight or AIHit states are
+                // The skill is cast only while none of the Stop, AIFight or AIHit states are
                 // active.
-                if (_ctrl.playerStateNum[(int)PlayerStateType.Halt] <= 0 && _ctrl.playerStateNum[(int)PlayerStateType.AIFight] <= 0 && _ctrl.playerStateNum[(int)PlayerStateType.AIHit] <= 0)
+                if (_ctrl.playerStateNum[(int)PlayerState.Stop] <= 0 && _ctrl.playerStateNum[(int)PlayerState.AIFight] <= 0 && _ctrl.playerStateNum[(int)PlayerState.AIHit] <= 0)
                 {
                     switch ((PlayerButtonEventReg.SkillBtnType)_skillDt.skillButtonType)
                     {

@@ -85,7 +85,7 @@ namespace AI
                     Debug.LogError("ai id = " + aiList[i] + ",没有对应 AI");
                     continue;
                 }
-                if (dt.ActionType == (int)AIActionType.Skill)
+                if (dt.ActionType == (int)ActionType.UseSkill)
                 {
                     // Skill actions register their skill id with the player's skill component.
                     _ctrl.SkillComponent.Skills.Add(dt.Id);
@@ -111,9 +111,9 @@ namespace AI
             dt.Conditional2 = (int)Condition.HPPercent;
             dt.Con2Param = "50" + "|" + "1";
             dt.Probability = 60;
-            dt.ActionType = (int)AIActionType.Skill;
+            dt.ActionType = (int)ActionType.UseSkill;
             dt.ActionParam1 = skillId.ToString();
-            dt.InterruptType = (int)AIActionInterruptType.InterruptType0;
+            dt.InterruptType = (int)InterruptType.CantInterrupt;
             dt.InterruptParam = "null";
             dt.InterruptActionType = 0;
             _aiList[_aiList.Length - 1] = new AIBase();

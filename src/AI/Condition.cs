@@ -20,6 +20,9 @@ namespace AI
         // 可以Saunter
         CanGoToPlan     = 6,
         // 袋子有分
-        HaveScore       = 7
+        HaveScore       = 7,
+        // No ConditionBase handles these two yet, so AIBase treats them as met.
+        SkillHitCounts  = 8,
+        HPPercent       = 9
     }
 }

@@ -33,5 +33,9 @@ namespace IO.Operations
         /// 其他道具
         /// </summary>
         OtherItem,
+        // Reward item types (RewardInfo) whose ids are item-table rows.
+        EA_EQUIPMENT = 7,
+        EA_CONSUMABLE_ITEM = 8,
+        EA_RESOULOVE = 10,
     }
 }

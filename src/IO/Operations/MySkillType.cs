@@ -17,5 +17,7 @@ namespace IO.Operations
         /// 英雄技能
         /// </summary>
         HERO,       
+        // RefSkillList's name for the active skills a player equips (the skill list, robots' picks).
+        NORMAL = ACTIVE,
     }
 }

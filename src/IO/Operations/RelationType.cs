@@ -25,5 +25,7 @@ namespace IO.Operations
         /// 互相关注
         /// </summary>
         EachFollow = 3,
+        // MgrRelation's older name for a blacklist entry.
+        Normal = BlackList,
     }
 }

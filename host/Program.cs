@@ -1,0 +1,28 @@
+// The start: dotnet run --project host -- --server HOST:PORT [--data DIR] [--platform Android]; then commands on stdin.
+using System;
+using System.IO;
+using UnityEngine;
+
+internal static class Program
+{
+	static int Main(string[] args)
+	{
+		string server = null, data = "playerdata";
+		for (int i = 0; i + 1 < args.Length; i += 2)
+		{
+			if (args[i] == "--server") server = args[i + 1];
+			else if (args[i] == "--data") data = args[i + 1];
+			else if (args[i] == "--platform") HeadlessPlayer.Platform = Enum.Parse<RuntimePlatform>(args[i + 1], true);
+		}
+		if (server == null)
+		{
+			Console.Error.WriteLine("usage: Host --server HOST:PORT [--data DIR] [--platform Android]");
+			return 2;
+		}
+		Scenes.Start(server, Path.GetFullPath(data));
+		Commands commands = new Commands();
+		string line;
+		while (!commands.Quit && (line = Console.ReadLine()) != null) commands.Execute(line, Console.Out);
+		return 0;
+	}
+}

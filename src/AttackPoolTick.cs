@@ -1,0 +1,6 @@
+/// <summary>
+/// Tick on pooled attack effects.
+/// </summary>
+public class AttackPoolTick : PoolTickBase
+{
+}

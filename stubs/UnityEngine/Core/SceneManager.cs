@@ -1,0 +1,118 @@
+// Stand-in for UnityEngine.SceneManagement (headless engine replacement): scenes are builder callbacks the host registers.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.Events;
+
+namespace UnityEngine.SceneManagement
+{
+	public enum LoadSceneMode { Single = 0, Additive = 1 }
+
+	public struct Scene
+	{
+		internal readonly int handle;
+		internal Scene(int handle) { this.handle = handle; }
+		SceneManager.Info I { get { return SceneManager.InfoOf(handle); } }
+		public string name { get { return I?.Name; } }
+		public int buildIndex { get { return I?.Index ?? -1; } }
+		public bool isLoaded { get { return I?.Loaded ?? false; } }
+		public bool IsValid() { return I != null; }
+		public int rootCount { get { return GetRootGameObjects().Length; } }
+		public GameObject[] GetRootGameObjects()
+		{
+			int h = handle;
+			return Player.Roots.Where(g => !g.destroyed && (g.ddol ? -1 : g.sceneHandle) == h).ToArray();
+		}
+		public static bool operator ==(Scene a, Scene b) { return a.handle == b.handle; }
+		public static bool operator !=(Scene a, Scene b) { return a.handle != b.handle; }
+		public override bool Equals(object o) { return o is Scene s && s.handle == handle; }
+		public override int GetHashCode() { return handle; }
+	}
+
+	public static class SceneManager
+	{
+		internal sealed class Info { public int Handle, Index; public string Name; public bool Loaded; }
+		static readonly Dictionary<string, (int index, Action build)> registered = new Dictionary<string, (int, Action)>();
+		static readonly List<Info> scenes = new List<Info>();
+		static readonly List<(AsyncOperation op, string name, LoadSceneMode mode)> pending = new List<(AsyncOperation, string, LoadSceneMode)>();
+		static int nextHandle, active;
+		internal static int Creating;
+
+		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
+		public static event UnityAction<Scene> sceneUnloaded;
+
+		static SceneManager() { Reset(); }
+		internal static void Reset()
+		{
+			scenes.Clear();
+			pending.Clear();
+			sceneLoaded = null;
+			sceneUnloaded = null;
+			scenes.Add(new Info { Handle = -1, Index = -1, Name = "DontDestroyOnLoad", Loaded = true });
+			scenes.Add(new Info { Handle = nextHandle = 1, Index = -1, Name = "Untitled", Loaded = true });
+			active = Creating = 1;
+		}
+		internal static Info InfoOf(int handle) { return scenes.FirstOrDefault(s => s.Handle == handle); }
+
+		public static void RegisterScene(string name, int buildIndex, Action build) { registered[name] = (buildIndex, build); }
+		public static int sceneCountInBuildSettings { get { return registered.Count; } }
+		public static Scene GetActiveScene() { return new Scene(active); }
+		public static Scene GetSceneByName(string name) { Info i = scenes.LastOrDefault(s => s.Name == name && s.Loaded); return new Scene(i?.Handle ?? 0); }
+
+		static string NameOf(int index) { return registered.FirstOrDefault(kv => kv.Value.index == index).Key; }
+		public static void LoadScene(int sceneBuildIndex) { LoadScene(NameOf(sceneBuildIndex) ?? "#" + sceneBuildIndex, LoadSceneMode.Single); }
+		public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { LoadScene(NameOf(sceneBuildIndex) ?? "#" + sceneBuildIndex, mode); }
+		public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
+		public static void LoadScene(string sceneName, LoadSceneMode mode)
+		{
+			if (Player.InFrame) pending.Add((null, sceneName, mode)); else Load(sceneName, mode);
+		}
+		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(NameOf(sceneBuildIndex) ?? "#" + sceneBuildIndex, LoadSceneMode.Single); }
+		public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
+		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
+		{
+			AsyncOperation op = new AsyncOperation();
+			pending.Add((op, sceneName, mode));
+			return op;
+		}
+
+		// Runs the loads asked for: at frame start (async ones, when allowed) and at frame end (LoadScene from a frame).
+		internal static void RunPending(bool frameStart)
+		{
+			foreach (var p in pending.ToArray())
+			{
+				if (frameStart ? (p.op == null || !p.op.allowSceneActivation) : p.op != null) continue;
+				pending.Remove(p);
+				Load(p.name, p.mode);
+				p.op?.Finish();
+			}
+		}
+
+		static void Load(string name, LoadSceneMode mode)
+		{
+			if (name == null || !registered.TryGetValue(name, out var reg))
+			{
+				Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+				return;
+			}
+			if (mode == LoadSceneMode.Single)
+			{
+				foreach (GameObject g in Player.Roots.ToArray()) if (!g.ddol) Player.DestroyNow(g);
+				foreach (Info old in scenes.Where(s => s.Handle > 0 && s.Loaded).ToList())
+				{
+					old.Loaded = false;
+					sceneUnloaded?.Invoke(new Scene(old.Handle));
+				}
+			}
+			Info info = new Info { Handle = ++nextHandle, Index = reg.index, Name = name, Loaded = true };
+			scenes.Add(info);
+			if (mode == LoadSceneMode.Single) active = info.Handle;
+			int before = Creating;
+			Creating = info.Handle;
+			try { reg.build?.Invoke(); }
+			catch (Exception e) { Debug.LogException(e); }
+			finally { Creating = mode == LoadSceneMode.Single ? info.Handle : before; }
+			sceneLoaded?.Invoke(new Scene(info.Handle), mode);
+		}
+	}
+}

@@ -1,0 +1,18 @@
+// Stand-in for UnityEngine's Time (headless engine replacement): simulated time advanced by HeadlessPlayer.Step.
+namespace UnityEngine
+{
+	public static class Time
+	{
+		internal static double now, realTime, fixedNow;
+		public static float time { get { return (float)now; } }
+		public static float unscaledTime { get { return (float)realTime; } }
+		public static float realtimeSinceStartup { get { return (float)realTime; } }
+		public static float fixedTime { get { return (float)fixedNow; } }
+		public static float deltaTime { get; internal set; }
+		public static float unscaledDeltaTime { get; internal set; }
+		public static float fixedDeltaTime { get; set; } = 0.02f;
+		public static float timeScale { get; set; } = 1f;
+		public static int frameCount { get; internal set; }
+		internal static void Reset() { now = realTime = fixedNow = 0; deltaTime = unscaledDeltaTime = 0f; fixedDeltaTime = 0.02f; timeScale = 1f; frameCount = 0; }
+	}
+}

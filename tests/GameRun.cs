@@ -1,0 +1,61 @@
+// Test helper: the game-server stand-in in-process and the game started as the host starts it, driven by the host's commands.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+public sealed class GameRun : IDisposable
+{
+	public readonly GameServerStandIn Server;
+	public readonly List<string> ServerLog = new List<string>();
+	public readonly string DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+	public readonly Commands Commands = new Commands();
+	public readonly StringWriter Output = new StringWriter();
+
+	public GameRun(string replyFile = "replies.example.json")
+	{
+		Server = new GameServerStandIn(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, replyFile)));
+		Server.Log = s => { lock (ServerLog) ServerLog.Add(s); };
+		Server.Start(0);
+	}
+
+	// A start of the game (again on the same data folder is a later launch): the last session is logged out
+	// and the engine reset, as a new host process would have it.
+	public void Start()
+	{
+		Stop();
+		Scenes.Start("127.0.0.1:" + Server.Port, DataDir);
+	}
+
+	void Stop()
+	{
+		if (BaseMgrSingleton<MgrLogin>.Instance.UserInfo != null) BaseMgrSingleton<MgrLogin>.Instance.Logout();
+		if (MyIOPhotonListener.peer != null) MyIOPhotonListener.peer.Disconnect();
+		HeadlessPlayer.Reset();
+	}
+
+	public void Do(params string[] lines)
+	{
+		foreach (string l in lines) Commands.Execute(l, Output);
+	}
+
+	public string Text(string path)
+	{
+		GameObject go = Commands.Find(path);
+		return go == null ? null : go.GetComponents<Text>().Select(t => t.text).FirstOrDefault();
+	}
+
+	public bool Requested(string key, string bodyPart)
+	{
+		lock (ServerLog) return ServerLog.Any(l => l.StartsWith("[request] " + key + " ") && l.Contains(bodyPart));
+	}
+
+	public void Dispose()
+	{
+		Stop();
+		Server.Stop();
+		try { Directory.Delete(DataDir, true); } catch (IOException) { }
+	}
+}
