@@ -54,8 +54,13 @@ public static class Scenes
 	// The window tree is found as "Canvas/Ui_Main"; MgrMain gets it before its Awake, in place of a blank one.
 	static void Menu()
 	{
-		GameObject canvas = new GameObject("Canvas");
-		WndMono wndMono = Child("Ui_Main", canvas.transform).AddComponent<WndMono>();
+		GameObject canvas = new GameObject("Canvas"), ui = Child("Ui_Main", canvas.transform);
+		ui.SetActive(false);
+		WndMono wndMono = ui.AddComponent<WndMono>();
+		// Windows are laid out closed (OnOpen shows them); the main window and the top bar are the menu itself.
+		foreach (BaseMono w in ui.GetComponentsInChildren<BaseMono>(true))
+			if (w.transform.parent == ui.transform && w != wndMono.wndMainMono && w != wndMono.wndCommonMono) w.gameObject.SetActive(false);
+		ui.SetActive(true);
 		GameObject main = new GameObject("MgrMain");
 		main.SetActive(false);
 		MgrMain mgrMain = main.AddComponent<MgrMain>();
@@ -91,6 +96,7 @@ public static class Scenes
 		if (index == 4)
 		{
 			WarLockScene warlock = mode.gameObject.AddComponent<WarLockScene>();
+			Object.DestroyImmediate(warlock.Lava.gameObject);
 			warlock.Lava = Trigger<LavaSystem>("LavaSystem", new Vector3(0, -3, 0), new Vector3(60, 4, 60));
 			for (int id = 1; id <= 11; id++)
 			{

@@ -14,9 +14,13 @@ public sealed class GameRun : IDisposable
 	public readonly Commands Commands = new Commands();
 	public readonly StringWriter Output = new StringWriter();
 
-	public GameRun(string replyFile = "replies.example.json")
+	// The login replies of replies.example.json, with the entries of each given reply file (tests/Replies) over them.
+	public GameRun(params string[] replyFiles)
 	{
-		Server = new GameServerStandIn(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, replyFile)));
+		Newtonsoft.Json.Linq.JObject replies = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies.example.json")));
+		foreach (string f in replyFiles)
+			replies.Merge(Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Replies", f))), new Newtonsoft.Json.Linq.JsonMergeSettings { MergeArrayHandling = Newtonsoft.Json.Linq.MergeArrayHandling.Replace });
+		Server = new GameServerStandIn(replies.ToString());
 		Server.Log = s => { lock (ServerLog) ServerLog.Add(s); };
 		Server.Start(0);
 	}

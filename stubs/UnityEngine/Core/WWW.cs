@@ -33,8 +33,7 @@ namespace UnityEngine
 			}
 			string path = url.StartsWith("file://") ? url.Substring(7) : url;
 			int jar = url.IndexOf("!/assets/", StringComparison.Ordinal);
-			// jar:file://<apk>!/assets/X: the package's assets/ folder is Resources/assets here.
-			if (url.StartsWith("jar:") && jar >= 0) path = Path.Combine(HeadlessPlayer.ResourcesRoot, url.Substring(jar + 2));
+			if (url.StartsWith("jar:") && jar >= 0) path = Path.Combine(Application.streamingAssetsPath, url.Substring(jar + 9));
 			if (File.Exists(path)) data = File.ReadAllBytes(path); else err = "Couldn't open file " + path;
 			done = true;
 		}
