@@ -38,7 +38,16 @@ public class Commands
 					|| !float.TryParse(w[w.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out dy)) goto default;
 				path = string.Join(" ", w.Take(w.Length - 2));
 				go = Find(path);
-				Report(output, go != null && HeadlessUi.Drag(go, new Vector2(dx, dy)), "drag", path);
+				// The finger moves there over 5 frames and rests 0.5 s before it lifts (a held joystick steers meanwhile).
+				bool dragged = go != null;
+				for (int i = 0; i < 5 && dragged; i++)
+				{
+					dragged = HeadlessUi.Drag(go, new Vector2(dx, dy) / 5, true);
+					Run(0.02f);
+				}
+				Run(0.5f);
+				HeadlessUi.Release();
+				Report(output, dragged, "drag", path);
 				Run(0.1f);
 				break;
 			case "wait":

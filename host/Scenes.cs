@@ -45,6 +45,7 @@ public static class Scenes
 	// Named as the code reaches them: the Android bridge sends its callbacks to "Android2Unity".
 	static void Login()
 	{
+		BattlePrefabs.Build();
 		Root<LoginController>("LoginController");
 		Root<WeaponPool>("WeaponPool");
 		Root<Android2Unity>("Android2Unity");
@@ -57,9 +58,97 @@ public static class Scenes
 		GameObject canvas = new GameObject("Canvas"), ui = Child("Ui_Main", canvas.transform);
 		ui.SetActive(false);
 		WndMono wndMono = ui.AddComponent<WndMono>();
-		// Windows are laid out closed (OnOpen shows them); the main window and the top bar are the menu itself.
+		// The top bar's tabs (one toggle group, main on): WndCommon tells them apart by name.
+		Tabs(wndMono.wndCommonMono, wndMono.wndCommonMono.toggleList, "Tab_Main", "Tab_Hero", "Tab_Skill", "Tab_Summon", "Tab_face", "Tab_Shop");
+		// The skill window's filter buttons, one per SkillTag, each with its selected mark.
+		foreach (IO.Operations.SkillTag tag in System.Enum.GetValues(typeof(IO.Operations.SkillTag)))
+		{
+			GameObject f = Child("Tag_" + tag, wndMono.wndSkillMono.transform);
+			wndMono.wndSkillMono.toggleList.Add(new skillToggleInfo { skillType = tag, skillObj = f, toggleObj = Child("Selected", f.transform) });
+		}
+		// The profile's tabs, likewise (WndPlayer tells them apart by name).
+		UnityEngine.UI.ToggleGroup playerTabs = wndMono.wndPlayerMono.gameObject.AddComponent<UnityEngine.UI.ToggleGroup>();
+		foreach (string tab in new[] { "Tab_Main", "Tab_Rank", "Tab_History", "Tab_Season" })
+		{
+			UnityEngine.UI.Toggle t = Child(tab, wndMono.wndPlayerMono.transform).AddComponent<UnityEngine.UI.Toggle>();
+			t.isOn = tab == "Tab_Main";
+			t.group = playerTabs;
+			wndMono.wndPlayerMono.Toggle_List.Add(t);
+		}
+		// Its other pages, panels and row templates lie hidden until shown; the tier rewards list is in its panel.
+		WndPlayerMono pm = wndMono.wndPlayerMono;
+		foreach (Component c in new Component[] { pm.Obj_Rank, pm.Obj_History, pm.objMySeasons, pm.Obj_Rank.rewardListMono.ItemPrefab, pm.Obj_History.matchMono.obj_Prefabs, pm.objMySeasons.ItemPrefab })
+			c.gameObject.SetActive(false);
+		pm.Obj_Rank.Panel_Rule.SetActive(false);
+		pm.Obj_Rank.Panel_Reward.SetActive(false);
+		pm.Obj_Rank.rewardListMono.transform.SetParent(pm.Obj_Rank.Panel_Reward.transform, false);
+		// The profile editor's three sex choices are one toggle group.
+		UnityEngine.UI.ToggleGroup sex = wndMono.wndInfoMono.gameObject.AddComponent<UnityEngine.UI.ToggleGroup>();
+		foreach (UnityEngine.UI.Toggle t in new[] { wndMono.wndInfoMono.Tog_Man, wndMono.wndInfoMono.Tog_Women, wndMono.wndInfoMono.Tog_BaoMi }) t.group = sex;
+		// The hint is a toast over the screen, not a page: opening it hides no other window.
+		wndMono.wndHintMono.isALLWnd = false;
+		// The shop's tabs in WndShop's index order, each toggle showing its own panel; popups and row templates hidden.
+		WndShopMono shop = wndMono.wndShopMono;
+		UnityEngine.UI.ToggleGroup shopTabs = shop.gameObject.AddComponent<UnityEngine.UI.ToggleGroup>();
+		GameObject[] shopPanels = { shop.PurchaseMono.gameObject, shop.NormalTradeMono.gameObject, shop.SecretTradeMono.gameObject, shop.skinTradeMono.gameObject, shop.BuffShop.gameObject };
+		string[] shopTabNames = { "Tab_purchase", "Tab_trade", "Tab_Secret", "Tab_skin", "Tab_other" };
+		for (int i = 0; i < shopTabNames.Length; i++)
+		{
+			WndShopTabItemMono tab = Child(shopTabNames[i], shop.transform).AddComponent<WndShopTabItemMono>();
+			Object.DestroyImmediate(tab.Obj_MonoPanel);
+			tab.Obj_MonoPanel = shopPanels[i];
+			tab.Tog.group = shopTabs;
+			shop.Tog_List.Add(tab);
+		}
+		foreach (Component c in new Component[] { shop.BuyMono, shop.confirmMono, shop.PurchaseMono.itemMono, shop.NormalTradeMono.itemMono, shop.SecretTradeMono.itemMono, shop.skinTradeMono.itemMono })
+			c.gameObject.SetActive(false);
+		// The buff shop's row template (hidden) and the one buy panel (closed) its rows share.
+		BuffShopItem buffRow = shop.BuffShop.ItemPrefab.AddComponent<BuffShopItem>();
+		Object.DestroyImmediate(buffRow.BuyPanel.gameObject);
+		buffRow.BuyPanel = Child("BuyPanel", shop.BuffShop.transform).AddComponent<WndBuffShopBuyMono>();
+		buffRow.BuyPanel.gameObject.SetActive(false);
+		shop.BuffShop.ItemPrefab.SetActive(false);
+		// The settings' two tabs with their panels; the report panel holds the six reasons, the text and the send button.
+		WndSettingMono set = wndMono.wndSettingMono;
+		Tabs(set, set.Tog_Tab, "Tab_Setting", "Tab_Report");
+		set.Obj_List.Add(Child("Panel_Setting", set.transform));
+		set.Obj_List.Add(Child("Panel_Report", set.transform));
+		set.Obj_List[1].SetActive(false);
+		for (int i = 1; i <= 6; i++) set.Tog_List.Add(Child("Tog" + i, set.Obj_List[1].transform).AddComponent<UnityEngine.UI.Toggle>());
+		set.Ipt_Other.transform.SetParent(set.Obj_List[1].transform, false);
+		set.Btn_Report.transform.SetParent(set.Obj_List[1].transform, false);
+		// The chat's tabs ([0] world for OnOpen, [1] friend for OnChatSetCurUserInfo) and the relation window's:
+		// each window tells them apart by name.
+		Tabs(wndMono.wndChatMono, wndMono.wndChatMono.Tog_List, "Tab_World", "Tab_Friend", "Tab_Team");
+		Tabs(wndMono.wndRelationMono, wndMono.wndRelationMono.toggleList, "Tab_Follow", "Tab_Fan", "Tab_Blacklist");
+		// The event window's two tabs; the leaderboard's boards and periods ([2] all-time), one column title per board.
+		Tabs(wndMono.wndEventMono, wndMono.wndEventMono.Tog_List, "Tab_sign", "Tab_milepost");
+		WndRankMono rank = wndMono.wndRankMono;
+		Tabs(rank, rank.Tog_RankTypeList, "Tab_Rank", "Tab_Point", "Tab_Win", "Tab_Follower", "Tab_Like");
+		Tabs(rank, rank.Tog_RankTimeTypeList, "Tab_Daily", "Tab_Weekly", "Tab_All");
+		foreach (UnityEngine.UI.Toggle t in rank.Tog_RankTypeList) rank.Obj_RankTitleList.Add(Child("Title" + t.name.Substring(3), rank.transform));
+		// Their row templates and the quest and sign-in tip panels lie hidden until shown.
+		WndDailyQuestMono dq = wndMono.wndDailyQuestMono;
+		WndEventLevelRewardNewMono lvl = wndMono.wndEventMono.rewardLvlNewMono;
+		foreach (Component c in new Component[] { dq.Obj_Item, dq.Obj_GiftTips, dq.Obj_BookTips, wndMono.wndEventMono.SignOnMono.prefab, wndMono.wndEventMono.SignOnMono.Tips,
+			lvl.startPrefab, lvl.middlePrefab, lvl.endPrefab, rank.Obj_prefabs, wndMono.wndSeasonRewardMono.ItemPrefab, wndMono.wndSeasonRewardMono.ItemPrefab.ItemPrefab })
+			c.gameObject.SetActive(false);
+		// The team lobby's three member slots; the custom room's 3 teams x 3 places.
+		for (int i = 1; i <= 3; i++) wndMono.wndTeamMono.teamList.Add(Child("Slot" + i, wndMono.wndTeamMono.transform).AddComponent<WndTeamItemMono>());
+		for (int t = 1; t <= 3; t++)
+			for (int i = 1; i <= 3; i++) wndMono.wndRoomMono.itemList.Add(new RoomItemInfo { teamId = t, itemId = i, itemMono = Child("Place" + t + i, wndMono.wndRoomMono.transform).AddComponent<WndRoomItemMono>() });
+		// The scrolling notice's inspector speed and the widths its layout gives the banner and the text.
+		wndMono.wndLoopTextMono.loopSpeed = 100;
+		wndMono.wndLoopTextMono.objBg.AddComponent<RectTransform>().sizeDelta = new Vector2(600, 40);
+		wndMono.wndLoopTextMono.txtLoopContent.gameObject.AddComponent<RectTransform>().sizeDelta = new Vector2(400, 40);
+		// The horn banner likewise; it runs over the main screen (shown or hidden by alpha), not as a page.
+		wndMono.wndLoopHornTextMono.isALLWnd = false;
+		wndMono.wndLoopHornTextMono.objBg.AddComponent<RectTransform>().sizeDelta = new Vector2(600, 40);
+		wndMono.wndLoopHornTextMono.txtLoopContent.gameObject.AddComponent<RectTransform>().sizeDelta = new Vector2(400, 40);
+		// Windows are laid out closed (OnOpen shows them); the main window and the top bar are the menu itself, the
+		// FPS/ping overlay (never opened) is always there.
 		foreach (BaseMono w in ui.GetComponentsInChildren<BaseMono>(true))
-			if (w.transform.parent == ui.transform && w != wndMono.wndMainMono && w != wndMono.wndCommonMono) w.gameObject.SetActive(false);
+			if (w.transform.parent == ui.transform && w != wndMono.wndMainMono && w != wndMono.wndCommonMono && w != wndMono.wndFpsMono) w.gameObject.SetActive(false);
 		ui.SetActive(true);
 		GameObject main = new GameObject("MgrMain");
 		main.SetActive(false);
@@ -80,6 +169,10 @@ public static class Scenes
 		Camera camera = Root<Camera>("Main Camera");
 		camera.gameObject.tag = "MainCamera";
 		camera.gameObject.AddComponent<FollowTarget>();
+		// The floor the players stand on (top at y 0).
+		GameObject ground = new GameObject("Ground");
+		ground.AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
+		ground.transform.position = new Vector3(0, -0.5f, 0);
 		GameObject manager = new GameObject("MyGameManager");
 		manager.AddComponent<MyGameManager>();
 		manager.AddComponent<RoomDataManager>();
@@ -116,6 +209,19 @@ public static class Scenes
 		ChronosphereSystem tele = Trigger<ChronosphereSystem>("ChronosphereSystem", new Vector3(12, 0, -8), new Vector3(2, 2, 2));
 		tele.targetPosList.Add(Child("Target", tele.transform).transform);
 		tele.targetPosList[0].position = new Vector3(-12, 0, -8);
+	}
+
+	// One toggle group of tabs under the window, the first on.
+	static void Tabs(Component wnd, List<UnityEngine.UI.Toggle> list, params string[] names)
+	{
+		UnityEngine.UI.ToggleGroup g = wnd.gameObject.AddComponent<UnityEngine.UI.ToggleGroup>();
+		foreach (string tab in names)
+		{
+			UnityEngine.UI.Toggle t = Child(tab, wnd.transform).AddComponent<UnityEngine.UI.Toggle>();
+			t.isOn = list.Count == 0;
+			t.group = g;
+			list.Add(t);
+		}
 	}
 
 	// A map object with a box trigger (where players step in).

@@ -226,7 +226,7 @@ public class MgrTasks : BaseMgrSingleton<MgrTasks>
                 {
                     curDayTaskInfo = item.Value;
                     BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate((int)TimeDelegateType.DayTaskDeleteTime);
-                    BaseMgrSingleton<MgrTimeDelegate>.Instance.OnReginTimeDelegate(TimeDelegateType.DayTaskDeleteTime, DeleteDayTaskTime, 1);
+                    BaseMgrSingleton<MgrTimeDelegate>.Instance.OnReginTimeDelegate(TimeDelegateType.DayTaskDeleteTime, DeleteDayTaskTime, 1, true);
                     break;
                 }
                 else if (curDayTaskInfo.dayTaskTime <= 0
@@ -234,7 +234,7 @@ public class MgrTasks : BaseMgrSingleton<MgrTasks>
                 {
                     curDayTaskInfo = item.Value;
                     BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate((int)TimeDelegateType.DayTaskDeleteTime);
-                    BaseMgrSingleton<MgrTimeDelegate>.Instance.OnReginTimeDelegate(TimeDelegateType.DayTaskDeleteTime, DeleteDayTaskTime, 1);
+                    BaseMgrSingleton<MgrTimeDelegate>.Instance.OnReginTimeDelegate(TimeDelegateType.DayTaskDeleteTime, DeleteDayTaskTime, 1, true);
                     break;
                 }
             }

@@ -130,7 +130,7 @@ public class SubWndRewardItem : BaseSubWndItem<WndRewardItemMono>
                 TimerSystem.Inst.AddTimer(1500, () =>
                 {
                     CommonFunction.SetObjActive(mono.Obj_Trade, true);
-                    CommonFunction.SetText(mono.Txt_currency, _info.itemConvertValue.ToString());
+                    CommonFunction.SetText(mono.Txt_currency, _info.itemExchangeCount.ToString());
                 });
             }
             else

@@ -38,6 +38,7 @@ public sealed class GameRun : IDisposable
 		if (BaseMgrSingleton<MgrLogin>.Instance.UserInfo != null) BaseMgrSingleton<MgrLogin>.Instance.Logout();
 		if (MyIOPhotonListener.peer != null) MyIOPhotonListener.peer.Disconnect();
 		HeadlessPlayer.Reset();
+		BaseProtocolRequest.protocolList.Clear();
 	}
 
 	public void Do(params string[] lines)

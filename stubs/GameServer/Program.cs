@@ -119,6 +119,7 @@ public sealed class GameServerStandIn
 
 	void Serve(TcpClient c)
 	{
+		c.NoDelay = true;
 		var s = c.GetStream();
 		var r = new StreamReader(s, new UTF8Encoding(false));
 		var w = new StreamWriter(s, new UTF8Encoding(false)) { AutoFlush = true, NewLine = "\n" };

@@ -65,6 +65,7 @@ namespace ExitGames.Client.Photon
 			StreamReader reader;
 			try
 			{
+				c.NoDelay = true;
 				c.Connect(host, port);
 				NetworkStream s = c.GetStream();
 				reader = new StreamReader(s, new UTF8Encoding(false));

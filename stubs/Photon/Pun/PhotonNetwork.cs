@@ -277,6 +277,17 @@ public static class PhotonNetwork
 		return methodCache[key] = found;
 	}
 
+	// The app ended (the engine's reset destroys the handler): the client drops out of its room, whose TTLs run on
+	// in this process's "cloud", timed against the next start's clock.
+	internal static void ClientEnded()
+	{
+		if (room != null) { room.Players.Remove(player); room.EmptySince = Time.time; room = null; }
+		foreach (Room r in rooms.Values) r.EmptySince -= Time.time;
+		pending.Clear();
+		instantiated.Clear();
+		connected = insideLobby = busy = false;
+	}
+
 	// The per-frame part of PhotonHandler: delivers answers and runs OnPhotonSerializeView (writing) for own views.
 	internal static void Tick(ref float nextSerialize)
 	{
@@ -301,4 +312,5 @@ class PhotonHandler : UnityEngine.MonoBehaviour
 	float nextSerialize;
 	void Awake() { DontDestroyOnLoad(gameObject); }
 	void Update() { PhotonNetwork.Tick(ref nextSerialize); }
+	void OnDestroy() { PhotonNetwork.ClientEnded(); }
 }

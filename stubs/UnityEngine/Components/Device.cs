@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's Input, Screen, SystemInfo and QualitySettings (headless engine replacement).
-// No device input, a 1920x1080 screen, a device id derived from the data folder.
+// No device input but a settable accelerometer (HeadlessPlayer.Acceleration), a 1920x1080 screen, a device id derived from the data folder.
 using System;
 using System.IO;
 using System.Security.Cryptography;
@@ -10,7 +10,7 @@ namespace UnityEngine
 	public class Input
 	{
 		public static Vector3 mousePosition { get { return Vector3.zero; } }
-		public static Vector3 acceleration { get { return Vector3.zero; } }
+		public static Vector3 acceleration { get { return HeadlessPlayer.Acceleration; } }
 		public static float GetAxis(string axisName) { return 0f; }
 		public static bool GetButton(string buttonName) { return false; }
 		public static bool GetMouseButton(int button) { return false; }

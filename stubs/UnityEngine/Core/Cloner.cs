@@ -59,7 +59,8 @@ namespace UnityEngine
 			path.Add(c.GetType());
 			foreach (FieldInfo f in Fields(c.GetType()))
 			{
-				if (IsEngine(f.DeclaringType) || f.IsDefined(typeof(HideInInspector)) || f.GetValue(c) != null) continue;
+				// [HideInInspector] fields are still serialized (empty lists, strings), only never wired to an object.
+				if (IsEngine(f.DeclaringType) || (f.IsDefined(typeof(HideInInspector)) && typeof(Object).IsAssignableFrom(f.FieldType)) || f.GetValue(c) != null) continue;
 				object v = Blank(f.FieldType, f.Name, c.gameObject, path, 0);
 				if (v != null) f.SetValue(c, v);
 			}

@@ -64,7 +64,10 @@ namespace UnityEngine
 		{
 			if (destroyed) return null;
 			Component c = comps.FirstOrDefault(x => type.IsInstanceOfType(x));
-			if (c == null && HeadlessPlayer.AutoAddOnGetComponent && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+			// Not when the object already holds another kind of T's abstract project base (PoolTick vs AttackPoolTick): a presence check then sees null.
+			Type b = type.BaseType;
+			if (c == null && HeadlessPlayer.AutoAddOnGetComponent && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract
+				&& !(b != null && b.IsAbstract && !Filler.IsEngine(b) && comps.Any(x => b.IsInstanceOfType(x))))
 				c = AddComponent(type);
 			return c;
 		}

@@ -17,6 +17,8 @@ namespace UnityEngine
 		// GetComponent<T>() adds a missing concrete T (the scene stand-in rule); false gives Unity's null.
 		public static bool AutoAddOnGetComponent { get; set; } = true;
 		public static bool QuitRequested { get; internal set; }
+		// The accelerometer reading Input.acceleration gives (zero: the device lies still); a test shakes it.
+		public static Vector3 Acceleration { get; set; }
 
 		public static void Step() { Player.Step(); }
 		public static void Run(float seconds)

@@ -79,6 +79,12 @@ namespace UnityEngine
 			try { comp = Create(t, g); }
 			catch (Exception e) { Debug.LogException(e is TargetInvocationException ? e.InnerException : e); return null; }
 			g.comps.Add(comp);
+			// The path up also holds the components of the object and its parents: a field of such a type is a back reference, left null.
+			if (path == null)
+			{
+				path = new HashSet<Type>();
+				for (GameObject a = g; a != null; a = a.parentGo) foreach (Component x in a.comps) if (!Filler.IsEngine(x.GetType())) path.Add(x.GetType());
+			}
 			if (!Filler.IsEngine(t)) Filler.Fill(comp, path);
 			if (comp is MonoBehaviour m)
 			{
@@ -197,7 +203,17 @@ namespace UnityEngine
 		static void Starts()
 		{
 			foreach (MonoBehaviour m in Behaviours.ToArray())
-				if (!m.started && !m.destroyed && m.isActiveAndEnabled && live.Contains(m)) { m.started = true; Call(m, "Start", null, false); }
+				if (!m.started && !m.destroyed && m.isActiveAndEnabled && live.Contains(m) && !Doomed(m)) { m.started = true; Call(m, "Start", null, false); }
+		}
+
+		// Destroyed this frame (e.g. a duplicate singleton in its Awake): Unity never starts it.
+		static bool Doomed(MonoBehaviour m)
+		{
+			foreach (var d in destroyQueue)
+				if (d.due <= Time.now + 1e-6)
+					for (GameObject a = m.go; a != null; a = a.parentGo)
+						if (ReferenceEquals(d.obj, a) || ReferenceEquals(d.obj, m)) return true;
+			return false;
 		}
 
 		static void Each(string name, bool start)
@@ -207,7 +223,7 @@ namespace UnityEngine
 				if (m.destroyed || !m.isActiveAndEnabled || !live.Contains(m)) continue;
 				if (!m.started)
 				{
-					if (!start) continue;
+					if (!start || Doomed(m)) continue;
 					m.started = true;
 					Call(m, "Start", null, false);
 					if (m.destroyed || !m.isActiveAndEnabled) continue;

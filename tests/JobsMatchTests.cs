@@ -1,0 +1,294 @@
+// Matchmaking and rooms (jobs 46-52) and results (jobs 66-68) through the real classes: the menu's battle buttons,
+// the lobby windows, the server's team and room events, the Photon room, the battle scene and back.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[Collection("game")]
+public class JobsMatchTests
+{
+	const string W = "Canvas/Ui_Main/", Hint = W + "wndHintMono/Txt_HintContent";
+
+	static GameRun Login(params string[] replies)
+	{
+		GameRun run = new GameRun(replies.Length == 0 ? new[] { "match.json" } : replies);
+		HeadlessPlayer.LogWriter = line =>
+		{
+			int at = line.IndexOf("[Receive] ");
+			if (at >= 0) received.Add(line.Substring(at + 10).Split(' ')[0]);
+			System.Console.WriteLine(line);
+		};
+		run.Start();
+		run.Do("wait 1", "click LoginController/touristLoginButton");
+		ToMenu(run);
+		return run;
+	}
+
+	// The menu after a login: the notice pops up on its own (wall-clock timer) over it; wait for it and close it.
+	static void ToMenu(GameRun run)
+	{
+		run.Do("wait 3");
+		Until(run, () => WndNotice.Instance.isOpen);
+		run.Do("click " + W + "wndNoticeMono/objClose");
+	}
+
+	// Frames until the condition holds (replies come over loopback TCP, in real time).
+	static void Until(GameRun run, System.Func<bool> done)
+	{
+		System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+		while (!done() && clock.Elapsed.TotalSeconds < 20) run.Do("wait 0.1");
+	}
+
+	// The server got that request (it logs on its own thread).
+	static bool Sent(GameRun run, string key, string body)
+	{
+		Until(run, () => run.Requested(key, body));
+		return run.Requested(key, body);
+	}
+
+	static bool InScene(string name)
+	{
+		return SceneManager.GetActiveScene().name == name;
+	}
+
+	static readonly List<string> received = new List<string>();
+
+	// A server event, and frames until the game has taken it.
+	static void Push(GameRun run, string key, string json)
+	{
+		int before = received.Count(k => k == key);
+		run.Server.Command("event " + key + " " + json);
+		Until(run, () => received.Count(k => k == key) > before);
+	}
+
+	static string Member(int id, string name, int team, int place, int robot, bool ready)
+	{
+		return "{\"Id\":" + id + ",\"RoomId\":1,\"TeamId\":" + team + ",\"ItemId\":" + place + ",\"UserName\":\"u" + id + "\",\"RoleName\":\"" + name
+			+ "\",\"RoleIcon\":\"head_10001\",\"PlayerRanking\":0,\"HeroId\":10001,\"HeroSkinId\":10001,\"SkillOneId\":1002,\"SkillTwoId\":2002,\"SkillThreeId\":2003,\"IsRobot\":"
+			+ robot + ",\"IsReady\":" + (ready ? "true" : "false") + "}";
+	}
+
+	static string Team(int type, params string[] members)
+	{
+		return "{\"RoomId\":1,\"RoomType\":" + type + ",\"TeamList\":[" + string.Join(",", members) + "]}";
+	}
+
+	// The room event for the player who creates the Photon room: the player (team 1) and a robot (team 2).
+	static string Room(string name, int start = 1700000000)
+	{
+		return "{\"GameRoomName\":\"" + name + "\",\"GameRoomMasterId\":1,\"GameStartTime\":\"" + start + "\",\"PlayersList\":{\"1\":{\"UserId\":1,\"UserName\":\"Tester\",\"IsRobot\":0,\"TeamId\":1,"
+			+ "\"HeroId\":10001,\"HeroSkinId\":10001,\"Skill1Id\":1002,\"Skill2Id\":2002,\"Skill3Id\":2003},\"2\":{\"UserId\":2,\"UserName\":\"r\",\"IsRobot\":1,\"TeamId\":2}}}";
+	}
+
+	static bool Open(string wnd)
+	{
+		GameObject go = GameObject.Find(W + wnd);
+		return go != null && go.activeInHierarchy;
+	}
+
+	// Jobs 46 and 51: ranked lobby, the all-ready rule, the queue, then the server's room events set up the Photon
+	// room and load the battle scene.
+	[Fact]
+	public void RankedTeamQueuesAndTheServerRoomLoadsTheBattle()
+	{
+		using (GameRun run = Login())
+		{
+			run.Do("click " + W + "wndMainMono/Btn_BattleSignle", "wait 0.5");
+			Assert.True(Sent(run, "MyTeam/AddItem", "{\"RoomType\":1}"));
+			Push(run, "MyTeam/UpdateItem", Team(1, Member(1, "Tester", 1, 1, 0, true), Member(7, "Mate", 1, 2, 0, false)));
+			Assert.Equal("Mate", run.Text(W + "wndTeamMono/Slot2/friendName"));
+			run.Do("click " + W + "wndTeamMono/fightBtn", "wait 0.3");
+			Assert.Equal("Can not all ready", run.Text(Hint));
+			Assert.True(Sent(run, "MyTeamExtend/GetList", "{}"));
+			Assert.False(run.Requested("MyGameRooms/AddItem", ""));
+
+			Push(run, "MyTeam/UpdateItem", Team(1, Member(1, "Tester", 1, 1, 0, true), Member(7, "Mate", 1, 2, 0, true)));
+			run.Do("click " + W + "wndTeamMono/fightBtn", "wait 3");
+			Assert.True(Sent(run, "MyGameRooms/AddItem", "{\"BattleType\":1}"));
+			Assert.True(Open("wndWaitMono"));
+			Assert.InRange(int.Parse(run.Text(W + "wndWaitMono/Txt_Time")), 3, 4);
+			Assert.Contains(run.Text(W + "wndWaitMono/Txt_Value"), new[] { "Tip 2", "Tip 4" });
+
+			Push(run, "MyGameRooms/AddItem", Room("R46"));
+			Until(run, () => InScene("PunBasics_Room_7"));
+			Assert.True(InScene("PunBasics_Room_7"));
+			Assert.True(Sent(run, "MyGameRooms/UpdateItem", "{\"GameRoomName\":\"R46\"}"));
+			Assert.True(Sent(run, "MyGameRooms/GetList", "{}"));
+			Dictionary<int, int> teams = RoomDataExtensions.GetTeamID_Dic(PhotonNetwork.room);
+			Assert.Equal(1, teams[1]);
+			Assert.Equal(2, teams[2]);
+			Assert.Equal("Map 1", RoomDataExtensions.GetRoomMapName(PhotonNetwork.room));
+			Assert.Equal("5EEE3CFF", LaunchManager.instance.teamColor_Dic[1]);
+		}
+	}
+
+	// Jobs 47 and 50: custom room with a robot, a change of place, the queue, and the cancel of the wait.
+	[Fact]
+	public void CustomRoomTakesRobotsAndPlacesAndTheWaitCanBeCancelled()
+	{
+		using (GameRun run = Login())
+		{
+			const string Room = W + "wndRoomMono/";
+			run.Do("click " + W + "wndMainMono/Btn_BattleTeam");
+			Assert.True(Sent(run, "MyTeam/AddItem", "{\"RoomType\":2}"));
+			Push(run, "MyTeam/UpdateItem", Team(2, Member(1, "Tester", 1, 1, 0, true)));
+			Assert.Equal("Tester", run.Text(Room + "Place11/playerName"));
+			Assert.True(Open("wndRoomMono/Place11/Obj_RoomMaster") && Open("wndRoomMono/Place21/emptyIcon"));
+
+			run.Do("click " + Room + "btnAddRobot_2");
+			Assert.True(Sent(run, "MyRobotOp/AddItem", "{\"TeamId\":2,"));
+			Push(run, "MyTeam/UpdateItem", Team(2, Member(1, "Tester", 1, 1, 0, true), Member(900, "", 2, 1, 1, true)));
+			Assert.Equal("Robot name", run.Text(Room + "Place21/playerName"));
+			Assert.True(Open("wndRoomMono/Place21/objTxtUnknow"));
+			run.Do("click " + Room + "Place21/playerItem");
+			Assert.True(Sent(run, "MyRobotOp/DeleteItem", "{\"Id\":900}"));
+			run.Do("click " + Room + "Place32");
+			Assert.True(Sent(run, "MyTeam/UpdateItem", "{\"TeamId\":3,\"ItemId\":2}"));
+			Until(run, () => run.Text(Room + "Place32/playerName") == "Tester");
+			Assert.True(Open("wndRoomMono/Place11/emptyIcon") && Open("wndRoomMono/Place32/playerItem"));
+
+			run.Do("click " + Room + "fightBtn");
+			Assert.True(Sent(run, "MyGameRooms/AddItem", "{\"BattleType\":2}"));
+			Until(run, () => Open("wndWaitMono/btn_Cancel"));
+			run.Do("click " + W + "wndWaitMono/btn_Cancel");
+			Assert.True(Sent(run, "MyGameRooms/DeleteItem", "{}"));
+			Until(run, () => !Open("wndWaitMono"));
+			Assert.False(Open("wndRoomMono"));
+			Assert.True(Open("wndMainMono"));
+		}
+	}
+
+	// Job 48: the robot (lava) match: the hero panel of the loadout, then a room of the lava type on the lava map.
+	[Fact]
+	public void RobotMatchShowsTheLoadoutAndStartsTheLavaBattle()
+	{
+		using (GameRun run = Login())
+		{
+			run.Do("click " + W + "wndMainMono/Btn_battleRobot");
+			Assert.True(Sent(run, "MyTeam/AddItem", "{\"RoomType\":9}"));
+			Push(run, "MyTeam/UpdateItem", Team(9, Member(1, "Tester", 1, 1, 0, true)));
+			Assert.Equal("Hero 10001", run.Text(W + "wndRobotMatchMono/Txt_Name"));
+			Assert.True(Open("wndRobotMatchMono/Grid_HeroList/Obj_HeroPrefabs(Clone)"));
+
+			run.Do("click " + W + "wndRobotMatchMono/btnFight");
+			Assert.True(Sent(run, "MyGameRooms/AddItem", "{\"BattleType\":9}"));
+			Push(run, "MyGameRooms/AddItem", Room("R48"));
+			Until(run, () => InScene("PunBasics_Room_10001"));
+			Assert.True(InScene("PunBasics_Room_10001"));
+			Assert.Equal(1, new PlayerPrivateData(JsonUtility.ToObjectFromJS(RoomDataExtensions.GetJson(PhotonNetwork.room, 2))).TeamID);
+			Assert.NotNull(RoomDataExtensions.GetModeDeadCount(PhotonNetwork.room));
+		}
+	}
+
+	// Job 49: an invite comes in and is accepted (the server puts the player in the inviter's team); the player
+	// invites a friend from the lobby and hears the refusal.
+	[Fact]
+	public void InvitesAreAcceptedAndSent()
+	{
+		using (GameRun run = Login())
+		{
+			const string Invite = W + "wndInviteMono/";
+			Push(run, "MyTeamInvite/AddItem", "{\"Id\":5,\"RoleName\":\"Inviter\",\"RoleIcon\":\"head_10001\",\"PlayerRanking\":1,\"InviteType\":1,\"RoomId\":5,\"RoomType\":1}");
+			Assert.Equal("Inviter", run.Text(Invite + "reqUserName"));
+			Assert.Equal("Rank 1", run.Text(Invite + "reqUserLevel"));
+			Assert.Equal("打排位", run.Text(Invite + "reqRoomType"));
+			run.Do("click " + Invite + "acceptBtn");
+			Assert.True(Sent(run, "MyTeamInvite/UpdateItem", "{\"Result\":1,\"InviteUserId\":5,\"RoomId\":5,\"RoomType\":1}"));
+			Until(run, () => run.Text(W + "wndTeamMono/Slot1/friendName") == "Inviter");
+			Assert.False(Open("wndInviteMono"));
+			Assert.True(Open("wndTeamMono/btnReady") && !Open("wndTeamMono/fightBtn"));
+			Push(run, "MyTeamInvite/AddItem", "{\"Id\":6,\"RoleName\":\"Other\",\"RoleIcon\":\"\",\"PlayerRanking\":0,\"InviteType\":1,\"RoomId\":6,\"RoomType\":1}");
+			Assert.False(Open("wndInviteMono"));
+
+			const string Friend = W + "wndTeamMono/friendGrid/friendPrefab(Clone)/";
+			Until(run, () => Open("wndTeamMono/friendGrid/friendPrefab(Clone)/inviteBtn"));
+			Assert.Equal("在线", run.Text(Friend + "friendStatus"));
+			run.Do("click " + Friend + "inviteBtn");
+			Assert.True(Sent(run, "MyTeamInvite/AddItem", "{\"InviteUserId\":\"8\",\"InviteType\":1,\"RoomType\":1}"));
+			Assert.Equal("Had invite", run.Text(Hint));
+			Push(run, "MyTeamInvite/UpdateItem", "{\"Result\":0}");
+			Assert.Equal("Refuse invite", run.Text(Hint));
+		}
+	}
+
+	// Job 52: the last battle is still running: rejoining a room that is gone opens a new lobby; after a restart in
+	// the middle of the next battle, rejoining takes the player straight back into its room and map.
+	[Fact]
+	public void RunningBattleIsRejoinedAfterARestart()
+	{
+		using (GameRun run = Login("match.json", "match-rejoin.json"))
+		{
+			run.Do("click " + W + "wndMainMono/Btn_BattleSignle");
+			Assert.True(Open("wndReConnectMono"));
+			run.Do("click " + W + "wndReConnectMono/btnReconnect");
+			Assert.True(Sent(run, "MyTeam/AddItem", "{\"RoomType\":1}"));
+			Assert.Equal("The game is over", run.Text(Hint));
+			Push(run, "MyTeam/UpdateItem", Team(1, Member(1, "Tester", 1, 1, 0, true)));
+			run.Do("click " + W + "wndTeamMono/fightBtn");
+			Push(run, "MyGameRooms/AddItem", Room("R52"));
+			Until(run, () => InScene("PunBasics_Room_7"));
+
+			lock (run.ServerLog) run.ServerLog.Clear();
+			run.Start();
+			ToMenu(run);
+			run.Do("click " + W + "wndMainMono/Btn_BattleSignle", "click " + W + "wndReConnectMono/btnReconnect");
+			Until(run, () => InScene("PunBasics_Room_7"));
+			Assert.Equal("R52", PhotonNetwork.room.Name);
+			Assert.False(run.Requested("MyTeam/AddItem", "") || run.Requested("MyGameRooms/AddItem", ""));
+		}
+	}
+
+	// Jobs 66 and 67: a ranked battle (started 25 s before, so 5 s are left) ends; back in the menu the tier window
+	// sends the rank change and shows the server's new tier, then the result table sends the result and shows the reward.
+	[Fact]
+	public void RankedBattleEndShowsTierChangeThenResultTable()
+	{
+		using (GameRun run = Login())
+		{
+			run.Do("click " + W + "wndMainMono/Btn_BattleSignle");
+			Push(run, "MyTeam/UpdateItem", Team(1, Member(1, "Tester", 1, 1, 0, true)));
+			run.Do("click " + W + "wndTeamMono/fightBtn");
+			Push(run, "MyGameRooms/AddItem", Room("R66", BaseMgrSingleton<MgrLogin>.Instance.serverTime - 25));
+			Until(run, () => InScene("PunBasics_Room_7"));
+			Until(run, () => InScene("Scene_Ui"));
+			Assert.True(Sent(run, "MyBattleRoom/DeleteItem", "{}"));
+			Until(run, () => Open("wndBattleEndMono"));
+			Assert.True(Sent(run, "MyBattleResult/UpdateItem", "\"CombatHero\":10001"));
+			Until(run, () => run.Text(W + "wndBattleEndMono/Txt_Rank") == "Rank 1");
+			Assert.Equal("3", run.Text(W + "wndBattleEndMono/Txt_CurProtectPoint"));
+
+			run.Do("click " + W + "wndBattleEndMono/Btn_Close");
+			Assert.True(Open("wndBattleResultMono/selfItem"));
+			Assert.True(Sent(run, "MyBattleResult/AddItem", "{\"FightSeason\":1,\"FightType\":1,"));
+			Until(run, () => run.Text(W + "wndBattleResultMono/Txt_RewardCount") == "100");
+			Assert.Equal("20", run.Text(W + "wndBattleResultMono/Txt_BaseExp"));
+			Assert.False(Open("wndBattleResultMono/objBuffReward"));
+			Until(run, () => run.Text(W + "wndCommonMono/Txt_Gold") == "1300");
+			Assert.Equal("1300", run.Text(W + "wndCommonMono/Txt_Gold"));
+		}
+	}
+
+	// Job 68: the lava battle is over (its game mode's end, as when the player falls); back in the menu the warlock
+	// result shows the player's place and sends the record; the server's reward fills the exp and gold.
+	[Fact]
+	public void WarlockBattleEndShowsItsResult()
+	{
+		using (GameRun run = Login())
+		{
+			run.Do("click " + W + "wndMainMono/Btn_battleRobot");
+			Push(run, "MyTeam/UpdateItem", Team(9, Member(1, "Tester", 1, 1, 0, true)));
+			run.Do("click " + W + "wndRobotMatchMono/btnFight");
+			Push(run, "MyGameRooms/AddItem", Room("R68"));
+			Until(run, () => InScene("PunBasics_Room_10001") && GameModeManager.Instance != null && GameModeManager.Instance.GameMode != null);
+			run.Do("wait 1");
+			GameModeManager.Instance.GameMode.GameOver();
+			Until(run, () => InScene("Scene_Ui") && Open("wndBattleResult2Mono/Root"));
+			Assert.Equal("Tester", run.Text(W + "wndBattleResult2Mono/Txt_Name"));
+			Assert.True(Sent(run, "MyBattleResult/AddWarlockRecord", "{\"FightSeason\":1,\"FightType\":9,"));
+			Until(run, () => run.Text(W + "wndBattleResult2Mono/GoldCount") == "150");
+			Assert.Equal("4", run.Text(W + "wndBattleResult2Mono/Txt_Lvl"));
+		}
+	}
+}
