@@ -35,17 +35,17 @@ public class JobsMatchTests
 	}
 
 	// Frames until the condition holds (replies come over loopback TCP, in real time).
-	static void Until(GameRun run, System.Func<bool> done)
+	static bool Until(GameRun run, System.Func<bool> done)
 	{
 		System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
 		while (!done() && clock.Elapsed.TotalSeconds < 20) run.Do("wait 0.1");
+		return done();
 	}
 
 	// The server got that request (it logs on its own thread).
 	static bool Sent(GameRun run, string key, string body)
 	{
-		Until(run, () => run.Requested(key, body));
-		return run.Requested(key, body);
+		return Until(run, () => run.Requested(key, body));
 	}
 
 	static bool InScene(string name)
@@ -105,15 +105,15 @@ public class JobsMatchTests
 			Assert.False(run.Requested("MyGameRooms/AddItem", ""));
 
 			Push(run, "MyTeam/UpdateItem", Team(1, Member(1, "Tester", 1, 1, 0, true), Member(7, "Mate", 1, 2, 0, true)));
-			run.Do("click " + W + "wndTeamMono/fightBtn", "wait 3");
+			run.Do("click " + W + "wndTeamMono/fightBtn");
 			Assert.True(Sent(run, "MyGameRooms/AddItem", "{\"BattleType\":1}"));
-			Assert.True(Open("wndWaitMono"));
-			Assert.InRange(int.Parse(run.Text(W + "wndWaitMono/Txt_Time")), 3, 4);
+			Assert.True(Until(run, () => Open("wndWaitMono")));
+			run.Do("wait 2.5");
+			Assert.Equal("3", run.Text(W + "wndWaitMono/Txt_Time"));
 			Assert.Contains(run.Text(W + "wndWaitMono/Txt_Value"), new[] { "Tip 2", "Tip 4" });
 
 			Push(run, "MyGameRooms/AddItem", Room("R46"));
-			Until(run, () => InScene("PunBasics_Room_7"));
-			Assert.True(InScene("PunBasics_Room_7"));
+			Assert.True(Until(run, () => InScene("PunBasics_Room_7")));
 			Assert.True(Sent(run, "MyGameRooms/UpdateItem", "{\"GameRoomName\":\"R46\"}"));
 			Assert.True(Sent(run, "MyGameRooms/GetList", "{}"));
 			Dictionary<int, int> teams = RoomDataExtensions.GetTeamID_Dic(PhotonNetwork.room);
@@ -146,17 +146,15 @@ public class JobsMatchTests
 			Assert.True(Sent(run, "MyRobotOp/DeleteItem", "{\"Id\":900}"));
 			run.Do("click " + Room + "Place32");
 			Assert.True(Sent(run, "MyTeam/UpdateItem", "{\"TeamId\":3,\"ItemId\":2}"));
-			Until(run, () => run.Text(Room + "Place32/playerName") == "Tester");
+			Assert.True(Until(run, () => run.Text(Room + "Place32/playerName") == "Tester"));
 			Assert.True(Open("wndRoomMono/Place11/emptyIcon") && Open("wndRoomMono/Place32/playerItem"));
 
 			run.Do("click " + Room + "fightBtn");
 			Assert.True(Sent(run, "MyGameRooms/AddItem", "{\"BattleType\":2}"));
-			Until(run, () => Open("wndWaitMono/btn_Cancel"));
+			Assert.True(Until(run, () => Open("wndWaitMono/btn_Cancel")));
 			run.Do("click " + W + "wndWaitMono/btn_Cancel");
 			Assert.True(Sent(run, "MyGameRooms/DeleteItem", "{}"));
-			Until(run, () => !Open("wndWaitMono"));
-			Assert.False(Open("wndRoomMono"));
-			Assert.True(Open("wndMainMono"));
+			Assert.True(Until(run, () => !Open("wndWaitMono") && !Open("wndRoomMono") && Open("wndMainMono")));
 		}
 	}
 
@@ -175,8 +173,7 @@ public class JobsMatchTests
 			run.Do("click " + W + "wndRobotMatchMono/btnFight");
 			Assert.True(Sent(run, "MyGameRooms/AddItem", "{\"BattleType\":9}"));
 			Push(run, "MyGameRooms/AddItem", Room("R48"));
-			Until(run, () => InScene("PunBasics_Room_10001"));
-			Assert.True(InScene("PunBasics_Room_10001"));
+			Assert.True(Until(run, () => InScene("PunBasics_Room_10001")));
 			Assert.Equal(1, new PlayerPrivateData(JsonUtility.ToObjectFromJS(RoomDataExtensions.GetJson(PhotonNetwork.room, 2))).TeamID);
 			Assert.NotNull(RoomDataExtensions.GetModeDeadCount(PhotonNetwork.room));
 		}
@@ -196,14 +193,14 @@ public class JobsMatchTests
 			Assert.Equal("打排位", run.Text(Invite + "reqRoomType"));
 			run.Do("click " + Invite + "acceptBtn");
 			Assert.True(Sent(run, "MyTeamInvite/UpdateItem", "{\"Result\":1,\"InviteUserId\":5,\"RoomId\":5,\"RoomType\":1}"));
-			Until(run, () => run.Text(W + "wndTeamMono/Slot1/friendName") == "Inviter");
+			Assert.True(Until(run, () => run.Text(W + "wndTeamMono/Slot1/friendName") == "Inviter"));
 			Assert.False(Open("wndInviteMono"));
 			Assert.True(Open("wndTeamMono/btnReady") && !Open("wndTeamMono/fightBtn"));
 			Push(run, "MyTeamInvite/AddItem", "{\"Id\":6,\"RoleName\":\"Other\",\"RoleIcon\":\"\",\"PlayerRanking\":0,\"InviteType\":1,\"RoomId\":6,\"RoomType\":1}");
 			Assert.False(Open("wndInviteMono"));
 
 			const string Friend = W + "wndTeamMono/friendGrid/friendPrefab(Clone)/";
-			Until(run, () => Open("wndTeamMono/friendGrid/friendPrefab(Clone)/inviteBtn"));
+			Assert.True(Until(run, () => Open("wndTeamMono/friendGrid/friendPrefab(Clone)/inviteBtn")));
 			Assert.Equal("在线", run.Text(Friend + "friendStatus"));
 			run.Do("click " + Friend + "inviteBtn");
 			Assert.True(Sent(run, "MyTeamInvite/AddItem", "{\"InviteUserId\":\"8\",\"InviteType\":1,\"RoomType\":1}"));
@@ -228,13 +225,15 @@ public class JobsMatchTests
 			Push(run, "MyTeam/UpdateItem", Team(1, Member(1, "Tester", 1, 1, 0, true)));
 			run.Do("click " + W + "wndTeamMono/fightBtn");
 			Push(run, "MyGameRooms/AddItem", Room("R52"));
-			Until(run, () => InScene("PunBasics_Room_7"));
+			Assert.True(Until(run, () => InScene("PunBasics_Room_7")));
 
 			lock (run.ServerLog) run.ServerLog.Clear();
+			PhotonNetwork.KeepRoomsOnReset = true;
 			run.Start();
+			PhotonNetwork.KeepRoomsOnReset = false;
 			ToMenu(run);
 			run.Do("click " + W + "wndMainMono/Btn_BattleSignle", "click " + W + "wndReConnectMono/btnReconnect");
-			Until(run, () => InScene("PunBasics_Room_7"));
+			Assert.True(Until(run, () => InScene("PunBasics_Room_7")));
 			Assert.Equal("R52", PhotonNetwork.room.Name);
 			Assert.False(run.Requested("MyTeam/AddItem", "") || run.Requested("MyGameRooms/AddItem", ""));
 		}
@@ -251,22 +250,20 @@ public class JobsMatchTests
 			Push(run, "MyTeam/UpdateItem", Team(1, Member(1, "Tester", 1, 1, 0, true)));
 			run.Do("click " + W + "wndTeamMono/fightBtn");
 			Push(run, "MyGameRooms/AddItem", Room("R66", BaseMgrSingleton<MgrLogin>.Instance.serverTime - 25));
-			Until(run, () => InScene("PunBasics_Room_7"));
-			Until(run, () => InScene("Scene_Ui"));
+			Assert.True(Until(run, () => InScene("PunBasics_Room_7")));
+			Assert.True(Until(run, () => InScene("Scene_Ui") && Open("wndBattleEndMono")));
 			Assert.True(Sent(run, "MyBattleRoom/DeleteItem", "{}"));
-			Until(run, () => Open("wndBattleEndMono"));
 			Assert.True(Sent(run, "MyBattleResult/UpdateItem", "\"CombatHero\":10001"));
-			Until(run, () => run.Text(W + "wndBattleEndMono/Txt_Rank") == "Rank 1");
+			Assert.True(Until(run, () => run.Text(W + "wndBattleEndMono/Txt_Rank") == "Rank 1"));
 			Assert.Equal("3", run.Text(W + "wndBattleEndMono/Txt_CurProtectPoint"));
 
 			run.Do("click " + W + "wndBattleEndMono/Btn_Close");
 			Assert.True(Open("wndBattleResultMono/selfItem"));
 			Assert.True(Sent(run, "MyBattleResult/AddItem", "{\"FightSeason\":1,\"FightType\":1,"));
-			Until(run, () => run.Text(W + "wndBattleResultMono/Txt_RewardCount") == "100");
+			Assert.True(Until(run, () => run.Text(W + "wndBattleResultMono/Txt_RewardCount") == "100"));
 			Assert.Equal("20", run.Text(W + "wndBattleResultMono/Txt_BaseExp"));
 			Assert.False(Open("wndBattleResultMono/objBuffReward"));
-			Until(run, () => run.Text(W + "wndCommonMono/Txt_Gold") == "1300");
-			Assert.Equal("1300", run.Text(W + "wndCommonMono/Txt_Gold"));
+			Assert.True(Until(run, () => run.Text(W + "wndCommonMono/Txt_Gold") == "1300"));
 		}
 	}
 
@@ -281,14 +278,15 @@ public class JobsMatchTests
 			Push(run, "MyTeam/UpdateItem", Team(9, Member(1, "Tester", 1, 1, 0, true)));
 			run.Do("click " + W + "wndRobotMatchMono/btnFight");
 			Push(run, "MyGameRooms/AddItem", Room("R68"));
-			Until(run, () => InScene("PunBasics_Room_10001") && GameModeManager.Instance != null && GameModeManager.Instance.GameMode != null);
+			Assert.True(Until(run, () => InScene("PunBasics_Room_10001") && GameModeManager.Instance != null && GameModeManager.Instance.GameMode != null));
 			run.Do("wait 1");
 			GameModeManager.Instance.GameMode.GameOver();
-			Until(run, () => InScene("Scene_Ui") && Open("wndBattleResult2Mono/Root"));
+			Assert.True(Until(run, () => InScene("Scene_Ui") && Open("wndBattleResult2Mono/Root")));
 			Assert.Equal("Tester", run.Text(W + "wndBattleResult2Mono/Txt_Name"));
 			Assert.True(Sent(run, "MyBattleResult/AddWarlockRecord", "{\"FightSeason\":1,\"FightType\":9,"));
-			Until(run, () => run.Text(W + "wndBattleResult2Mono/GoldCount") == "150");
+			Assert.True(Until(run, () => run.Text(W + "wndBattleResult2Mono/GoldCount") == "150"));
 			Assert.Equal("4", run.Text(W + "wndBattleResult2Mono/Txt_Lvl"));
+			Assert.Equal("1", run.Text(W + "wndBattleResult2Mono/RankCount"));
 		}
 	}
 }

@@ -11,7 +11,7 @@ public class JobsShopMailTests : System.IDisposable
 	// Tourist login with shopmail.json, the notice closed; on Android the WeChat bridge stand-in answers.
 	static GameRun Login(bool android = false)
 	{
-		if (android) HeadlessPlayer.Platform = RuntimePlatform.Android;
+		HeadlessPlayer.Platform = android ? RuntimePlatform.Android : RuntimePlatform.LinuxPlayer;
 		TopBarOnMain();
 		GameRun run = new GameRun("shopmail.json");
 		HeadlessPlayer.LogWriter = s => run.Output.WriteLine(s);
@@ -150,7 +150,7 @@ public class JobsShopMailTests : System.IDisposable
 			Assert.Equal("Please write your reports", run.Text(Ui + "wndHintMono/Txt_HintContent"));
 			Assert.Equal(0, Sent(run, "MyReports/AddItem"));
 			run.Do("click " + R + "Tog2", "type " + R + "Ipt_Other lag in battle", "click " + R + "Btn_Report", "wait 0.3");
-			Assert.True(run.Requested("MyReports/AddItem", "{\"Tog1\":false,\"Tog2\":true,\"Tog3\":false,\"Tog4\":false,\"Tog5\":false,\"Tog6\":false,\"Suggest\":\"lag in battle\"}"), string.Join("\n", run.ServerLog));
+			Assert.True(run.Requested("MyReports/AddItem", "{\"Tog1\":false,\"Tog2\":true,\"Tog3\":false,\"Tog4\":false,\"Tog5\":false,\"Tog6\":false,\"Suggest\":\"lag in battle\"}"));
 			Assert.Equal("We had receive your reports", run.Text(Ui + "wndHintMono/Txt_HintContent"));
 			Assert.False(WndSetting.Instance.isOpen);
 		}

@@ -277,12 +277,15 @@ public static class PhotonNetwork
 		return methodCache[key] = found;
 	}
 
-	// The app ended (the engine's reset destroys the handler): the client drops out of its room, whose TTLs run on
-	// in this process's "cloud", timed against the next start's clock.
+	// The app ended (the engine's reset destroys the handler): the client drops out of its room and, as for a new
+	// process, the rooms go too; a test of a rejoin after a restart keeps them (a cloud's rooms run on their TTLs).
+	public static bool KeepRoomsOnReset;
+
 	internal static void ClientEnded()
 	{
 		if (room != null) { room.Players.Remove(player); room.EmptySince = Time.time; room = null; }
-		foreach (Room r in rooms.Values) r.EmptySince -= Time.time;
+		if (KeepRoomsOnReset) foreach (Room r in rooms.Values) r.EmptySince -= Time.time;
+		else rooms.Clear();
 		pending.Clear();
 		instantiated.Clear();
 		connected = insideLobby = busy = false;
