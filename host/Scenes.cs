@@ -174,7 +174,8 @@ public static class Scenes
 		ground.AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
 		ground.transform.position = new Vector3(0, -0.5f, 0);
 		GameObject manager = new GameObject("MyGameManager");
-		manager.AddComponent<MyGameManager>();
+		// The death screen counts down as long as a robot takes to come back.
+		manager.AddComponent<MyGameManager>().deathPanel._rebornTime = 3;
 		manager.AddComponent<RoomDataManager>();
 		GameModeManager mode = Root<GameModeManager>("GameModeManager");
 		HpUIRoot hp = Root<HpUIRoot>("HpUIRoot");

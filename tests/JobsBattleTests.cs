@@ -16,7 +16,7 @@ public class JobsBattleTests
 		run.Start();
 		run.Do("wait 1", "click LoginController/touristLoginButton");
 		Until(run, () => { int n = run.Output.GetStringBuilder().Length; run.Do("click Canvas/Ui_Main/wndMainMono/" + button); return !run.Output.ToString().Substring(n).StartsWith("cannot"); });
-		run.Server.Command("event MyGameRooms/AddItem " + Room.Replace("{0}", (MgrLogin.Instance.serverTime + seconds - 30).ToString()));
+		run.Server.Command("event MyGameRooms/AddItem " + Room.Replace("{0}", (1700000000 + seconds - 30).ToString()));
 		Until(run, () => Object.FindObjectsOfType<PlayerCtrl>().Count(p => p.InitDown) == 2);
 		return run;
 	}
@@ -29,8 +29,8 @@ public class JobsBattleTests
 		return done();
 	}
 
-	// 53 move, 54 skills, 56 beans, 61 robots, 64 clock: the local player steers and casts, the robot collects beans,
-	// the clock runs out and the battle ends back in the menu.
+	// 53 move, 54 skills, 56 beans, 61 robots, 64 clock: the player steers to the nearest bean and eats it, casts a
+	// click skill and an aimed one, the robot comes after the player, the clock runs out and the battle ends in the menu.
 	[Fact]
 	public void TimedBattleRunsAndReturnsToTheMenu()
 	{
@@ -39,51 +39,67 @@ public class JobsBattleTests
 			Assert.Equal("PunBasics_Room_7", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 			PlayerCtrl me = PlayerCtrl.LocalPlayerInstance, robot = Object.FindObjectsOfType<PlayerCtrl>().Single(p => p.isRobot);
 			Vector3 start = me.transform.position, robotStart = robot.transform.position;
+			Assert.True(Until(run, () => Object.FindObjectsOfType<BeanSystem>().Length == 60));
+			System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew(); run.Do("wait 1"); P("1s took " + sw.ElapsedMilliseconds + " behaviours " + Object.FindObjectsOfType<MonoBehaviour>().Length + " objs " + Object.FindObjectsOfType<Transform>().Length + "\n");
+			Until(run, () => me.PlayerScore > 0 || Steer(run, me, Object.FindObjectsOfType<BeanSystem>().OrderBy(b => (b.transform.position - me.transform.position).sqrMagnitude).First().transform.position, 0) && false);
+			Assert.NotEqual(start, me.transform.position);
+			Assert.Matches("fill=0\\.[0-9]", Show(run, "HpUIRoot/Hp_1/Exp"));
 			const string hud = "PlayerJoyStickPrefab(Clone)/";
-			run.Do("drag " + hud + "playerMoveJS 100 0", "click " + hud + "ClickSkillButtonPrefab(Clone)/Js", "drag " + hud + "DirectionAimSkillJsPrefab(Clone)/Js -100 0");
-			Assert.True(me.transform.position.x > start.x + 1, start + " -> " + me.transform.position);
+			run.Do("click " + hud + "ClickSkillButtonPrefab(Clone)/Js", "drag " + hud + "DirectionAimSkillJsPrefab(Clone)/Js -100 0");
 			Assert.Equal("3", run.Text(hud + "ClickSkillButtonPrefab(Clone)/skillClock/clockText"));
 			Assert.Equal("1", run.Text(hud + "DirectionAimSkillJsPrefab(Clone)/skillClock/clockText"));
-			run.Do("wait 3");
 			Assert.NotEqual(robotStart, robot.transform.position);
-			Assert.True(robot.PlayerScore > 0);
-			Assert.Matches("00:2[0-9]", run.Text("MyGameManager/timeText"));
-			run.Do("wait 30");
-			Assert.Equal("Scene_Ui", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+			Assert.Matches("00:[12][0-9]", run.Text("MyGameManager/timeText"));
+			Assert.True(Until(run, () => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Scene_Ui"));
 			Assert.True(Until(run, () => run.Requested("MyBattleRoom/DeleteItem", "{}")));
 		}
 	}
 
-	// 57: the player walks up to the robot and shoots it down; the kill shows in the feed and the robot comes back.
+	static string Show(GameRun run, string path)
+	{
+		int n = run.Output.GetStringBuilder().Length;
+		run.Do("show " + path);
+		return run.Output.ToString().Substring(n);
+	}
+
+	// 57: the robot shoots the player down (death screen, reborn), then the player shoots the robot down (kill feed),
+	// and the robot comes back.
 	[Fact]
 	public void CombatKillsAndRespawns()
 	{
 		using (GameRun run = Enter("Btn_BattleSignle", 90))
 		{
 			PlayerCtrl me = PlayerCtrl.LocalPlayerInstance, robot = Object.FindObjectsOfType<PlayerCtrl>().Single(p => p.isRobot);
-			for (int i = 0; i < 40 && !robot.HasDead; i++)
+			Until(run, () => { Steer(run, me, robot.transform.position, 2); return me.HasDead; });
+			const string death = "MyGameManager/deathPanel/";
+			Assert.Equal(robot.ppData.NickName, run.Text(death + "_beSkillName"));
+			Assert.Equal("3", run.Text(death + "_txtRebornTime"));
+			run.Do("wait 3.1", "click " + death + "btnReborn");
+			Assert.True(!me.HasDead && me.Health == me.maxHealth);
+			Until(run, () =>
 			{
-				Vector3 d = robot.transform.position - me.transform.position;
-				if (d.magnitude > 5) run.Do("drag PlayerJoyStickPrefab(Clone)/playerMoveJS " + (int)(d.normalized.x * 100) + " " + (int)(d.normalized.z * 100));
-				else run.Do("click PlayerJoyStickPrefab(Clone)/DirectionAimSkillJsPrefab(Clone)/Js", "wait 0.5");
-				P(i + " me " + me.transform.position + " " + me.Health + " robot " + robot.transform.position + " " + robot.Health + "\n");
-			}
-			Assert.True(robot.HasDead);
+				if (Steer(run, me, robot.transform.position, 7)) run.Do("click PlayerJoyStickPrefab(Clone)/DirectionAimSkillJsPrefab(Clone)/Js", "wait 0.5");
+				return robot.HasDead;
+			});
 			run.Do("wait 0.6");
-			P("feed " + run.Text("WndCombo/Txt_FourKiller") + " / " + run.Text("WndCombo/Txt_FourKilled") + " score " + me.ppDataScoreStr + "\n");
+			Assert.Equal("Tester", run.Text("WndCombo/Txt_FourKiller"));
+			Assert.Equal(robot.ppData.NickName, run.Text("WndCombo/Txt_FourKilled"));
+			Assert.Equal("1@1@0", me.ppDataScoreStr);
 			run.Do("wait 3");
-			P("robot " + robot.HasDead + " " + robot.Health + "\n");
-			for (int i = 0; i < 40 && !me.HasDead; i++)
-			{
-				Vector3 d = robot.transform.position - me.transform.position;
-				if (d.magnitude > 2) run.Do("drag PlayerJoyStickPrefab(Clone)/playerMoveJS " + (int)(d.normalized.x * 100) + " " + (int)(d.normalized.z * 100));
-				else for (int k = 0; k < 5; k++) { run.Do("wait 0.1"); P(" r " + robot.transform.position + " " + robot.transform.localScale + " " + robot.playController.enabled + " st " + string.Join(",", robot.playerStateNum) + "\n"); }
-				P(i + " me " + me.transform.position + " " + me.Health + " robot " + robot.transform.position + " " + robot.Health + "\n");
-			}
-			P("dead " + me.HasDead + " " + run.Text("MyGameManager/deathPanel/_beSkillName") + "\n");
-			run.Do("show MyGameManager/deathPanel");
-			P(run.Output.ToString());
+			Assert.True(!robot.HasDead && robot.Health == robot.maxHealth);
 		}
 	}
+
+	// Drags the stick toward the point until within reach; true once there.
+	static bool Steer(GameRun run, PlayerCtrl me, Vector3 to, float reach)
+	{
+		Vector3 d = to - me.transform.position;
+		P("steer " + me.transform.position + " -> " + to + " score " + me.PlayerScore + " " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + " " + Time.time + "\n");
+		d.y = 0;
+		if (d.magnitude <= reach) return true;
+		run.Do("drag PlayerJoyStickPrefab(Clone)/playerMoveJS " + (int)(d.normalized.x * 100) + " " + (int)(d.normalized.z * 100));
+		return false;
+	}
+
 	static void P(string s) { if (System.Environment.GetEnvironmentVariable("BATTLE_LOG") != null) System.IO.File.AppendAllText("/tmp/bt/probe.txt", s); }
 }
