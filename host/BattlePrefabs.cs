@@ -49,7 +49,14 @@ public static class BattlePrefabs
 		PlayerButtonEventReg reg = js.AddComponent<PlayerButtonEventReg>();
 		reg.allSkillPos_T = new Transform[5];
 		for (int i = 0; i < 5; i++) reg.allSkillPos_T[i] = Child<Transform>("skillPos_" + i, js.transform);
-		for (int i = 0; i < 3; i++) reg._randomPassiveSkillList.Add(Child<SkillPassiveCompoent>("randomPassive_" + i, reg._randomPassiveObj.transform));
+		for (int i = 0; i < 3; i++)
+		{
+			// An offer is its own button (the click handler reads the offer off the clicked object).
+			SkillPassiveCompoent offer = Child<SkillPassiveCompoent>("randomPassive_" + i, reg._randomPassiveObj.transform);
+			Object.DestroyImmediate(offer.skillButton);
+			offer.skillButton = offer.gameObject;
+			reg._randomPassiveSkillList.Add(offer);
+		}
 		for (int i = 0; i < 6; i++)
 		{
 			reg._myPassiveSkillList.Add(Child<SkillPassiveCompoent>("myPassive_" + i, reg.UI_randomPassiveObj.transform));
@@ -62,6 +69,12 @@ public static class BattlePrefabs
 			reg.all_ChatBtnList.Add(t.gameObject);
 		}
 		for (int i = 0; i < 2; i++) reg.chatShowPosList.Add(Child<Transform>("chatPos_" + i, reg.Panel_ChatShow.transform));
+		// The emote and phrase lists sit in their panels; panels, cooldowns and item templates start hidden.
+		reg.Panel_Face_Sub.transform.SetParent(reg.Panel_Face.transform, false);
+		reg.Panel_Chat_Sub.transform.SetParent(reg.Panel_Chat.transform, false);
+		foreach (GameObject hidden in new[] { reg.Panel_Face, reg.Panel_Chat, reg.FaceCD_Root, reg.ChatCD_Root, reg.Obj_FaceSubBtn, reg.Obj_ChatShowItem })
+			hidden.SetActive(false);
+		reg.Obj_ChatShowItem.AddComponent<ChatInGameItemMono>().showTime = 3;
 		// The skill button kinds, laid out hidden (the code shows each clone).
 		foreach (GameObject button in new[] { reg.ClickSkillButtonPrefab, reg.DirectionAimSkillJsPrefab, reg.CircleAimSkillJsPrefab, reg.WalkingAimSkillJsPrefab })
 		{

@@ -169,19 +169,29 @@ public static class Scenes
 		Camera camera = Root<Camera>("Main Camera");
 		camera.gameObject.tag = "MainCamera";
 		camera.gameObject.AddComponent<FollowTarget>();
-		// The floor the players stand on (top at y 0).
+		// The floor the players stand on (top at y 0); in the lava map the lava's bed (top at -5), under the areas.
 		GameObject ground = new GameObject("Ground");
 		ground.AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
-		ground.transform.position = new Vector3(0, -0.5f, 0);
+		ground.transform.position = new Vector3(0, index == 4 ? -5.5f : -0.5f, 0);
 		GameObject manager = new GameObject("MyGameManager");
 		// The death screen counts down as long as a robot takes to come back.
-		manager.AddComponent<MyGameManager>().deathPanel._rebornTime = 3;
+		MyGameManager game = manager.AddComponent<MyGameManager>();
+		game.deathPanel._rebornTime = 3;
+		// The rank medals shown at the end (1st to 9th).
+		for (int r = 1; r <= 9; r++)
+		{
+			game.Rank_ObjList.Add(Child("Rank_" + r, manager.transform));
+			game.Rank_ObjList[r - 1].SetActive(false);
+		}
 		manager.AddComponent<RoomDataManager>();
 		GameModeManager mode = Root<GameModeManager>("GameModeManager");
 		HpUIRoot hp = Root<HpUIRoot>("HpUIRoot");
 		hp.hpItemPrefab.gameObject.AddComponent<RectTransform>();
 		Root<BuildingPool>("BuildingPool");
-		Root<TeamVoice>("TeamVoice");
+		// The voice buttons call the voice bar's handlers (wired in the scene).
+		TeamVoice voice = Root<TeamVoice>("TeamVoice");
+		voice.micGO.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(voice.MicBtn_Click);
+		voice.speakerGO.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(voice.SpeakerBtn_Click);
 		WndComboMono combo = Root<WndComboMono>("WndCombo");
 		for (int i = 0; i < 5; i++) combo.killCountList.Add(Child("killCount_" + (i + 2), combo.transform));
 		combo.Obj_FourPanel.SetActive(false);
@@ -190,11 +200,13 @@ public static class Scenes
 		if (index == 4)
 		{
 			WarLockScene warlock = mode.gameObject.AddComponent<WarLockScene>();
+			game.mapRadius = 8; // players start on the areas
 			Object.DestroyImmediate(warlock.Lava.gameObject);
 			warlock.Lava = Trigger<LavaSystem>("LavaSystem", new Vector3(0, -3, 0), new Vector3(60, 4, 60));
 			for (int id = 1; id <= 11; id++)
 			{
-				GameObject area = Trigger<LavaCubeSystem>("LavaCube_" + id, new Vector3((id - 1) % 4 * 8 - 12, 0, (id - 1) / 4 * 8 - 8), new Vector3(8, 1, 8)).gameObject;
+				GameObject area = Trigger<LavaCubeSystem>("LavaCube_" + id, new Vector3((id - 1) % 4 * 8 - 12, -0.5f, (id - 1) / 4 * 8 - 8), new Vector3(8, 1, 8)).gameObject;
+				area.GetComponent<BoxCollider>().isTrigger = false; // the areas are the floor; dropped, they leave lava below
 				GameObject vec = Child("Vec", area.transform), fx = Child("Fx", area.transform);
 				fx.SetActive(false);
 				warlock.DropAreaList.Add(new WarLockScene.DropArea { AreaId = id, AreaObj = area, Vec = vec.transform, Fx = fx, bubbles = new[] { Child("Bubble", area.transform).transform } });

@@ -44,6 +44,7 @@ namespace AI
 
             _skills = items.ToArray();
             _ctrl.InitSkillEvent(Skills);
+            _ctrl.InitBaseEventWithID(_ctrl.ppData.SkillIDList[3]);
         }
 
         public override void Clear()

@@ -95,7 +95,7 @@ public sealed class GameServerStandIn
 				TcpClient c;
 				try { c = await l.AcceptTcpClientAsync(); }
 				catch (Exception) { return; }
-				_ = Task.Run(() => Serve(c));
+				new Thread(() => Serve(c)) { IsBackground = true }.Start(); // blocking reads: own thread, not the pool's
 			}
 		});
 		return ((IPEndPoint)l.LocalEndpoint).Port;
