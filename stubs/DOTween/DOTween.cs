@@ -35,7 +35,7 @@ namespace DG.Tweening
 {
 	public delegate void TweenCallback();
 
-	public enum Ease { Unset, Linear, OutQuad, OutCubic, OutBack }
+	public enum Ease { Linear, OutQuad, OutCubic, OutBack }
 
 	public abstract class Tween : ABSSequentiable
 	{

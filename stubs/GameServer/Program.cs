@@ -10,7 +10,6 @@ using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Threading;
-using System.Threading.Tasks;
 using PhotonWire;
 
 public static class Program
@@ -88,16 +87,17 @@ public sealed class GameServerStandIn
 		var l = new TcpListener(IPAddress.Loopback, port);
 		l.Start();
 		lock (listeners) listeners.Add(l);
-		Task.Run(async () =>
+		// Own threads, not the pool's: the blocking accepts and reads must not wait for a busy pool (slow machines).
+		new Thread(() =>
 		{
 			while (true)
 			{
 				TcpClient c;
-				try { c = await l.AcceptTcpClientAsync(); }
+				try { c = l.AcceptTcpClient(); }
 				catch (Exception) { return; }
-				new Thread(() => Serve(c)) { IsBackground = true }.Start(); // blocking reads: own thread, not the pool's
+				new Thread(() => Serve(c)) { IsBackground = true }.Start();
 			}
-		});
+		}) { IsBackground = true }.Start();
 		return ((IPEndPoint)l.LocalEndpoint).Port;
 	}
 
@@ -164,6 +164,7 @@ public sealed class GameServerStandIn
 			string type = (string)item["type"] ?? "response";
 			var m = Message(type, (string)item["op"] ?? k[0], (string)item["sub"] ?? k[1], item["json"], item["code"] == null ? (short)1 : (short)item["code"]);
 			if (m == null) continue;
+			if (type != "event" && req.Msg != null) m.Msg = "T" + req.Msg;
 			Send(w, m);
 			Log("  [" + type + "] " + Name(Ops, m.Op) + "/" + Name(Subs, m.Params.Keys.First()) + " code " + m.Code + " " + Body(item["json"]));
 		}

@@ -9,16 +9,15 @@ namespace ExitGames.Client.Photon
 	using System.Threading;
 	using PhotonWire;
 
-	public enum DebugLevel : byte { OFF = 0, ERROR = 1, WARNING = 2, INFO = 3, ALL = 5 }
+	public enum DebugLevel : byte { ERROR = 1 }
 
-	public enum ConnectionProtocol : byte { Udp = 0, Tcp = 1, WebSocket = 4, WebSocketSecure = 5 }
+	public enum ConnectionProtocol : byte { Tcp = 1 }
 
-	public enum PeerStateValue : byte { Disconnected = 0, Connecting = 1, Connected = 3, Disconnecting = 4, InitializingApplication = 10 }
+	public enum PeerStateValue : byte { Disconnected = 0, Connecting = 1, Connected = 3, Disconnecting = 4 }
 
 	public enum StatusCode
 	{
-		ExceptionOnConnect = 1023, Connect = 1024, Disconnect = 1025, Exception = 1026, SendError = 1030,
-		ExceptionOnReceive = 1039, TimeoutDisconnect = 1040, DisconnectByServer = 1041, DisconnectByServerLogic = 1043
+		ExceptionOnConnect = 1023, Connect = 1024, Disconnect = 1025, TimeoutDisconnect = 1040
 	}
 
 	public interface IPhotonPeerListener
@@ -31,6 +30,8 @@ namespace ExitGames.Client.Photon
 
 	public class PhotonPeer
 	{
+		public static readonly List<double> Lat = Init();
+		static List<double> Init() { var l = new List<double>(); AppDomain.CurrentDomain.ProcessExit += (a, b) => { lock (l) { l.Sort(); System.IO.File.WriteAllText("/tmp/stable/lat-" + Environment.ProcessId + ".txt", "roundtrip n=" + l.Count + " p50=" + l[l.Count / 2] + " p99=" + l[l.Count * 99 / 100] + " max=" + l[l.Count - 1] + " top=" + string.Join(",", l.GetRange(Math.Max(0, l.Count - 10), Math.Min(10, l.Count)))); } }; return l; }
 		readonly IPhotonPeerListener listener;
 		readonly Queue<Action> incoming = new Queue<Action>();
 		TcpClient client;
@@ -84,6 +85,7 @@ namespace ExitGames.Client.Photon
 				{
 					if (line.Length == 0) continue;
 					WireMessage m = WireMessage.Parse(line);
+					if (m.Msg != null && m.Msg.StartsWith("T")) { lock (Lat) Lat.Add((System.Diagnostics.Stopwatch.GetTimestamp() - long.Parse(m.Msg.Substring(1))) * 1000.0 / System.Diagnostics.Stopwatch.Frequency); m.Msg = null; }
 					if (m.Kind == "event")
 					{
 						var ev = new EventData { Code = m.Op, Parameters = m.Params };
@@ -91,7 +93,7 @@ namespace ExitGames.Client.Photon
 					}
 					else
 					{
-						var r = new OperationResponse { OperationCode = m.Op, ReturnCode = m.Code, DebugMessage = m.Msg, Parameters = m.Params };
+						var r = new OperationResponse { OperationCode = m.Op, ReturnCode = m.Code, Parameters = m.Params };
 						Post(c, () => listener.OnOperationResponse(r));
 					}
 				}
@@ -153,7 +155,7 @@ namespace ExitGames.Client.Photon
 		{
 			StreamWriter w = writer;
 			if (PeerState != PeerStateValue.Connected || w == null) return false;
-			var m = new WireMessage { Kind = "request", Op = customOpCode, Params = customOpParameters ?? new Dictionary<byte, object>() };
+			var m = new WireMessage { Msg = System.Diagnostics.Stopwatch.GetTimestamp().ToString(), Kind = "request", Op = customOpCode, Params = customOpParameters ?? new Dictionary<byte, object>() };
 			try
 			{
 				lock (w) { w.WriteLine(m.ToLine()); }

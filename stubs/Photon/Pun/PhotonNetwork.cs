@@ -25,15 +25,9 @@ public static class PhotonNetwork
 
 	public static bool connected { get; private set; }
 	public static bool connectedAndReady { get { return connected && !busy; } }
-	public static bool insideLobby { get; private set; }
-	public static bool inRoom { get { return room != null; } }
 	public static Room room { get; private set; }
-	public static PhotonPlayer masterClient { get { return room == null ? null : room.Master; } }
 	public static bool isMasterClient { get { return room != null && room.Master == player; } }
-	public static PhotonPlayer[] playerList { get { return room == null ? new PhotonPlayer[0] : room.Players.ToArray(); } }
-	public static PhotonPlayer[] otherPlayers { get { return room == null ? new PhotonPlayer[0] : room.Players.Where(p => !p.IsLocal).ToArray(); } }
 	public static string playerName { get { return player.NickName; } set { player.NickName = value; } }
-	public static double time { get { return Time.time; } }
 	public static int GetPing() { return connected ? 1 : 0; }
 
 	// Operations answer on a later frame, as the server's responses would.
@@ -62,20 +56,7 @@ public static class PhotonNetwork
 	{
 		busy = false;
 		if (!autoJoinLobby) { SendMonoMessage("OnConnectedToMaster"); return; }
-		insideLobby = true;
 		SendMonoMessage("OnJoinedLobby");
-	}
-
-	public static void Disconnect()
-	{
-		if (!connected) return;
-		busy = true;
-		Later(() =>
-		{
-			if (room != null) LeftRoom();
-			connected = insideLobby = busy = false;
-			SendMonoMessage("OnDisconnectedFromPhoton");
-		});
 	}
 
 	static Room FindRoom(string name)
@@ -146,7 +127,6 @@ public static class PhotonNetwork
 	static void Enter(Room r, bool created)
 	{
 		busy = false;
-		insideLobby = false;
 		player.IsInactive = false;
 		r.Players.Add(player);
 		if (r.Master == null || !r.Players.Contains(r.Master)) r.Master = player;
@@ -184,24 +164,23 @@ public static class PhotonNetwork
 	}
 
 	public static void LoadLevel(string levelName) { UnityEngine.SceneManagement.SceneManager.LoadScene(levelName); }
-	public static void LoadLevel(int levelNumber) { UnityEngine.SceneManagement.SceneManager.LoadScene(levelNumber); }
 
 	public static int AllocateViewID() { return player.ID * MAX_VIEW_IDS + (++lastViewSubId % MAX_VIEW_IDS); }
 	static int AllocateSceneViewID() { return ++lastSceneViewSubId % MAX_VIEW_IDS; }
 
 	public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, byte group, object[] data = null)
 	{
-		return DoInstantiate(prefabName, position, rotation, data, AllocateViewID);
+		return DoInstantiate(prefabName, position, rotation, AllocateViewID);
 	}
 
 	public static GameObject InstantiateSceneObject(string prefabName, Vector3 position, Quaternion rotation, byte group, object[] data)
 	{
 		if (!isMasterClient) { Debug.LogError("Failed to InstantiateSceneObject prefab: " + prefabName + ". Client is not the MasterClient in this room."); return null; }
-		return DoInstantiate(prefabName, position, rotation, data, AllocateSceneViewID);
+		return DoInstantiate(prefabName, position, rotation, AllocateSceneViewID);
 	}
 
 	// As PUN: the prefab's views get their ids before the copy is made, so Awake already sees them.
-	static GameObject DoInstantiate(string prefabName, Vector3 position, Quaternion rotation, object[] data, Func<int> newId)
+	static GameObject DoInstantiate(string prefabName, Vector3 position, Quaternion rotation, Func<int> newId)
 	{
 		if (room == null) { Debug.LogError("Failed to Instantiate prefab: " + prefabName + ". Client should be in a room. Current connectionStateDetailed: " + (connected ? "ConnectedToMaster" : "Disconnected")); return null; }
 		GameObject go;
@@ -209,28 +188,28 @@ public static class PhotonNetwork
 		{
 			go = PrefabPool.Instantiate(prefabName, position, rotation);
 			if (go == null) return null;
-			SetViews(go, newId, data);
+			SetViews(go, newId);
 			go.SetActive(true);
 		}
 		else
 		{
 			GameObject prefab = Resources.Load<GameObject>(prefabName);
 			if (prefab == null) { Debug.LogError("Failed to Instantiate prefab: " + prefabName + ". Verify the Prefab is in a Resources folder (and not in a subfolder)"); return null; }
-			PhotonView[] views = SetViews(prefab, newId, data);
+			PhotonView[] views = SetViews(prefab, newId);
 			go = UnityEngine.Object.Instantiate(prefab, position, rotation);
 			PhotonView[] copies = go.GetComponentsInChildren<PhotonView>(true);
-			for (int i = 0; i < views.Length && i < copies.Length; i++) { copies[i].viewID = views[i].viewID; copies[i].instantiationData = data; views[i].viewID = 0; views[i].instantiationData = null; }
+			for (int i = 0; i < views.Length && i < copies.Length; i++) { copies[i].viewID = views[i].viewID; views[i].viewID = 0; }
 		}
 		instantiated.Add(go);
-		SendMonoMessage(go, "OnPhotonInstantiate", new PhotonMessageInfo(player, time, go.GetComponent<PhotonView>()));
+		SendMonoMessage(go, "OnPhotonInstantiate", new PhotonMessageInfo());
 		return go;
 	}
 
-	static PhotonView[] SetViews(GameObject go, Func<int> newId, object[] data)
+	static PhotonView[] SetViews(GameObject go, Func<int> newId)
 	{
 		PhotonView[] views = go.GetComponentsInChildren<PhotonView>(true);
 		if (views.Length == 0) views = new[] { go.AddComponent<PhotonView>() };
-		foreach (PhotonView v in views) { v.viewID = newId(); v.instantiationData = data; }
+		foreach (PhotonView v in views) v.viewID = newId();
 		return views;
 	}
 
@@ -288,7 +267,7 @@ public static class PhotonNetwork
 		else rooms.Clear();
 		pending.Clear();
 		instantiated.Clear();
-		connected = insideLobby = busy = false;
+		connected = busy = false;
 	}
 
 	// The per-frame part of PhotonHandler: delivers answers and runs OnPhotonSerializeView (writing) for own views.
@@ -304,7 +283,7 @@ public static class PhotonNetwork
 			foreach (Component c in observed)
 			{
 				IPunObservable o = c as IPunObservable;
-				if (o != null && c != null) o.OnPhotonSerializeView(new PhotonStream(true, null), new PhotonMessageInfo(player, time, v));
+				if (o != null && c != null) o.OnPhotonSerializeView(new PhotonStream(true, null), new PhotonMessageInfo());
 			}
 		}
 	}

@@ -8,7 +8,6 @@ public class PhotonView : Photon.MonoBehaviour
 {
 	[SerializeField] int id;
 	public int ownerId;
-	public object[] instantiationData;
 	public List<Component> ObservedComponents;
 
 	// As in PUN, the owner is encoded in the view id (ownerId * 1000 + n); 0 marks a scene view.
@@ -22,7 +21,6 @@ public class PhotonView : Photon.MonoBehaviour
 	public bool isMine { get { return ownerId == PhotonNetwork.player.ID || (isSceneView && PhotonNetwork.isMasterClient); } }
 
 	public static PhotonView Get(Component component) { return component.GetComponent<PhotonView>(); }
-	public static PhotonView Get(GameObject gameObj) { return gameObj.GetComponent<PhotonView>(); }
 
 	public void RPC(string methodName, PhotonTargets target, params object[] parameters)
 	{
@@ -73,7 +71,7 @@ public class PhotonView : Photon.MonoBehaviour
 		if (!withInfo) return args;
 		object[] call = new object[ps.Length];
 		args.CopyTo(call, 0);
-		call[args.Length] = new PhotonMessageInfo(PhotonNetwork.player, PhotonNetwork.time, this);
+		call[args.Length] = new PhotonMessageInfo();
 		return call;
 	}
 }

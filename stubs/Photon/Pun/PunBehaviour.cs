@@ -1,5 +1,4 @@
 // Stand-in for PUN classic's Photon.MonoBehaviour and Photon.PunBehaviour (callback base classes).
-using ExitGames.Client.Photon;
 
 namespace Photon
 {
@@ -14,11 +13,8 @@ namespace Photon
 
 	public class PunBehaviour : MonoBehaviour
 	{
-		public virtual void OnConnectedToPhoton() { }
 		public virtual void OnConnectedToMaster() { }
 		public virtual void OnDisconnectedFromPhoton() { }
-		public virtual void OnFailedToConnectToPhoton(DisconnectCause cause) { }
-		public virtual void OnConnectionFail(DisconnectCause cause) { }
 		public virtual void OnJoinedLobby() { }
 		public virtual void OnLeftLobby() { }
 		public virtual void OnCreatedRoom() { }
@@ -31,8 +27,5 @@ namespace Photon
 		public virtual void OnPhotonPlayerDisconnected(PhotonPlayer otherPlayer) { }
 		public virtual void OnPhotonPlayerActivityChanged(PhotonPlayer otherPlayer) { }
 		public virtual void OnMasterClientSwitched(PhotonPlayer newMasterClient) { }
-		public virtual void OnPhotonCustomRoomPropertiesChanged(Hashtable propertiesThatChanged) { }
-		public virtual void OnPhotonPlayerPropertiesChanged(object[] playerAndUpdatedProps) { }
-		public virtual void OnPhotonInstantiate(PhotonMessageInfo info) { }
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for PUN classic's small types: PunRPC, PhotonTargets, DisconnectCause, CloudRegionCode, PhotonMessageInfo, PhotonStream, NetworkingPeer, SceneManagerHelper.
+// Stand-in for PUN classic's small types: PunRPC, PhotonTargets, CloudRegionCode, PhotonMessageInfo, PhotonStream, NetworkingPeer, SceneManagerHelper.
 using System;
 using System.Collections.Generic;
 
@@ -7,19 +7,11 @@ namespace Photon.Chat { }
 [AttributeUsage(AttributeTargets.Method)]
 public class PunRPC : Attribute { }
 
-public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered, AllViaServer, AllBufferedViaServer }
+public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered }
 
-public enum DisconnectCause { ExceptionOnConnect = 1023, Exception = 1026, TimeoutDisconnect = 1040, DisconnectByServerTimeout = 1041, DisconnectByServerLogic = 1043 }
+public enum CloudRegionCode { eu = 0 }
 
-public enum CloudRegionCode { eu = 0, us = 1, asia = 2, jp = 3, none = 4 }
-
-public struct PhotonMessageInfo
-{
-	public readonly PhotonPlayer sender;
-	public readonly double timestamp;
-	public readonly PhotonView photonView;
-	public PhotonMessageInfo(PhotonPlayer player, double time, PhotonView view) { sender = player; timestamp = time; photonView = view; }
-}
+public struct PhotonMessageInfo { }
 
 public class PhotonStream
 {
@@ -28,7 +20,6 @@ public class PhotonStream
 	int readPos;
 	public PhotonStream(bool write, object[] incomingData) { this.write = write; data = incomingData == null ? new List<object>() : new List<object>(incomingData); }
 	public bool isWriting { get { return write; } }
-	public bool isReading { get { return !write; } }
 	public void SendNext(object obj) { if (!write) throw new InvalidOperationException("Error: you cannot write/send to a stream that is in read mode"); data.Add(obj); }
 	public object ReceiveNext() { if (write) throw new InvalidOperationException("Error: you cannot read this stream that you are writing!"); return data[readPos++]; }
 }

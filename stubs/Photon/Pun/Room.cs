@@ -64,14 +64,10 @@ public class RoomOptions
 	public string[] CustomRoomPropertiesForLobby = new string[0];
 	public bool IsVisible { get; set; } = true;
 	public bool IsOpen { get; set; } = true;
-	public bool PublishUserId { get; set; }
 	public bool CheckUserOnJoin { get; set; }
 }
 
 public class TypedLobby
 {
-	public string Name;
-	public LobbyType Type;
 	public static readonly TypedLobby Default = new TypedLobby();
-	public TypedLobby() { Name = string.Empty; Type = LobbyType.Default; }
 }

@@ -12,7 +12,6 @@ namespace UnityEngine
 {
 	public struct jvalue
 	{
-		public IntPtr l;
 	}
 
 	public static class AndroidJNIHelper

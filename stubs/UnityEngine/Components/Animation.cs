@@ -45,13 +45,8 @@ namespace UnityEngine
 			return new AnimatorStateInfo { m_Name = m_State, m_Time = m_StateTime };
 		}
 
-		private T Get<T>(string name) { object v; return m_Params.TryGetValue(name, out v) && v is T t ? t : default(T); }
-		public void SetBool(string name, bool value) { m_Params[name] = value; }
-		public bool GetBool(string name) { return Get<bool>(name); }
 		public void SetFloat(string name, float value) { m_Params[name] = value; }
-		public float GetFloat(string name) { return Get<float>(name); }
 		public void SetInteger(string name, int value) { m_Params[name] = value; }
-		public int GetInteger(string name) { return Get<int>(name); }
 		public void SetTrigger(string name) { m_Params[name] = true; }
 	}
 

@@ -67,7 +67,6 @@ namespace UnityEngine
 			s_Touching.Clear();
 			Array.Clear(Physics.Ignored, 0, 32);
 			Collider.All.Clear();
-			UnityEngine.AI.NavMeshAgent.All.Clear();
 			AndroidJavaObject.Reset();
 			Random.InitState(0);
 		}

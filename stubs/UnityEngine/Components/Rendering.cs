@@ -7,10 +7,7 @@ namespace UnityEngine
 {
 	public enum FontStyle
 	{
-		Normal = 0,
-		Bold = 1,
-		Italic = 2,
-		BoldAndItalic = 3
+		Normal = 0
 	}
 
 	public class Material : Object
@@ -43,7 +40,6 @@ namespace UnityEngine
 
 	public class TextMesh : Component
 	{
-		public string text { get; set; } = "";
 		public int fontSize { get; set; }
 		public FontStyle fontStyle { get; set; }
 	}

@@ -94,7 +94,7 @@ namespace UnityEngine
 
 	internal static class Cloner
 	{
-		internal static Object Clone(Object original, Transform parent, bool setPose, Vector3 pos, Quaternion rot, bool worldSpace = false)
+		internal static Object Clone(Object original, Transform parent, bool setPose, Vector3 pos, Quaternion rot)
 		{
 			if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -122,7 +122,7 @@ namespace UnityEngine
 			if (parent != null && !parent.go.destroyed) { root.parentGo = parent.go; parent.go.kids.Add(root); }
 			else Player.AddRoot(root);
 			if (setPose) { root.transform.position = pos; root.transform.rotation = rot; }
-			else if (parent == null || worldSpace) { root.transform.position = wp; root.transform.rotation = wr; }
+			else if (parent == null) { root.transform.position = wp; root.transform.rotation = wr; }
 			if (root.activeInHierarchy) Player.Activate(root);
 			return (Object)map[original];
 		}

@@ -118,7 +118,6 @@ namespace UnityEngine
 		internal static void Reset() { all.Clear(); }
 		internal static void Add(MonoBehaviour m, string name, float time, float rate) { all.Add(new Entry { M = m, Name = name, Due = Time.now + time, Rate = rate }); }
 		internal static void Cancel(MonoBehaviour m, string name) { all.RemoveAll(e => ReferenceEquals(e.M, m) && (name == null || e.Name == name)); }
-		internal static bool Has(MonoBehaviour m, string name) { return all.Exists(e => ReferenceEquals(e.M, m) && (name == null || e.Name == name)); }
 
 		internal static void Run()
 		{

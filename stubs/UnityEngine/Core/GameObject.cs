@@ -2,12 +2,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> comps = new List<Component>();
@@ -20,12 +17,7 @@ namespace UnityEngine
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
-		public GameObject(string name, params Type[] components) : this(name, false)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 		internal GameObject(string name, bool asset)
 		{
 			this.name = name;
@@ -38,7 +30,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return selfActive; } }
 		public bool activeInHierarchy { get { return !destroyed && selfActive && (parentGo == null ? !isAsset : parentGo.activeInHierarchy); } }
-		public Scene scene { get { GameObject r = transform.root.gameObject; return r.isAsset ? default(Scene) : new Scene(r.ddol ? -1 : r.sceneHandle); } }
 
 		public void SetActive(bool value)
 		{
@@ -48,7 +39,6 @@ namespace UnityEngine
 			Player.ActivityChanged(this, was);
 		}
 		public void SetActiveRecursively(bool state) { foreach (GameObject g in Tree().ToList()) g.SetActive(state); }
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		internal IEnumerable<GameObject> Tree()
 		{
@@ -71,14 +61,10 @@ namespace UnityEngine
 				c = AddComponent(type);
 			return c;
 		}
-		public Component GetComponent(string type) { return comps.FirstOrDefault(x => x.GetType().Name == type || x.GetType().FullName == type); }
-		public bool TryGetComponent<T>(out T component) { component = GetComponents<T>().FirstOrDefault(); return component != null; }
 		public T[] GetComponents<T>() { return comps.OfType<T>().ToArray(); }
-		public Component[] GetComponents(Type type) { return comps.Where(x => type.IsInstanceOfType(x)).ToArray(); }
 
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
-		public Component GetComponentInChildren(Type type) { return GetComponentsInChildren<Component>(false).FirstOrDefault(x => type.IsInstanceOfType(x)); }
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
@@ -101,19 +87,12 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		public void SendMessage(string methodName, object value)
 		{
 			if (!activeInHierarchy) return;
 			bool any = false;
 			foreach (MonoBehaviour m in comps.OfType<MonoBehaviour>().ToArray()) any |= Player.Call(m, methodName, value, true);
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (GameObject g in Tree().ToList()) g.SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
+			if (!any) Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
 		public static GameObject Find(string name)
@@ -136,12 +115,6 @@ namespace UnityEngine
 				}
 			}
 			return null;
-		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return Player.Roots.ToArray().SelectMany(r => r.Tree()).Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
 		}
 	}
 }

@@ -73,8 +73,7 @@ namespace UnityEngine
 				return g.comps[0];
 			}
 			foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type req in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (req != null && !req.IsAbstract && !g.comps.Any(c => req.IsInstanceOfType(c))) AddComponent(g, req, path);
+				if (r.m_Type0 != null && !r.m_Type0.IsAbstract && !g.comps.Any(c => r.m_Type0.IsInstanceOfType(c))) AddComponent(g, r.m_Type0, path);
 			Component comp;
 			try { comp = Create(t, g); }
 			catch (Exception e) { Debug.LogException(e is TargetInvocationException ? e.InnerException : e); return null; }
@@ -242,14 +241,12 @@ namespace UnityEngine
 				Time.frameCount++;
 				Time.now += dt;
 				Time.realTime += step;
-				Time.unscaledDeltaTime = step;
 				SceneManager.RunPending(true);
 				Starts();
 				fixedAccum += dt;
 				while (Time.fixedDeltaTime > 0 && fixedAccum >= Time.fixedDeltaTime - 1e-6)
 				{
 					fixedAccum -= Time.fixedDeltaTime;
-					Time.fixedNow += Time.fixedDeltaTime;
 					Time.deltaTime = Time.fixedDeltaTime;
 					Each("FixedUpdate", true);
 					PhysicsWorld.FixedStep();
@@ -259,7 +256,6 @@ namespace UnityEngine
 				Each("Update", true);
 				Coroutines.Resume(Coroutines.Phase.Frame);
 				Invokes.Run();
-				AI.NavMeshAgent.Tick(dt);
 				Each("LateUpdate", false);
 				Each("OnGUI", false);
 				Coroutines.Resume(Coroutines.Phase.End);

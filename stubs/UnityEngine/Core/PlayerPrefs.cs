@@ -10,7 +10,6 @@ namespace UnityEngine
 		sealed class Data
 		{
 			public Dictionary<string, int> Ints { get; set; } = new Dictionary<string, int>();
-			public Dictionary<string, float> Floats { get; set; } = new Dictionary<string, float>();
 			public Dictionary<string, string> Strings { get; set; } = new Dictionary<string, string>();
 		}
 		static readonly object gate = new object();
@@ -32,16 +31,12 @@ namespace UnityEngine
 		}
 		internal static void Forget() { lock (gate) data = null; }
 
-		static void Remove(string key) { D.Ints.Remove(key); D.Floats.Remove(key); D.Strings.Remove(key); }
+		static void Remove(string key) { D.Ints.Remove(key); D.Strings.Remove(key); }
 		public static void SetInt(string key, int value) { lock (gate) { Remove(key); D.Ints[key] = value; Save(); } }
-		public static void SetFloat(string key, float value) { lock (gate) { Remove(key); D.Floats[key] = value; Save(); } }
 		public static void SetString(string key, string value) { lock (gate) { Remove(key); D.Strings[key] = value ?? ""; Save(); } }
 		public static int GetInt(string key, int defaultValue = 0) { lock (gate) return D.Ints.TryGetValue(key, out int v) ? v : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f) { lock (gate) return D.Floats.TryGetValue(key, out float v) ? v : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { lock (gate) return D.Strings.TryGetValue(key, out string v) ? v : defaultValue; }
-		public static bool HasKey(string key) { lock (gate) return D.Ints.ContainsKey(key) || D.Floats.ContainsKey(key) || D.Strings.ContainsKey(key); }
-		public static void DeleteKey(string key) { lock (gate) { Remove(key); Save(); } }
-		public static void DeleteAll() { lock (gate) { data = new Data(); Save(); } }
+		public static bool HasKey(string key) { lock (gate) return D.Ints.ContainsKey(key) || D.Strings.ContainsKey(key); }
 		public static void Save()
 		{
 			lock (gate)

@@ -6,7 +6,7 @@ using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode { Single = 0, Additive = 1 }
+	public enum LoadSceneMode { Single = 0 }
 
 	public struct Scene
 	{
@@ -15,16 +15,6 @@ namespace UnityEngine.SceneManagement
 		SceneManager.Info I { get { return SceneManager.InfoOf(handle); } }
 		public string name { get { return I?.Name; } }
 		public int buildIndex { get { return I?.Index ?? -1; } }
-		public bool isLoaded { get { return I?.Loaded ?? false; } }
-		public bool IsValid() { return I != null; }
-		public int rootCount { get { return GetRootGameObjects().Length; } }
-		public GameObject[] GetRootGameObjects()
-		{
-			int h = handle;
-			return Player.Roots.Where(g => !g.destroyed && (g.ddol ? -1 : g.sceneHandle) == h).ToArray();
-		}
-		public static bool operator ==(Scene a, Scene b) { return a.handle == b.handle; }
-		public static bool operator !=(Scene a, Scene b) { return a.handle != b.handle; }
 		public override bool Equals(object o) { return o is Scene s && s.handle == handle; }
 		public override int GetHashCode() { return handle; }
 	}
@@ -34,7 +24,7 @@ namespace UnityEngine.SceneManagement
 		internal sealed class Info { public int Handle, Index; public string Name; public bool Loaded; }
 		static readonly Dictionary<string, (int index, Action build)> registered = new Dictionary<string, (int, Action)>();
 		static readonly List<Info> scenes = new List<Info>();
-		static readonly List<(AsyncOperation op, string name, LoadSceneMode mode)> pending = new List<(AsyncOperation, string, LoadSceneMode)>();
+		static readonly List<(AsyncOperation op, string name)> pending = new List<(AsyncOperation, string)>();
 		static int nextHandle, active;
 		internal static int Creating;
 
@@ -55,24 +45,18 @@ namespace UnityEngine.SceneManagement
 		internal static Info InfoOf(int handle) { return scenes.FirstOrDefault(s => s.Handle == handle); }
 
 		public static void RegisterScene(string name, int buildIndex, Action build) { registered[name] = (buildIndex, build); }
-		public static int sceneCountInBuildSettings { get { return registered.Count; } }
 		public static Scene GetActiveScene() { return new Scene(active); }
-		public static Scene GetSceneByName(string name) { Info i = scenes.LastOrDefault(s => s.Name == name && s.Loaded); return new Scene(i?.Handle ?? 0); }
 
 		static string NameOf(int index) { return registered.FirstOrDefault(kv => kv.Value.index == index).Key; }
-		public static void LoadScene(int sceneBuildIndex) { LoadScene(NameOf(sceneBuildIndex) ?? "#" + sceneBuildIndex, LoadSceneMode.Single); }
-		public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { LoadScene(NameOf(sceneBuildIndex) ?? "#" + sceneBuildIndex, mode); }
-		public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
-		public static void LoadScene(string sceneName, LoadSceneMode mode)
+		public static void LoadScene(int sceneBuildIndex) { LoadScene(NameOf(sceneBuildIndex) ?? "#" + sceneBuildIndex); }
+		public static void LoadScene(string sceneName)
 		{
-			if (Player.InFrame) pending.Add((null, sceneName, mode)); else Load(sceneName, mode);
+			if (Player.InFrame) pending.Add((null, sceneName)); else Load(sceneName);
 		}
-		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(NameOf(sceneBuildIndex) ?? "#" + sceneBuildIndex, LoadSceneMode.Single); }
-		public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
-		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
+		public static AsyncOperation LoadSceneAsync(string sceneName)
 		{
 			AsyncOperation op = new AsyncOperation();
-			pending.Add((op, sceneName, mode));
+			pending.Add((op, sceneName));
 			return op;
 		}
 
@@ -83,36 +67,31 @@ namespace UnityEngine.SceneManagement
 			{
 				if (frameStart ? (p.op == null || !p.op.allowSceneActivation) : p.op != null) continue;
 				pending.Remove(p);
-				Load(p.name, p.mode);
+				Load(p.name);
 				p.op?.Finish();
 			}
 		}
 
-		static void Load(string name, LoadSceneMode mode)
+		static void Load(string name)
 		{
 			if (name == null || !registered.TryGetValue(name, out var reg))
 			{
 				Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
 				return;
 			}
-			if (mode == LoadSceneMode.Single)
+			foreach (GameObject g in Player.Roots.ToArray()) if (!g.ddol) Player.DestroyNow(g);
+			foreach (Info old in scenes.Where(s => s.Handle > 0 && s.Loaded).ToList())
 			{
-				foreach (GameObject g in Player.Roots.ToArray()) if (!g.ddol) Player.DestroyNow(g);
-				foreach (Info old in scenes.Where(s => s.Handle > 0 && s.Loaded).ToList())
-				{
-					old.Loaded = false;
-					sceneUnloaded?.Invoke(new Scene(old.Handle));
-				}
+				old.Loaded = false;
+				sceneUnloaded?.Invoke(new Scene(old.Handle));
 			}
 			Info info = new Info { Handle = ++nextHandle, Index = reg.index, Name = name, Loaded = true };
 			scenes.Add(info);
-			if (mode == LoadSceneMode.Single) active = info.Handle;
-			int before = Creating;
-			Creating = info.Handle;
+			active = Creating = info.Handle;
 			try { reg.build?.Invoke(); }
 			catch (Exception e) { Debug.LogException(e); }
-			finally { Creating = mode == LoadSceneMode.Single ? info.Handle : before; }
-			sceneLoaded?.Invoke(new Scene(info.Handle), mode);
+			finally { Creating = info.Handle; }
+			sceneLoaded?.Invoke(new Scene(info.Handle), LoadSceneMode.Single);
 		}
 	}
 }

@@ -26,17 +26,13 @@ namespace UnityEngine
 			return g.transform;
 		}
 		public bool IsChildOf(Transform p) { for (GameObject g = go; g != null; g = g.parentGo) if (g == p?.go) return true; return false; }
-		public void DetachChildren() { foreach (GameObject k in go.kids.ToArray()) Player.Reparent(k, null, true); }
 		System.Collections.Generic.List<GameObject> Siblings { get { return P != null ? P.kids : Player.Roots; } }
-		public int GetSiblingIndex() { return Siblings.IndexOf(go); }
 		public void SetSiblingIndex(int index) { var s = Siblings; s.Remove(go); s.Insert(Mathf.Clamp(index, 0, s.Count), go); }
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
 		public Vector3 localPosition { get { return go.lpos; } set { go.lpos = value; } }
 		public Quaternion localRotation { get { return go.lrot; } set { go.lrot = value; } }
 		public Vector3 localScale { get { return go.lscale; } set { go.lscale = value; } }
-		public Vector3 localEulerAngles { get { return go.lrot.eulerAngles; } set { go.lrot = Quaternion.Euler(value); } }
 		public Vector3 position
 		{
 			get { return P != null ? P.transform.TransformPoint(go.lpos) : go.lpos; }
@@ -49,9 +45,9 @@ namespace UnityEngine
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return P != null ? Vector3.Scale(P.transform.lossyScale, go.lscale) : go.lscale; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
-		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
+		public Vector3 right { get { return rotation * Vector3.right; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -65,26 +61,20 @@ namespace UnityEngine
 			return new Vector3(s.x == 0 ? 0 : q.x / s.x, s.y == 0 ? 0 : q.y / s.y, s.z == 0 ? 0 : q.z / s.z);
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
 		{
 			Vector3 d = worldPosition - position;
 			if (d.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(d, worldUp);
 		}
-		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
 		public void Rotate(Vector3 eulers, Space relativeTo) { Turn(Quaternion.Euler(eulers), relativeTo); }
-		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
 		public void Rotate(Vector3 axis, float angle, Space relativeTo) { Turn(Quaternion.AngleAxis(angle, axis), relativeTo); }
 		void Turn(Quaternion q, Space relativeTo)
 		{
 			if (relativeTo == Space.Self) go.lrot = go.lrot * q; else rotation = q * rotation;
 		}
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 		public void Translate(Vector3 translation, Space relativeTo) { position += relativeTo == Space.Self ? TransformDirection(translation) : translation; }
 	}
 
@@ -92,6 +82,5 @@ namespace UnityEngine
 	{
 		public Vector2 sizeDelta = new Vector2(100f, 100f);
 		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
-		public Rect rect { get { return new Rect(-sizeDelta.x / 2f, -sizeDelta.y / 2f, sizeDelta.x, sizeDelta.y); } }
 	}
 }

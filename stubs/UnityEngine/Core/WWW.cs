@@ -15,7 +15,6 @@ namespace UnityEngine
 
 		public WWW(string url)
 		{
-			this.url = url;
 			if (url.StartsWith("http://") || url.StartsWith("https://"))
 			{
 				client.GetAsync(url).ContinueWith(t =>
@@ -38,11 +37,8 @@ namespace UnityEngine
 			done = true;
 		}
 
-		public string url { get; }
 		public bool isDone { get { return done; } }
-		public float progress { get { return done ? 1f : 0f; } }
 		public string error { get { return done ? err : null; } }
-		public byte[] bytes { get { return done ? data : new byte[0]; } }
 		public string text { get { return done ? Encoding.UTF8.GetString(data) : ""; } }
 		public override bool keepWaiting { get { return !done; } }
 		public void Dispose() { }

@@ -24,21 +24,8 @@ namespace UnityEngine
 	public class WaitForSecondsRealtime : CustomYieldInstruction
 	{
 		double until;
-		public float waitTime { get; set; }
-		public WaitForSecondsRealtime(float time) { waitTime = time; until = Time.realTime + time; }
+		public WaitForSecondsRealtime(float time) { until = Time.realTime + time; }
 		public override bool keepWaiting { get { return Time.realTime < until - 1e-5; } }
-	}
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-		public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting { get { return !predicate(); } }
-	}
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-		public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting { get { return predicate(); } }
 	}
 
 	public sealed class Coroutine : YieldInstruction
@@ -58,10 +45,7 @@ namespace UnityEngine
 		internal bool done;
 		internal Action<AsyncOperation> onDone;
 		public bool isDone { get { return done; } }
-		public float progress { get { return done ? 1f : (allowSceneActivation ? 0.5f : 0.9f); } }
 		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
-		public event Action<AsyncOperation> completed { add { if (done) value(this); else onDone += value; } remove { onDone -= value; } }
 		internal void Finish() { done = true; onDone?.Invoke(this); }
 	}
 	public class ResourceRequest : AsyncOperation

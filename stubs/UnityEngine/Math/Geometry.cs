@@ -3,12 +3,7 @@ namespace UnityEngine
 {
 	public struct Rect
 	{
-		public float x;
-		public float y;
-		public float width;
-		public float height;
-
-		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+		public Rect(float x, float y, float width, float height) { }
 	}
 
 	public struct Ray
@@ -18,7 +13,7 @@ namespace UnityEngine
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; m_Direction = direction.normalized; }
 
 		public Vector3 origin { get; set; }
-		public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
+		public Vector3 direction { get { return m_Direction; } }
 		public override string ToString() { return "Origin: " + origin + ", Dir: " + m_Direction; }
 	}
 
@@ -28,7 +23,6 @@ namespace UnityEngine
 
 		public Vector3 center { get; set; }
 		public Vector3 extents { get; set; }
-		public Vector3 size { get { return extents * 2f; } }
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
 

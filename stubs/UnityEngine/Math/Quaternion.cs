@@ -15,11 +15,7 @@ namespace UnityEngine
 
 		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
 
-		public Vector3 eulerAngles
-		{
-			get { return ToEuler(Normalize(this)); }
-			set { this = Euler(value); }
-		}
+		public Vector3 eulerAngles { get { return ToEuler(Normalize(this)); } }
 
 		public static Quaternion AngleAxis(float angle, Vector3 axis)
 		{
@@ -33,20 +29,6 @@ namespace UnityEngine
 		}
 		public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
 
-		public static Quaternion FromToRotation(Vector3 from, Vector3 to)
-		{
-			Vector3 axis = Vector3.Cross(from, to);
-			float angle = Vector3.Angle(from, to);
-			if (axis.sqrMagnitude < 1E-12f)
-			{
-				if (angle < 90f)
-				{
-					return identity;
-				}
-				axis = Vector3.Cross(Mathf.Abs(from.x) < 0.9f ? Vector3.right : Vector3.up, from);
-			}
-			return AngleAxis(angle, axis);
-		}
 		public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
 		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
 		{
@@ -128,11 +110,6 @@ namespace UnityEngine
 		{
 			float n = Dot(q, q);
 			return n < Mathf.Epsilon ? identity : new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
-		}
-		public static float Angle(Quaternion a, Quaternion b)
-		{
-			float d = Mathf.Min(Mathf.Abs(Dot(Normalize(a), Normalize(b))), 1f);
-			return d > 0.999999f ? 0f : Mathf.Acos(d) * 2f * Mathf.Rad2Deg;
 		}
 		public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
 		{

@@ -17,43 +17,28 @@ namespace UnityEngine.EventSystems
 	public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
 	public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
 	public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
-	public interface IScrollHandler : IEventSystemHandler { void OnScroll(PointerEventData eventData); }
 	public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
 	public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
 
 	public enum EventTriggerType
 	{
-		PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, UpdateSelected, Select,
-		Deselect, Move, InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel
+		PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Select, BeginDrag, EndDrag, Submit
 	}
 
-	public abstract class AbstractEventData
-	{
-		public bool used { get; private set; }
-		public virtual void Use() { used = true; }
-	}
-
-	public class BaseEventData : AbstractEventData
+	public class BaseEventData
 	{
 		public BaseEventData(EventSystem eventSystem) { }
 	}
 
 	public class PointerEventData : BaseEventData
 	{
-		public enum InputButton { Left, Right, Middle }
+		public enum InputButton { Left }
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-		public GameObject pointerEnter { get; set; }
 		public GameObject pointerPress { get; set; }
-		public GameObject rawPointerPress { get; set; }
 		public GameObject pointerDrag { get; set; }
 		public RaycastResult pointerCurrentRaycast { get; set; }
-		public RaycastResult pointerPressRaycast { get; set; }
 		public bool eligibleForClick { get; set; }
-		public int pointerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 delta { get; set; }
-		public Vector2 pressPosition { get; set; }
-		public int clickCount { get; set; }
 		public bool dragging { get; set; }
 		public InputButton button { get; set; }
 	}
@@ -61,10 +46,6 @@ namespace UnityEngine.EventSystems
 	public struct RaycastResult
 	{
 		public GameObject gameObject { get; set; }
-		public int index;
-		public Vector3 worldPosition;
-		public Vector2 screenPosition;
-		public bool isValid { get { return gameObject != null; } }
 	}
 
 	public abstract class UIBehaviour : MonoBehaviour
@@ -81,14 +62,10 @@ namespace UnityEngine.EventSystems
 		public static EventSystem current
 		{
 			get { if (cur == null) cur = FindObjectOfType<EventSystem>() ?? new GameObject("EventSystem").AddComponent<EventSystem>(); return cur; }
-			set { cur = value; }
 		}
-		public GameObject currentSelectedGameObject { get; private set; }
 
-		public void SetSelectedGameObject(GameObject selected) { SetSelectedGameObject(selected, new BaseEventData(this)); }
 		public void SetSelectedGameObject(GameObject selected, BaseEventData pointer)
 		{
-			currentSelectedGameObject = selected;
 			if (selected != null) ExecuteEvents.Execute(selected, pointer, ExecuteEvents.selectHandler);
 		}
 
@@ -102,7 +79,7 @@ namespace UnityEngine.EventSystems
 			{
 				Graphic g = all[i];
 				if (!g.raycastTarget || !g.IsActive() || !HeadlessUi.Reachable(g.gameObject) || !HeadlessUi.Contains(g.transform, eventData.position)) continue;
-				raycastResults.Add(new RaycastResult { gameObject = g.gameObject, index = raycastResults.Count, worldPosition = g.transform.position, screenPosition = eventData.position });
+				raycastResults.Add(new RaycastResult { gameObject = g.gameObject });
 			}
 		}
 	}
@@ -127,7 +104,6 @@ namespace UnityEngine.EventSystems
 		public static EventFunction<IDragHandler> dragHandler { get; } = (h, d) => h.OnDrag(P(d));
 		public static EventFunction<IEndDragHandler> endDragHandler { get; } = (h, d) => h.OnEndDrag(P(d));
 		public static EventFunction<IDropHandler> dropHandler { get; } = (h, d) => h.OnDrop(P(d));
-		public static EventFunction<IScrollHandler> scrollHandler { get; } = (h, d) => h.OnScroll(P(d));
 		public static EventFunction<ISelectHandler> selectHandler { get; } = (h, d) => h.OnSelect(d);
 		public static EventFunction<ISubmitHandler> submitHandler { get; } = (h, d) => h.OnSubmit(d);
 
@@ -167,13 +143,13 @@ namespace UnityEngine.EventSystems
 	}
 
 	public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler,
-		IPointerClickHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IDropHandler, IScrollHandler, ISelectHandler, ISubmitHandler
+		IPointerClickHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IDropHandler, ISelectHandler, ISubmitHandler
 	{
 		[Serializable] public class TriggerEvent : UnityEvent<BaseEventData> { }
 		[Serializable] public class Entry { public EventTriggerType eventID = EventTriggerType.PointerClick; public TriggerEvent callback = new TriggerEvent(); }
 
 		List<Entry> list;
-		public List<Entry> triggers { get { return list ?? (list = new List<Entry>()); } set { list = value; } }
+		public List<Entry> triggers { get { return list ?? (list = new List<Entry>()); } }
 
 		void Fire(EventTriggerType id, BaseEventData data)
 		{
@@ -188,7 +164,6 @@ namespace UnityEngine.EventSystems
 		public virtual void OnDrag(PointerEventData eventData) { Fire(EventTriggerType.Drag, eventData); }
 		public virtual void OnEndDrag(PointerEventData eventData) { Fire(EventTriggerType.EndDrag, eventData); }
 		public virtual void OnDrop(PointerEventData eventData) { Fire(EventTriggerType.Drop, eventData); }
-		public virtual void OnScroll(PointerEventData eventData) { Fire(EventTriggerType.Scroll, eventData); }
 		public virtual void OnSelect(BaseEventData eventData) { Fire(EventTriggerType.Select, eventData); }
 		public virtual void OnSubmit(BaseEventData eventData) { Fire(EventTriggerType.Submit, eventData); }
 	}

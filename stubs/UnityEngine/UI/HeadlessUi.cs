@@ -68,11 +68,10 @@ namespace UnityEngine
 		static PointerEventData Press(GameObject go)
 		{
 			Vector2 pos = go.transform.position;
-			RaycastResult hit = new RaycastResult { gameObject = go, worldPosition = go.transform.position, screenPosition = pos };
+			RaycastResult hit = new RaycastResult { gameObject = go };
 			PointerEventData d = new PointerEventData(EventSystem.current)
 			{
-				position = pos, pressPosition = pos, pointerCurrentRaycast = hit, pointerPressRaycast = hit, eligibleForClick = true,
-				clickCount = 1, pointerEnter = go, rawPointerPress = go
+				position = pos, pointerCurrentRaycast = hit, eligibleForClick = true
 			};
 			Each(go, d, ExecuteEvents.pointerEnterHandler);
 			d.pointerPress = ExecuteEvents.ExecuteHierarchy(go, d, ExecuteEvents.pointerDownHandler) ?? ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
@@ -93,7 +92,7 @@ namespace UnityEngine
 				if (d.pointerDrag != null) ExecuteEvents.Execute(d.pointerDrag, d, ExecuteEvents.endDragHandler);
 			}
 			Each(go, d, ExecuteEvents.pointerExitHandler);
-			d.pointerPress = d.pointerDrag = d.pointerEnter = null;
+			d.pointerPress = d.pointerDrag = null;
 			d.dragging = false;
 		}
 
@@ -126,7 +125,6 @@ namespace UnityEngine
 			}
 			PointerEventData d = held;
 			bool any = d.pointerDrag != null;
-			d.delta = delta;
 			d.position += delta;
 			if (!d.dragging && d.pointerDrag != null)
 			{

@@ -129,9 +129,8 @@ namespace UnityEngine.UI
 
 	public class Scrollbar : Selectable
 	{
-		float val, sz = 0.2f;
+		float val;
 		public float value { get { return val; } set { val = Mathf.Clamp01(value); } }
-		public float size { get { return sz; } set { sz = Mathf.Clamp01(value); } }
 	}
 
 	public class InputField : Selectable
