@@ -38,12 +38,24 @@ public sealed class GameRun : IDisposable
 		if (BaseMgrSingleton<MgrLogin>.Instance.UserInfo != null) BaseMgrSingleton<MgrLogin>.Instance.Logout();
 		if (MyIOPhotonListener.peer != null) MyIOPhotonListener.peer.Disconnect();
 		HeadlessPlayer.Reset();
+		// The game's statics a new process starts without (or with their first values).
 		BaseProtocolRequest.protocolList.Clear();
+		MgrBroadCast.broadCastItemList.Clear();
+		LoginController.autoLoad = true;
+		typeof(WndCommon).GetField("curWndTypeName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(WndCommon.Instance, "Tab_Main");
 	}
 
 	public void Do(params string[] lines)
 	{
 		foreach (string l in lines) Commands.Execute(l, Output);
+	}
+
+	// Frames (0.1 s each) until ok, for up to that much real time: replies come over loopback TCP in real time.
+	public bool Until(Func<bool> ok, double seconds = 20)
+	{
+		System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+		while (!ok() && clock.Elapsed.TotalSeconds < seconds) Do("wait 0.1");
+		return ok();
 	}
 
 	public string Text(string path)

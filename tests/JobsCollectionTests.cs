@@ -15,8 +15,6 @@ public class JobsCollectionTests
 	static GameRun Login()
 	{
 		GameRun run = new GameRun("collection.json");
-		// A new process starts with no requests awaiting replies (earlier tests may leave some).
-		BaseProtocolRequest.protocolList.Clear();
 		run.Start();
 		run.Do("wait 1", "click LoginController/touristLoginButton", "wait 3");
 		for (int i = 0; i < 500 && !WndNotice.Instance.isOpen; i++) run.Do("wait 0.1");

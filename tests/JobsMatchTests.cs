@@ -14,8 +14,6 @@ public class JobsMatchTests
 	static GameRun Login(params string[] replies)
 	{
 		GameRun run = new GameRun(replies.Length == 0 ? new[] { "match.json" } : replies);
-		// A new process has no window listeners; an earlier test's lobby left in a battle keeps its own.
-		MgrBroadCast.broadCastItemList.Clear();
 		HeadlessPlayer.LogWriter = line =>
 		{
 			int at = line.IndexOf("[Receive] ");

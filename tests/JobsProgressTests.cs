@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 [Collection("game")]
-public class JobsProgressTests : System.IDisposable
+public class JobsProgressTests
 {
 	const string Ui = "Canvas/Ui_Main/", Quest = Ui + "wndDailyQuestMono/", Day = Quest + "Obj_DayTaskMono/", Reward = Ui + "wndRewardMono/";
 
@@ -14,7 +14,6 @@ public class JobsProgressTests : System.IDisposable
 	static GameRun Open(string button, string request = null)
 	{
 		GameRun run = new GameRun("progress.json");
-		BaseProtocolRequest.protocolList.Clear(); // no pending requests of an earlier session, as in a new process
 		run.Start();
 		run.Do("wait 1", "click LoginController/touristLoginButton", "wait 2");
 		Until(run, () => WndNotice.Instance.isOpen);
@@ -22,12 +21,6 @@ public class JobsProgressTests : System.IDisposable
 		run.Do("click " + Ui + "wndNoticeMono/objClose", "click " + Ui + "wndMainMono/" + button, "wait 0.3");
 		if (request != null) Answered(run, request, n + 1);
 		return run;
-	}
-
-	// Nor are this session's left to the next test's.
-	public void Dispose()
-	{
-		BaseProtocolRequest.protocolList.Clear();
 	}
 
 	static void Until(GameRun run, System.Func<bool> done)

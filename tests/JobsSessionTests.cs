@@ -10,7 +10,7 @@ public class JobsSessionTests
 {
 	const string Ui = "Canvas/Ui_Main/";
 
-	// A login on a fresh run; the game's own statics a new process would start with are put back afterwards.
+	// A login on a fresh run (on the Android platform if asked).
 	static void Session(string replies, Action<GameRun, StringBuilder> body, bool android = false)
 	{
 		StringBuilder log = new StringBuilder();
@@ -28,8 +28,6 @@ public class JobsSessionTests
 		{
 			HeadlessPlayer.Platform = RuntimePlatform.LinuxPlayer;
 			HeadlessPlayer.LogWriter = Console.WriteLine;
-			LoginController.autoLoad = true;
-			BaseProtocolRequest.protocolList.Clear();
 		}
 	}
 

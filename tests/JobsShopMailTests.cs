@@ -12,7 +12,6 @@ public class JobsShopMailTests : System.IDisposable
 	static GameRun Login(bool android = false)
 	{
 		HeadlessPlayer.Platform = android ? RuntimePlatform.Android : RuntimePlatform.LinuxPlayer;
-		TopBarOnMain();
 		GameRun run = new GameRun("shopmail.json");
 		HeadlessPlayer.LogWriter = s => run.Output.WriteLine(s);
 		run.Start();
@@ -23,15 +22,8 @@ public class JobsShopMailTests : System.IDisposable
 		return run;
 	}
 
-	// A new process starts the top bar on the main tab; its singleton outlives a run here (after each test too).
-	static void TopBarOnMain()
-	{
-		typeof(WndCommon).GetField("curWndTypeName", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(WndCommon.Instance, "Tab_Main");
-	}
-
 	public void Dispose()
 	{
-		TopBarOnMain();
 		HeadlessPlayer.Platform = RuntimePlatform.LinuxPlayer;
 	}
 

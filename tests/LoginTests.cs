@@ -13,13 +13,12 @@ public class LoginTests
 		using (GameRun run = new GameRun())
 		{
 			run.Start();
-			run.Do("wait 1", "click LoginController/touristLoginButton", "wait 3");
+			run.Do("wait 1", "click LoginController/touristLoginButton");
 			AssertTopBar(run);
 			Assert.True(run.Requested("MyUsers/GetList", SystemInfo.deviceUniqueIdentifier), run.Output.ToString());
 
 			lock (run.ServerLog) run.ServerLog.Clear();
 			run.Start();
-			run.Do("wait 4");
 			AssertTopBar(run);
 			Assert.True(run.Requested("MyUsers/GetList", SystemInfo.deviceUniqueIdentifier));
 		}
@@ -29,6 +28,7 @@ public class LoginTests
 	static void AssertTopBar(GameRun run)
 	{
 		const string bar = "Canvas/Ui_Main/wndCommonMono/";
+		run.Until(() => run.Text(bar + "Txt_Name") == "Tester" && run.Text(bar + "Txt_Crystal") == "300");
 		Assert.Equal("Tester", run.Text(bar + "Txt_Name"));
 		Assert.Equal("3", run.Text(bar + "Txt_Lvl"));
 		Assert.Equal("1200", run.Text(bar + "Txt_Gold"));

@@ -164,7 +164,6 @@ public sealed class GameServerStandIn
 			string type = (string)item["type"] ?? "response";
 			var m = Message(type, (string)item["op"] ?? k[0], (string)item["sub"] ?? k[1], item["json"], item["code"] == null ? (short)1 : (short)item["code"]);
 			if (m == null) continue;
-			if (type != "event" && req.Msg != null) m.Msg = "T" + req.Msg;
 			Send(w, m);
 			Log("  [" + type + "] " + Name(Ops, m.Op) + "/" + Name(Subs, m.Params.Keys.First()) + " code " + m.Code + " " + Body(item["json"]));
 		}

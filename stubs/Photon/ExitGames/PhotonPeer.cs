@@ -30,8 +30,6 @@ namespace ExitGames.Client.Photon
 
 	public class PhotonPeer
 	{
-		public static readonly List<double> Lat = Init();
-		static List<double> Init() { var l = new List<double>(); AppDomain.CurrentDomain.ProcessExit += (a, b) => { lock (l) { l.Sort(); System.IO.File.WriteAllText("/tmp/stable/lat-" + Environment.ProcessId + ".txt", "roundtrip n=" + l.Count + " p50=" + l[l.Count / 2] + " p99=" + l[l.Count * 99 / 100] + " max=" + l[l.Count - 1] + " top=" + string.Join(",", l.GetRange(Math.Max(0, l.Count - 10), Math.Min(10, l.Count)))); } }; return l; }
 		readonly IPhotonPeerListener listener;
 		readonly Queue<Action> incoming = new Queue<Action>();
 		TcpClient client;
@@ -85,7 +83,6 @@ namespace ExitGames.Client.Photon
 				{
 					if (line.Length == 0) continue;
 					WireMessage m = WireMessage.Parse(line);
-					if (m.Msg != null && m.Msg.StartsWith("T")) { lock (Lat) Lat.Add((System.Diagnostics.Stopwatch.GetTimestamp() - long.Parse(m.Msg.Substring(1))) * 1000.0 / System.Diagnostics.Stopwatch.Frequency); m.Msg = null; }
 					if (m.Kind == "event")
 					{
 						var ev = new EventData { Code = m.Op, Parameters = m.Params };
@@ -155,7 +152,7 @@ namespace ExitGames.Client.Photon
 		{
 			StreamWriter w = writer;
 			if (PeerState != PeerStateValue.Connected || w == null) return false;
-			var m = new WireMessage { Msg = System.Diagnostics.Stopwatch.GetTimestamp().ToString(), Kind = "request", Op = customOpCode, Params = customOpParameters ?? new Dictionary<byte, object>() };
+			var m = new WireMessage { Kind = "request", Op = customOpCode, Params = customOpParameters ?? new Dictionary<byte, object>() };
 			try
 			{
 				lock (w) { w.WriteLine(m.ToLine()); }
