@@ -27,6 +27,7 @@ public class SubSubWndShopSecretTrade : BaseSubWndItem<WndShopItemSubNormalTrade
     public void SetData(SecretTradeInfo _info)
     {
         info = _info;
+        isBuy = BaseMgrSingleton<MgrShop>.Instance.SecretTradeIsBuy(_info.SecretTradeId);
 	    CommonFunction.SetText(mono.Txt_Name, _info.RefItem.itemName);
 
 	    // Both strings are colon-separated with at least three parts: kind, item id, number; price
@@ -64,8 +65,6 @@ public class SubSubWndShopSecretTrade : BaseSubWndItem<WndShopItemSubNormalTrade
                 maxItemCount = refHero.heroExchangeCost;
                 HeroInfo heroInfo = BaseMgrSingleton<MgrHero>.Instance.GetHeroInfo(int.Parse(secretTradeFitParamSplit[1]));
                 hadSkillOrHero = heroInfo != null;
-                // isBuy still holds the previous call's value here, because it is reset further
-                // down.
                 CommonFunction.SetObjActive(mono.Obj_HadHero, !isBuy && heroInfo != null);
 
                 CommonFunction.SetObjActive(mono.imgHero.gameObject, true);
@@ -95,8 +94,6 @@ public class SubSubWndShopSecretTrade : BaseSubWndItem<WndShopItemSubNormalTrade
         }
         mono.Sld.value = value;
 
-        // Every secret entry is shown as not yet bought.
-        isBuy = false;
         CommonFunction.SetObjActive(mono.Obj_HadBuy, isBuy);
 
         CommonFunction.SetObjActive(mono.Obj_Full, !isBuy && !hadSkillOrHero && value >= 1.0f);

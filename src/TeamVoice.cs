@@ -61,7 +61,7 @@ public class TeamVoice : MonoBehaviour
     {
         // One room per side of a match. For example, the room name "ABC" plus SideID 1 gives
         // "ABC1".
-        m_roomName = LaunchManager.instance.LocalRoomName + PlayerCtrl.LocalPlayerInstance.SideID.ToString();
+        m_roomName = LaunchManager.instance.LocalTeamTalkRoomName = LaunchManager.instance.LocalRoomName + PlayerCtrl.LocalPlayerInstance.SideID.ToString();
         DebugGame.Log("LocalTeamTalkRoomName == " + m_roomName, DebugColor.Cyan);
 
         // The length check only skips the join when both parts are empty or together make a single

@@ -71,6 +71,7 @@ public class JobsShopMailTests : System.IDisposable
 			Assert.True(run.Requested("MySecretTrade/DeleteItem", "{\"TradeId\":21}"));
 			Assert.Equal("270", run.Text(S + "Txt_Crystal"));
 			Assert.Equal("3", run.Text(T + Row + "Txt_CurCount"));
+			Assert.True(On(T + Row + "Obj_HadBuy") && !On(T + Row + "btnBuy"));
 		}
 	}
 
