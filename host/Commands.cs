@@ -10,7 +10,7 @@ public class Commands
 {
 	public bool Quit { get; private set; }
 	// Real time slept per frame, so replies over loopback TCP arrive while frames run.
-	public int SleepMsPerFrame { get; set; } = 1;
+	public int SleepMsPerFrame { get; set; } = 2;
 
 	public void Execute(string line, TextWriter output)
 	{
