@@ -1162,8 +1162,7 @@ public class SkillEventComponent : MonoBehaviour
         isWalkingAim = false;
         skillJs.Js.SetEnable(false);
         float delay = 0f;
-        // Holds under 1 s count as a tap. delay is computed here but never used, so the clock does
-        // not start and the joystick stays disabled.
+        // Holds under 1 s count as a tap; its CD clock starts after delay (delayBreak).
         if (walkingAimTime < 1)     //点击技能，几乎不留时间给瞄准效果
         {
             delay = skillInfo.skillContinueTime - 0.1f;            
@@ -1177,6 +1176,7 @@ public class SkillEventComponent : MonoBehaviour
                 skillJs.Js.SetEnable(true);
             });
         }
+        StartCoroutine(delayBreak(delay));
     }
 
     private IEnumerator delayBreak(float t)
