@@ -58,6 +58,12 @@ public sealed class GameRun : IDisposable
 		return ok();
 	}
 
+	public static bool Shown(string path)
+	{
+		GameObject go = Commands.Find(path);
+		return go != null && go.activeInHierarchy;
+	}
+
 	public string Text(string path)
 	{
 		GameObject go = Commands.Find(path);

@@ -18,21 +18,14 @@ public class JobsBattleTests
 		run.Start();
 		// The notice pops up over the menu (on the wall clock): wait for it and close it.
 		run.Do("wait 1", "click LoginController/touristLoginButton");
-		Until(run, () => WndNotice.Instance.isOpen);
+		run.Until(() => WndNotice.Instance.isOpen);
 		run.Do("click Canvas/Ui_Main/wndNoticeMono/objClose", "click Canvas/Ui_Main/wndMainMono/" + button);
 		run.Server.Command("event MyGameRooms/AddItem " + Room.Replace("{0}", (1700000000 + seconds - 30).ToString()).Replace("{1}", robot ? Robot : ""));
-		Until(run, () => Object.FindObjectsOfType<PlayerCtrl>().Count(p => p.InitDown) == (robot ? 2 : 1));
+		run.Until(() => Object.FindObjectsOfType<PlayerCtrl>().Count(p => p.InitDown) == (robot ? 2 : 1));
 		return run;
 	}
 
 	// Frames until the condition holds (server replies come over loopback TCP, in real time).
-	static bool Until(GameRun run, System.Func<bool> done)
-	{
-		System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
-		while (!done() && clock.Elapsed.TotalSeconds < 20) run.Do("wait 0.1");
-		return done();
-	}
-
 	// 53 move, 54 skills, 56 beans, 63 voice (Android), 64 clock and ranks, 65 quest count: the player opens the team
 	// mic, steers to the nearest bean and eats it, casts a click skill and an aimed one; the clock runs out, the
 	// damage-skill quest reports its count and the battle ends in the menu.
@@ -49,8 +42,8 @@ public class JobsBattleTests
 				Assert.True(MgrMusic.Instance.isTeamTalk);
 				PlayerCtrl me = PlayerCtrl.LocalPlayerInstance;
 				Vector3 start = me.transform.position;
-				Assert.True(Until(run, () => Object.FindObjectsOfType<BeanSystem>().Length == 60));
-				Until(run, () => me.PlayerScore > 0 || Steer(run, me, Object.FindObjectsOfType<BeanSystem>().OrderBy(b => (b.transform.position - me.transform.position).sqrMagnitude).First().transform.position, 0) && false);
+				Assert.True(run.Until(() => Object.FindObjectsOfType<BeanSystem>().Length == 60));
+				run.Until(() => me.PlayerScore > 0 || Steer(run, me, Object.FindObjectsOfType<BeanSystem>().OrderBy(b => (b.transform.position - me.transform.position).sqrMagnitude).First().transform.position, 0) && false);
 				Assert.NotEqual(start, me.transform.position);
 				Assert.Matches("fill=0\\.[0-9]", Show(run, "HpUIRoot/Hp_1/Exp"));
 				const string hud = "PlayerJoyStickPrefab(Clone)/";
@@ -60,9 +53,9 @@ public class JobsBattleTests
 				Assert.Matches("00:[0-2][0-9]", run.Text("MyGameManager/timeText"));
 				Assert.Equal("Tester", run.Text("MyGameManager/PanelRank/rankItem_1/playerNameTxt"));
 				Assert.Equal(me.PlayerScore.ToString(), run.Text("MyGameManager/rankItemSelf/playerExpTxt"));
-				Assert.True(Until(run, () => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Scene_Ui"));
-				Assert.True(Until(run, () => run.Requested("MyBattleRoom/DeleteItem", "{}")));
-				Assert.True(Until(run, () => run.Requested("MyTasks/DeleteItem", "{\"TaskId\":4,\"Count\":1}")));
+				Assert.True(run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Scene_Ui"));
+				Assert.True(run.Until(() => run.Requested("MyBattleRoom/DeleteItem", "{}")));
+				Assert.True(run.Until(() => run.Requested("MyTasks/DeleteItem", "{\"TaskId\":4,\"Count\":1}")));
 			}
 		}
 		finally { HeadlessPlayer.Platform = RuntimePlatform.LinuxPlayer; }
@@ -83,13 +76,13 @@ public class JobsBattleTests
 		using (GameRun run = Enter("Btn_BattleSignle", 90))
 		{
 			PlayerCtrl me = PlayerCtrl.LocalPlayerInstance, robot = Object.FindObjectsOfType<PlayerCtrl>().Single(p => p.isRobot);
-			Until(run, () => { Steer(run, me, robot.transform.position, 2); return me.HasDead; });
+			run.Until(() => { Steer(run, me, robot.transform.position, 2); return me.HasDead; });
 			const string death = "MyGameManager/deathPanel/";
 			Assert.Equal(robot.ppData.NickName, run.Text(death + "_beSkillName"));
 			Assert.Equal("3", run.Text(death + "_txtRebornTime"));
 			run.Do("wait 3.1", "click " + death + "btnReborn");
 			Assert.True(!me.HasDead && me.Health == me.maxHealth);
-			Until(run, () =>
+			run.Until(() =>
 			{
 				if (Steer(run, me, robot.transform.position, 7)) run.Do("click PlayerJoyStickPrefab(Clone)/DirectionAimSkillJsPrefab(Clone)/Js", "wait 0.5");
 				return robot.HasDead;
@@ -114,9 +107,9 @@ public class JobsBattleTests
 		{
 			PlayerCtrl me = PlayerCtrl.LocalPlayerInstance;
 			CaptureFlagSystem flag = Object.FindObjectsOfType<CaptureFlagSystem>().OrderBy(f => (f.transform.position - me.transform.position).sqrMagnitude).First();
-			Until(run, () => Steer(run, me, flag.transform.position, 1));
-			Until(run, () => run.Text("MyGameManager/towerCount_1") == "1");
-			Until(run, () => me.PlayerLevel == 2);
+			run.Until(() => Steer(run, me, flag.transform.position, 1));
+			run.Until(() => run.Text("MyGameManager/towerCount_1") == "1");
+			run.Until(() => me.PlayerLevel == 2);
 			const string offers = "PlayerJoyStickPrefab(Clone)/_randomPassiveObj/";
 			string name = run.Text(offers + "randomPassive_1/skillName");
 			Assert.NotEmpty(name);
@@ -135,11 +128,11 @@ public class JobsBattleTests
 		using (GameRun run = Enter("Btn_BattleSignle", 60, false))
 		{
 			PlayerCtrl me = PlayerCtrl.LocalPlayerInstance;
-			Until(run, () => Steer(run, me, Object.FindObjectOfType<GrassSystem>().transform.position, 1));
+			run.Until(() => Steer(run, me, Object.FindObjectOfType<GrassSystem>().transform.position, 1));
 			Assert.Equal(1, me.AreaNumber);
 			Assert.Same(me.InvisibleMaterial, me.smRender.material);
 			Transform tele = Object.FindObjectOfType<ChronosphereSystem>().transform;
-			Until(run, () => me.transform.position.x < -5 || Steer(run, me, tele.position, 0) && false);
+			run.Until(() => me.transform.position.x < -5 || Steer(run, me, tele.position, 0) && false);
 			Assert.Equal(0, me.AreaNumber);
 			Assert.Same(me.normalMaterial, me.smRender.material);
 			Assert.InRange(me.transform.position.x, -15, -5);
@@ -165,14 +158,14 @@ public class JobsBattleTests
 		{
 			Assert.Equal("PunBasics_Room_10001", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 			PlayerCtrl me = PlayerCtrl.LocalPlayerInstance;
-			Until(run, () => GameModeManager.Instance.GameMode.ModeState1 == GameModeBase.ModeState.Start);
+			run.Until(() => GameModeManager.Instance.GameMode.ModeState1 == GameModeBase.ModeState.Start);
 			run.Do("wait 1.2");
 			Assert.StartsWith("塌陷:", run.Text("MyGameManager/WarlockTimeText"));
-			Until(run, () => me.HasDead || Steer(run, me, new Vector3(20, 0, 0), 0) && false);
+			run.Until(() => me.HasDead || Steer(run, me, new Vector3(20, 0, 0), 0) && false);
 			Assert.Equal("8", run.Text("MyGameManager/AliveCount"));
-			Assert.True(Until(run, () => GameObject.Find("MyGameManager/Rank_9") != null));
-			Assert.True(Until(run, () => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Scene_Ui"));
-			Assert.True(Until(run, () => run.Requested("MyBattleRoom/DeleteItem", "{}")));
+			Assert.True(run.Until(() => GameObject.Find("MyGameManager/Rank_9") != null));
+			Assert.True(run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Scene_Ui"));
+			Assert.True(run.Until(() => run.Requested("MyBattleRoom/DeleteItem", "{}")));
 		}
 	}
 
@@ -187,21 +180,21 @@ public class JobsBattleTests
 			run.Start();
 			McDebugCheat.IsOpenGuideAndCG = true; // the GM panel's tutorial switch, on in a fresh install (static: another test may have turned it off)
 			run.Do("wait 1", "click LoginController/touristLoginButton");
-			Assert.True(Until(run, () => Object.FindObjectsOfType<PlayerCtrl>().Count(p => p.isRobot && p.InitDown) == 2));
+			Assert.True(run.Until(() => Object.FindObjectsOfType<PlayerCtrl>().Count(p => p.isRobot && p.InitDown) == 2));
 			Assert.Equal("PunBasics-Room for Guid", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 			PlayerCtrl me = PlayerCtrl.LocalPlayerInstance;
 			List<PlayerCtrl> robots = Object.FindObjectsOfType<PlayerCtrl>().Where(p => p.isRobot).ToList();
 			Assert.All(robots, r => Assert.Equal("新手试炼NPC", r.ppData.NickName));
 			foreach (PlayerCtrl robot in robots)
-				Until(run, () =>
+				run.Until(() =>
 				{
 					if (Steer(run, me, robot.transform.position, 7)) run.Do("click PlayerJoyStickPrefab(Clone)/DirectionAimSkillJsPrefab(Clone)/Js", "wait 0.5");
 					return robot.HasDead;
 				});
 			Assert.Equal(me.maxHealth, me.Health);
-			Assert.True(Until(run, () => run.Requested("MyGuid/UpdateItem", "{}")));
-			Assert.True(Until(run, () => GameObject.Find("MyGameManager/Obj_GuideEnd") != null));
-			Assert.True(Until(run, () => WndReward.Instance.isOpen));
+			Assert.True(run.Until(() => run.Requested("MyGuid/UpdateItem", "{}")));
+			Assert.True(run.Until(() => GameObject.Find("MyGameManager/Obj_GuideEnd") != null));
+			Assert.True(run.Until(() => WndReward.Instance.isOpen));
 			Assert.Equal("Scene_Ui", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 			Assert.Equal(new[] { "Hero 10001", "Hero 10002" }, GameObject.Find("Canvas/Ui_Main/wndRewardMono/Grid_Parents").GetComponentsInChildren<UnityEngine.UI.Text>().Where(t => t.name == "txtHeroname").Select(t => t.text));
 		}

@@ -30,22 +30,15 @@ public class JobsMatchTests
 	static void ToMenu(GameRun run)
 	{
 		run.Do("wait 3");
-		Until(run, () => WndNotice.Instance.isOpen);
+		run.Until(() => WndNotice.Instance.isOpen);
 		run.Do("click " + W + "wndNoticeMono/objClose");
 	}
 
 	// Frames until the condition holds (replies come over loopback TCP, in real time).
-	static bool Until(GameRun run, System.Func<bool> done)
-	{
-		System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
-		while (!done() && clock.Elapsed.TotalSeconds < 20) run.Do("wait 0.1");
-		return done();
-	}
-
 	// The server got that request (it logs on its own thread).
 	static bool Sent(GameRun run, string key, string body)
 	{
-		return Until(run, () => run.Requested(key, body));
+		return run.Until(() => run.Requested(key, body));
 	}
 
 	static bool InScene(string name)
@@ -60,7 +53,7 @@ public class JobsMatchTests
 	{
 		int before = received.Count(k => k == key);
 		run.Server.Command("event " + key + " " + json);
-		Until(run, () => received.Count(k => k == key) > before);
+		run.Until(() => received.Count(k => k == key) > before);
 	}
 
 	static string Member(int id, string name, int team, int place, int robot, bool ready)
@@ -107,13 +100,13 @@ public class JobsMatchTests
 			Push(run, "MyTeam/UpdateItem", Team(1, Member(1, "Tester", 1, 1, 0, true), Member(7, "Mate", 1, 2, 0, true)));
 			run.Do("click " + W + "wndTeamMono/fightBtn");
 			Assert.True(Sent(run, "MyGameRooms/AddItem", "{\"BattleType\":1}"));
-			Assert.True(Until(run, () => Open("wndWaitMono")));
+			Assert.True(run.Until(() => Open("wndWaitMono")));
 			run.Do("wait 2.5");
 			Assert.Equal("3", run.Text(W + "wndWaitMono/Txt_Time"));
 			Assert.Contains(run.Text(W + "wndWaitMono/Txt_Value"), new[] { "Tip 2", "Tip 4" });
 
 			Push(run, "MyGameRooms/AddItem", Room("R46"));
-			Assert.True(Until(run, () => InScene("PunBasics_Room_7")));
+			Assert.True(run.Until(() => InScene("PunBasics_Room_7")));
 			Assert.True(Sent(run, "MyGameRooms/UpdateItem", "{\"GameRoomName\":\"R46\"}"));
 			Assert.True(Sent(run, "MyGameRooms/GetList", "{}"));
 			Dictionary<int, int> teams = RoomDataExtensions.GetTeamID_Dic(PhotonNetwork.room);
@@ -146,15 +139,15 @@ public class JobsMatchTests
 			Assert.True(Sent(run, "MyRobotOp/DeleteItem", "{\"Id\":900}"));
 			run.Do("click " + Room + "Place32");
 			Assert.True(Sent(run, "MyTeam/UpdateItem", "{\"TeamId\":3,\"ItemId\":2}"));
-			Assert.True(Until(run, () => run.Text(Room + "Place32/playerName") == "Tester"));
+			Assert.True(run.Until(() => run.Text(Room + "Place32/playerName") == "Tester"));
 			Assert.True(Open("wndRoomMono/Place11/emptyIcon") && Open("wndRoomMono/Place32/playerItem"));
 
 			run.Do("click " + Room + "fightBtn");
 			Assert.True(Sent(run, "MyGameRooms/AddItem", "{\"BattleType\":2}"));
-			Assert.True(Until(run, () => Open("wndWaitMono/btn_Cancel")));
+			Assert.True(run.Until(() => Open("wndWaitMono/btn_Cancel")));
 			run.Do("click " + W + "wndWaitMono/btn_Cancel");
 			Assert.True(Sent(run, "MyGameRooms/DeleteItem", "{}"));
-			Assert.True(Until(run, () => !Open("wndWaitMono") && !Open("wndRoomMono") && Open("wndMainMono")));
+			Assert.True(run.Until(() => !Open("wndWaitMono") && !Open("wndRoomMono") && Open("wndMainMono")));
 		}
 	}
 
@@ -173,7 +166,7 @@ public class JobsMatchTests
 			run.Do("click " + W + "wndRobotMatchMono/btnFight");
 			Assert.True(Sent(run, "MyGameRooms/AddItem", "{\"BattleType\":9}"));
 			Push(run, "MyGameRooms/AddItem", Room("R48"));
-			Assert.True(Until(run, () => InScene("PunBasics_Room_10001")));
+			Assert.True(run.Until(() => InScene("PunBasics_Room_10001")));
 			Assert.Equal(1, new PlayerPrivateData(JsonUtility.ToObjectFromJS(RoomDataExtensions.GetJson(PhotonNetwork.room, 2))).TeamID);
 			Assert.NotNull(RoomDataExtensions.GetModeDeadCount(PhotonNetwork.room));
 		}
@@ -193,14 +186,14 @@ public class JobsMatchTests
 			Assert.Equal("打排位", run.Text(Invite + "reqRoomType"));
 			run.Do("click " + Invite + "acceptBtn");
 			Assert.True(Sent(run, "MyTeamInvite/UpdateItem", "{\"Result\":1,\"InviteUserId\":5,\"RoomId\":5,\"RoomType\":1}"));
-			Assert.True(Until(run, () => run.Text(W + "wndTeamMono/Slot1/friendName") == "Inviter"));
+			Assert.True(run.Until(() => run.Text(W + "wndTeamMono/Slot1/friendName") == "Inviter"));
 			Assert.False(Open("wndInviteMono"));
 			Assert.True(Open("wndTeamMono/btnReady") && !Open("wndTeamMono/fightBtn"));
 			Push(run, "MyTeamInvite/AddItem", "{\"Id\":6,\"RoleName\":\"Other\",\"RoleIcon\":\"\",\"PlayerRanking\":0,\"InviteType\":1,\"RoomId\":6,\"RoomType\":1}");
 			Assert.False(Open("wndInviteMono"));
 
 			const string Friend = W + "wndTeamMono/friendGrid/friendPrefab(Clone)/";
-			Assert.True(Until(run, () => Open("wndTeamMono/friendGrid/friendPrefab(Clone)/inviteBtn")));
+			Assert.True(run.Until(() => Open("wndTeamMono/friendGrid/friendPrefab(Clone)/inviteBtn")));
 			Assert.Equal("在线", run.Text(Friend + "friendStatus"));
 			run.Do("click " + Friend + "inviteBtn");
 			Assert.True(Sent(run, "MyTeamInvite/AddItem", "{\"InviteUserId\":\"8\",\"InviteType\":1,\"RoomType\":1}"));
@@ -225,7 +218,7 @@ public class JobsMatchTests
 			Push(run, "MyTeam/UpdateItem", Team(1, Member(1, "Tester", 1, 1, 0, true)));
 			run.Do("click " + W + "wndTeamMono/fightBtn");
 			Push(run, "MyGameRooms/AddItem", Room("R52"));
-			Assert.True(Until(run, () => InScene("PunBasics_Room_7")));
+			Assert.True(run.Until(() => InScene("PunBasics_Room_7")));
 
 			lock (run.ServerLog) run.ServerLog.Clear();
 			PhotonNetwork.KeepRoomsOnReset = true;
@@ -233,7 +226,7 @@ public class JobsMatchTests
 			PhotonNetwork.KeepRoomsOnReset = false;
 			ToMenu(run);
 			run.Do("click " + W + "wndMainMono/Btn_BattleSignle", "click " + W + "wndReConnectMono/btnReconnect");
-			Assert.True(Until(run, () => InScene("PunBasics_Room_7")));
+			Assert.True(run.Until(() => InScene("PunBasics_Room_7")));
 			Assert.Equal("R52", PhotonNetwork.room.Name);
 			Assert.False(run.Requested("MyTeam/AddItem", "") || run.Requested("MyGameRooms/AddItem", ""));
 		}
@@ -250,20 +243,20 @@ public class JobsMatchTests
 			Push(run, "MyTeam/UpdateItem", Team(1, Member(1, "Tester", 1, 1, 0, true)));
 			run.Do("click " + W + "wndTeamMono/fightBtn");
 			Push(run, "MyGameRooms/AddItem", Room("R66", BaseMgrSingleton<MgrLogin>.Instance.serverTime - 25));
-			Assert.True(Until(run, () => InScene("PunBasics_Room_7")));
-			Assert.True(Until(run, () => InScene("Scene_Ui") && Open("wndBattleEndMono")));
+			Assert.True(run.Until(() => InScene("PunBasics_Room_7")));
+			Assert.True(run.Until(() => InScene("Scene_Ui") && Open("wndBattleEndMono")));
 			Assert.True(Sent(run, "MyBattleRoom/DeleteItem", "{}"));
 			Assert.True(Sent(run, "MyBattleResult/UpdateItem", "\"CombatHero\":10001"));
-			Assert.True(Until(run, () => run.Text(W + "wndBattleEndMono/Txt_Rank") == "Rank 1"));
+			Assert.True(run.Until(() => run.Text(W + "wndBattleEndMono/Txt_Rank") == "Rank 1"));
 			Assert.Equal("3", run.Text(W + "wndBattleEndMono/Txt_CurProtectPoint"));
 
 			run.Do("click " + W + "wndBattleEndMono/Btn_Close");
 			Assert.True(Open("wndBattleResultMono/selfItem"));
 			Assert.True(Sent(run, "MyBattleResult/AddItem", "{\"FightSeason\":1,\"FightType\":1,"));
-			Assert.True(Until(run, () => run.Text(W + "wndBattleResultMono/Txt_RewardCount") == "100"));
+			Assert.True(run.Until(() => run.Text(W + "wndBattleResultMono/Txt_RewardCount") == "100"));
 			Assert.Equal("20", run.Text(W + "wndBattleResultMono/Txt_BaseExp"));
 			Assert.False(Open("wndBattleResultMono/objBuffReward"));
-			Assert.True(Until(run, () => run.Text(W + "wndCommonMono/Txt_Gold") == "1300"));
+			Assert.True(run.Until(() => run.Text(W + "wndCommonMono/Txt_Gold") == "1300"));
 		}
 	}
 
@@ -278,13 +271,13 @@ public class JobsMatchTests
 			Push(run, "MyTeam/UpdateItem", Team(9, Member(1, "Tester", 1, 1, 0, true)));
 			run.Do("click " + W + "wndRobotMatchMono/btnFight");
 			Push(run, "MyGameRooms/AddItem", Room("R68"));
-			Assert.True(Until(run, () => InScene("PunBasics_Room_10001") && GameModeManager.Instance != null && GameModeManager.Instance.GameMode != null));
+			Assert.True(run.Until(() => InScene("PunBasics_Room_10001") && GameModeManager.Instance != null && GameModeManager.Instance.GameMode != null));
 			run.Do("wait 1");
 			GameModeManager.Instance.GameMode.GameOver();
-			Assert.True(Until(run, () => InScene("Scene_Ui") && Open("wndBattleResult2Mono/Root")));
+			Assert.True(run.Until(() => InScene("Scene_Ui") && Open("wndBattleResult2Mono/Root")));
 			Assert.Equal("Tester", run.Text(W + "wndBattleResult2Mono/Txt_Name"));
 			Assert.True(Sent(run, "MyBattleResult/AddWarlockRecord", "{\"FightSeason\":1,\"FightType\":9,"));
-			Assert.True(Until(run, () => run.Text(W + "wndBattleResult2Mono/GoldCount") == "150"));
+			Assert.True(run.Until(() => run.Text(W + "wndBattleResult2Mono/GoldCount") == "150"));
 			Assert.Equal("4", run.Text(W + "wndBattleResult2Mono/Txt_Lvl"));
 			Assert.Equal("1", run.Text(W + "wndBattleResult2Mono/RankCount"));
 		}

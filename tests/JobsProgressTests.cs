@@ -58,12 +58,6 @@ public class JobsProgressTests
 		run.Do("wait 0.1");
 	}
 
-	static bool Shown(string path)
-	{
-		GameObject go = Commands.Find(path);
-		return go != null && go.activeInHierarchy;
-	}
-
 	// The reward popup shows the first reward's count; it is closed again.
 	static void AssertReward(GameRun run, string count)
 	{
@@ -91,7 +85,7 @@ public class JobsProgressTests
 			run.Do("click " + Ui + "wndQuestTipsMono/Btn_Confirm");
 			Answered(run, "MyTasks/UpdateItem");
 			Assert.True(run.Requested("MyTasks/UpdateItem", "{\"TaskId\":2}"));
-			Assert.True(Shown(grid));
+			Assert.True(GameRun.Shown(grid));
 			Assert.Equal("Task 3", Txt(grid, 1, "Txt_Des"));
 			Assert.False(Row(grid, 1, "Btn_Refresh").activeSelf);
 			// Progress pushed by the server makes the new task claimable.
@@ -109,7 +103,7 @@ public class JobsProgressTests
 			Assert.Equal("2", run.Text(Day + "Txt_CurCount"));
 			Assert.Equal("3", run.Text(Day + "Txt_AllCount"));
 			Assert.Equal("00:00:02", run.Text(Day + "Txt_Time"));
-			Assert.False(Shown(Day + "Btn_Get"));
+			Assert.False(GameRun.Shown(Day + "Btn_Get"));
 			run.Do("wait 3");
 			Assert.Equal("00:00:00", run.Text(Day + "Txt_Time"));
 			run.Do("click " + Day + "Btn_Get");
@@ -127,15 +121,15 @@ public class JobsProgressTests
 		{
 			Assert.Equal("25", run.Text(Quest + "Txt_CurBoxScore"));
 			Assert.Equal("20", run.Text(Quest + "Txt_TagetBoxScore"));
-			Assert.False(Shown(Quest + "Btn_Disable"));
+			Assert.False(GameRun.Shown(Quest + "Btn_Disable"));
 			run.Do("click " + Quest + "Btn_Open");
 			Answered(run, "MyTaskReward/AddItem");
 			Assert.True(run.Requested("MyTaskReward/AddItem", "{}"));
 			AssertReward(run, "100");
 			Assert.Equal("40", run.Text(Quest + "Txt_TagetBoxScore"));
 			Assert.Equal("Reward 2", run.Text(Quest + "Txt_BoxName"));
-			Assert.False(Shown(Quest + "Btn_Open"));
-			Assert.True(Shown(Quest + "Btn_Disable"));
+			Assert.False(GameRun.Shown(Quest + "Btn_Open"));
+			Assert.True(GameRun.Shown(Quest + "Btn_Disable"));
 		}
 	}
 
@@ -152,8 +146,8 @@ public class JobsProgressTests
 			Assert.True(run.Requested("MyUsers/UpdateEightDaySign", "{\"EventEightDaySign\":1}"));
 			AssertReward(run, "100");
 			Assert.True(Row(sign + "Grid", 0, "Obj_Mask").activeSelf);
-			Assert.False(Shown(sign + "btnGet"));
-			Assert.True(Shown(sign + "btnDisable"));
+			Assert.False(GameRun.Shown(sign + "btnGet"));
+			Assert.True(GameRun.Shown(sign + "btnDisable"));
 		}
 	}
 

@@ -43,10 +43,9 @@ public class JobsSessionTests
 	static void CloseNotice(GameRun run)
 	{
 		Assert.True(Until(run, () => WndNotice.Instance.isOpen), run.Output.ToString());
-		if (Shown(Ui + "wndNoticeMono")) run.Do("click " + Ui + "wndNoticeMono/objClose");
+		if (GameRun.Shown(Ui + "wndNoticeMono")) run.Do("click " + Ui + "wndNoticeMono/objClose");
 	}
 
-	static bool Shown(string path) { GameObject go = Commands.Find(path); return go != null && go.activeInHierarchy; }
 
 	// Waits (simulated time) until ok; the game's TimerSystem and the notice's HTTP request run on the wall clock.
 	static bool Until(GameRun run, Func<bool> ok, float seconds = 30)
@@ -68,29 +67,29 @@ public class JobsSessionTests
 			float part = Commands.Find("LoginController/loadPercentSlider").GetComponent<Slider>().value;
 			Assert.InRange(part, 0.01f, 0.99f);
 			Assert.Equal((int)(part * 100) + "%", run.Text("LoginController/loadPercentText"));
-			Assert.False(Shown("LoginController/touristLoginButton"));
+			Assert.False(GameRun.Shown("LoginController/touristLoginButton"));
 			run.Do("wait 1");
 			Assert.Equal("100%", run.Text("LoginController/loadPercentText"));
-			Assert.True(Shown("LoginController/touristLoginButton") && Shown("LoginController/wechatLoginButton"));
+			Assert.True(GameRun.Shown("LoginController/touristLoginButton") && GameRun.Shown("LoginController/wechatLoginButton"));
 			Assert.Null(GameObject.Find("Canvas"));
 
 			run.Do("click LoginController/touristLoginButton", "wait 3");
 			Assert.Equal("Tester", run.Text(Ui + "wndCommonMono/Txt_Name"));
-			Assert.True(Until(run, () => Shown(Ui + "wndNoticeMono")));
+			Assert.True(Until(run, () => GameRun.Shown(Ui + "wndNoticeMono")));
 			Assert.Equal("Welcome, Tester!", run.Text(Ui + "wndNoticeMono/txtNoticeContent"));
 			run.Do("click " + Ui + "wndNoticeMono/objClose");
-			Assert.False(Shown(Ui + "wndNoticeMono"));
+			Assert.False(GameRun.Shown(Ui + "wndNoticeMono"));
 			run.Do("click " + Ui + "wndCommonMono/btnNotice");
-			Assert.True(Until(run, () => Shown(Ui + "wndNoticeMono")));
+			Assert.True(Until(run, () => GameRun.Shown(Ui + "wndNoticeMono")));
 			run.Do("click " + Ui + "wndNoticeMono/objBg");
-			Assert.False(Shown(Ui + "wndNoticeMono"));
+			Assert.False(GameRun.Shown(Ui + "wndNoticeMono"));
 
 			run.Server.Command("event MyChats/DeleteItem {\"NoticeContent\":\"Maintenance at 5\"}");
 			run.Do("wait 1");
-			Assert.True(Shown(Ui + "wndLoopTextMono"));
+			Assert.True(GameRun.Shown(Ui + "wndLoopTextMono"));
 			Assert.Equal("Maintenance at 5", run.Text(Ui + "wndLoopTextMono/txtLoopContent"));
 			run.Do("wait 10");
-			Assert.False(Shown(Ui + "wndLoopTextMono"));
+			Assert.False(GameRun.Shown(Ui + "wndLoopTextMono"));
 		});
 	}
 
@@ -120,7 +119,7 @@ public class JobsSessionTests
 			Login(run);
 			run.Do("click " + Ui + "wndCommonMono/Btn_Player", "click " + Ui + "wndPlayerMono/Btn_Switch", "wait 2");
 			Assert.Null(BaseMgrSingleton<MgrLogin>.Instance.UserInfo);
-			Assert.True(Shown("LoginController/touristLoginButton") && Shown("LoginController/wechatLoginButton"));
+			Assert.True(GameRun.Shown("LoginController/touristLoginButton") && GameRun.Shown("LoginController/wechatLoginButton"));
 			lock (run.ServerLog) run.ServerLog.Clear();
 			run.Do("wait 2");
 			Assert.False(run.Requested("MyUsers/GetList", ""));
@@ -137,11 +136,11 @@ public class JobsSessionTests
 		{
 			Login(run);
 			const string w = Ui + "wndConditionMono/";
-			Assert.True(Shown(w + "objTxtBan") && Shown(w + "objBtnSwitch"));
-			Assert.False(Shown(w + "objBtnCancel") || Shown(w + "objBtnBack") || Shown(w + "objTxtMismatch"));
+			Assert.True(GameRun.Shown(w + "objTxtBan") && GameRun.Shown(w + "objBtnSwitch"));
+			Assert.False(GameRun.Shown(w + "objBtnCancel") || GameRun.Shown(w + "objBtnBack") || GameRun.Shown(w + "objTxtMismatch"));
 			run.Do("click " + w + "objBtnSwitch", "wait 1");
 			Assert.Null(BaseMgrSingleton<MgrLogin>.Instance.UserInfo);
-			Assert.True(Shown("LoginController/touristLoginButton"));
+			Assert.True(GameRun.Shown("LoginController/touristLoginButton"));
 		});
 	}
 
@@ -152,8 +151,8 @@ public class JobsSessionTests
 		{
 			Login(run);
 			const string w = Ui + "wndConditionMono/";
-			Assert.True(Shown(w + "objTxtMismatch") && Shown(w + "objBtnCancel"));
-			Assert.False(Shown(w + "objBtnSwitch") || Shown(w + "objTxtBan"));
+			Assert.True(GameRun.Shown(w + "objTxtMismatch") && GameRun.Shown(w + "objBtnCancel"));
+			Assert.False(GameRun.Shown(w + "objBtnSwitch") || GameRun.Shown(w + "objTxtBan"));
 			run.Do("click " + w + "objBtnCancel");
 			Assert.True(HeadlessPlayer.QuitRequested);
 		});
@@ -179,16 +178,16 @@ public class JobsSessionTests
 			Login(run);
 			run.Server.Command("event MyGameRooms/SendWait {}");
 			run.Do("wait 2.5");
-			Assert.True(Shown(Ui + "wndWaitMono"));
+			Assert.True(GameRun.Shown(Ui + "wndWaitMono"));
 			// The 30 s time-out is a TimerSystem (wall-clock) timer: let it fall due now.
 			((TimerSystem.Timer)typeof(LaunchManager).GetField("_waitTimer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(LaunchManager.instance)).lifeTime = 0;
 			run.Do("wait 0.1");
 			const string w = Ui + "wndConditionMono/";
-			Assert.False(Shown(Ui + "wndWaitMono"));
-			Assert.True(Shown(w + "objTxtOverTime") && Shown(w + "objBtnBack"));
+			Assert.False(GameRun.Shown(Ui + "wndWaitMono"));
+			Assert.True(GameRun.Shown(w + "objTxtOverTime") && GameRun.Shown(w + "objBtnBack"));
 			run.Do("click " + w + "objBtnBack", "wait 0.5");
 			Sent(run, "MyBattleRoom/DeleteItem", "{}");
-			Assert.False(Shown(Ui + "wndConditionMono"));
+			Assert.False(GameRun.Shown(Ui + "wndConditionMono"));
 		});
 	}
 
@@ -201,13 +200,13 @@ public class JobsSessionTests
 			lock (run.ServerLog) run.ServerLog.Clear();
 			run.Server.Stop();
 			Assert.True(Until(run, () => MyIOPhotonListener.instance.isNetOffLine, 2));
-			Assert.True(Shown(Ui + "Obj_OffLineWnd") && Shown(Ui + "Obj_OffLineWndConnect"));
+			Assert.True(GameRun.Shown(Ui + "Obj_OffLineWnd") && GameRun.Shown(Ui + "Obj_OffLineWndConnect"));
 			// Retried every 3 s; after three failed tries the error panel, which retries when tapped.
-			Assert.True(Until(run, () => Shown(Ui + "Obj_OffLineWndConnectError"), 15));
-			Assert.False(Shown(Ui + "Obj_OffLineWndConnect"));
+			Assert.True(Until(run, () => GameRun.Shown(Ui + "Obj_OffLineWndConnectError"), 15));
+			Assert.False(GameRun.Shown(Ui + "Obj_OffLineWndConnect"));
 			run.Server.Start(run.Server.Port);
 			run.Do("click " + Ui + "Obj_OffLineWndConnectError");
-			Assert.True(Until(run, () => !Shown(Ui + "Obj_OffLineWnd"), 2));
+			Assert.True(Until(run, () => !GameRun.Shown(Ui + "Obj_OffLineWnd"), 2));
 			Sent(run, "MyUsers/GetList", SystemInfo.deviceUniqueIdentifier);
 			Assert.Equal("Tester", run.Text(Ui + "wndCommonMono/Txt_Name"));
 
@@ -228,21 +227,21 @@ public class JobsSessionTests
 			Login(run);
 			AudioSource bgm = GameObject.Find("MgrMain/LoopSound").GetComponent<AudioSource>();
 			Assert.True(bgm.isPlaying);
-			Assert.True(Shown(Ui + "wndFpsMono/Txt_PingValue") && !Shown(Ui + "wndFpsMono/Txt_FpsValue"));
+			Assert.True(GameRun.Shown(Ui + "wndFpsMono/Txt_PingValue") && !GameRun.Shown(Ui + "wndFpsMono/Txt_FpsValue"));
 			const string w = Ui + "wndSettingMono/";
 			run.Do("click " + Ui + "wndMainMono/Btn_Setting", "wait 0.5", "click " + w + "Tog_Fps", "click " + w + "Tog_MusicBg", "click " + w + "Tog_OperationFix", "wait 1");
 			Assert.False(bgm.isPlaying);
 			Assert.Equal("50", run.Text(Ui + "wndFpsMono/Txt_FpsValue"));
 			Assert.False(MgrMusic.Instance.BattleOpType);
 			run.Do("click " + w + "Btn_Back");
-			Assert.False(Shown(Ui + "wndSettingMono"));
+			Assert.False(GameRun.Shown(Ui + "wndSettingMono"));
 
 			run.Start();
 			run.Do("wait 4");
 			CloseNotice(run);
 			Assert.Equal("Tester", run.Text(Ui + "wndCommonMono/Txt_Name"));
 			Assert.Null(GameObject.Find("MgrMain/LoopSound"));
-			Assert.True(Shown(Ui + "wndFpsMono/Txt_FpsValue"));
+			Assert.True(GameRun.Shown(Ui + "wndFpsMono/Txt_FpsValue"));
 			run.Do("click " + Ui + "wndMainMono/Btn_Setting", "wait 0.5");
 			Assert.True(Commands.Find(w + "Tog_Fps").GetComponent<Toggle>().isOn);
 			Assert.False(Commands.Find(w + "Tog_MusicBg").GetComponent<Toggle>().isOn || Commands.Find(w + "Tog_OperationMove").GetComponent<Toggle>().isOn);
@@ -266,7 +265,7 @@ public class JobsSessionTests
 
 			// The server stand-in has no answer for the GM mails: after 3 s the loading window shows and they go again.
 			run.Do("wait 5");
-			Assert.True(Shown(Ui + "wndLoadingMono"));
+			Assert.True(GameRun.Shown(Ui + "wndLoadingMono"));
 			Assert.True(Until(run, () => { lock (run.ServerLog) return run.ServerLog.FindAll(l => l.StartsWith("[request] MyMails/AddItem")).Count >= 4; }, 5));
 		});
 	}

@@ -27,12 +27,6 @@ public class JobsShopMailTests : System.IDisposable
 		HeadlessPlayer.Platform = RuntimePlatform.LinuxPlayer;
 	}
 
-	static bool On(string path)
-	{
-		GameObject go = Commands.Find(path);
-		return go != null && go.activeInHierarchy;
-	}
-
 	static int Sent(GameRun run, string key)
 	{
 		lock (run.ServerLog) return run.ServerLog.Count(l => l.StartsWith("[request] " + key + " "));
@@ -54,7 +48,7 @@ public class JobsShopMailTests : System.IDisposable
 			Assert.Equal("Hero 2 piece", run.Text(Ui + "wndRewardMono/Grid_Parents/Obj_Item(Clone)/txtHeroname"));
 			run.Do("click " + Ui + "wndRewardMono/Btn_Close", "wait 0.3");
 			Assert.Equal("1100", run.Text(S + "Txt_GoldCoin"));
-			Assert.True(On(N + Row + "Obj_HadBuy") && !On(N + Row + "btnBuy"));
+			Assert.True(GameRun.Shown(N + Row + "Obj_HadBuy") && !GameRun.Shown(N + Row + "btnBuy"));
 
 			run.Do("click " + N + "/Btn_Refresh", "wait 0.3");
 			Assert.Equal("20", run.Text(S + "confirmMono/Txt_price"));
@@ -64,14 +58,14 @@ public class JobsShopMailTests : System.IDisposable
 
 			string T = S + "SecretTradeMono";
 			run.Do("click " + S + "Tab_Secret/Tog", "wait 0.3");
-			Assert.False(On(N));
+			Assert.False(GameRun.Shown(N));
 			Assert.Matches("^(02:00:00|01:5)", run.Text(T + "/Txt_Time"));
 			Assert.Equal("30", run.Text(T + Row + "Txt_Price"));
 			run.Do("click " + T + Row + "btnBuy", "wait 0.3", "click " + S + "BuyMono/Btn_Buy", "wait 0.5", "click " + Ui + "wndRewardMono/Btn_Close", "wait 0.3");
 			Assert.True(run.Requested("MySecretTrade/DeleteItem", "{\"TradeId\":21}"));
 			Assert.Equal("270", run.Text(S + "Txt_Crystal"));
 			Assert.Equal("3", run.Text(T + Row + "Txt_CurCount"));
-			Assert.True(On(T + Row + "Obj_HadBuy") && !On(T + Row + "btnBuy"));
+			Assert.True(GameRun.Shown(T + Row + "Obj_HadBuy") && !GameRun.Shown(T + Row + "btnBuy"));
 		}
 	}
 
@@ -95,7 +89,7 @@ public class JobsShopMailTests : System.IDisposable
 			run.Do("click " + K + "btnBuy", "wait 0.3", "click " + Ui + "wndheroSkinBuyMono/btnBuy", "wait 0.5", "click " + Ui + "wndRewardMono/Btn_Close", "wait 0.3");
 			Assert.True(run.Requested("MyWalletBuy/AddItem", "{\"BuyType\":2,\"ItemId\":20001}"));
 			Assert.Equal("200", run.Text(S + "Txt_Crystal"));
-			Assert.True(On(K + "txtHave") && !On(K + "btnBuy"));
+			Assert.True(GameRun.Shown(K + "txtHave") && !GameRun.Shown(K + "btnBuy"));
 
 			string B = S + "BuffShop/";
 			run.Do("click " + S + "Tab_other/Tog", "wait 0.3", "click " + B + "Grid/ItemPrefab(Clone)/Btn", "wait 0.3");
@@ -115,10 +109,10 @@ public class JobsShopMailTests : System.IDisposable
 		using (GameRun run = Login())
 		{
 			string M = Ui + "wndMailMono/Grid_Parent/Obj_MailItem(Clone)", D = Ui + "wndMailDetailMono/";
-			Assert.True(On(Ui + "wndMainMono/Obj_RedTogMail"));
+			Assert.True(GameRun.Shown(Ui + "wndMainMono/Obj_RedTogMail"));
 			run.Do("click " + Ui + "wndMainMono/Btn_Mail", "wait 1.5");
 			Assert.Equal("Welcome", run.Text(M + "/Txt_Title"));
-			Assert.True(On(M + "/Obj_NewMail"));
+			Assert.True(GameRun.Shown(M + "/Obj_NewMail"));
 			run.Do("click " + M, "wait 0.3");
 			Assert.Equal("A gift", run.Text(D + "Txt_Content"));
 			Assert.Equal("100", run.Text(D + "Grid_Parents/Obj_Prefab(Clone)/txtCount"));
@@ -129,7 +123,7 @@ public class JobsShopMailTests : System.IDisposable
 			Assert.True(run.Requested("MyMails/UpdateItem", "{\"Id\":5}"));
 			Assert.Equal("1300", run.Text(Ui + "wndCommonMono/Txt_Gold"));
 			run.Do("click " + Ui + "wndRewardMono/Btn_Close", "wait 0.3");
-			Assert.True(On(D + "Btn_Disable") && !On(D + "Btn_Read"));
+			Assert.True(GameRun.Shown(D + "Btn_Disable") && !GameRun.Shown(D + "Btn_Read"));
 			run.Do("click " + D + "Btn_Delete", "wait 0.5");
 			Assert.True(run.Requested("MyMails/DeleteItem", "{\"Id\":5,\"IsALL\":0}"));
 			Assert.False(WndMailDetail.Instance.isOpen);
@@ -157,13 +151,13 @@ public class JobsShopMailTests : System.IDisposable
 			string W = Ui + "wndShareMono/";
 			run.Do("click " + Ui + "wndMainMono/Btn_Share", "wait 0.5");
 			Assert.True(run.Requested("MyShake/GetList", "{}"));
-			Assert.True(On(W + "btnShare") && !On(W + "objCooldown"));
+			Assert.True(GameRun.Shown(W + "btnShare") && !GameRun.Shown(W + "objCooldown"));
 			run.Do("click " + W + "btnShare", "wait 0.5");
 			Assert.Contains("[Android toast] 分享成功！", run.Output.ToString());
 			Assert.True(run.Requested("MyShake/UpdateItem", "{}"));
 			Assert.Equal("50", run.Text(W + "txtTodayShareValue"));
 			Assert.Equal("350", run.Text(Ui + "wndCommonMono/Txt_Crystal"));
-			Assert.True(On(W + "objCooldown") && !On(W + "btnShare"));
+			Assert.True(GameRun.Shown(W + "objCooldown") && !GameRun.Shown(W + "btnShare"));
 			Assert.StartsWith("09:5", run.Text(W + "txtCooldown"));
 		}
 	}
