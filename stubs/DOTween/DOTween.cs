@@ -16,8 +16,6 @@ namespace DG.Tweening.Core
 	public delegate T DOGetter<out T>();
 	public delegate void DOSetter<in T>(T pNewValue);
 
-	public abstract class ABSSequentiable { }
-
 	public class TweenerCore<T1, T2, TPlugOptions> : Tweener where TPlugOptions : struct
 	{
 		internal TweenerCore(DOGetter<T1> getter, DOSetter<T1> setter, T2 endValue, float duration, Func<T1, T2, float, T1> lerp)
@@ -37,7 +35,7 @@ namespace DG.Tweening
 
 	public enum Ease { Linear, OutQuad, OutCubic, OutBack }
 
-	public abstract class Tween : ABSSequentiable
+	public abstract class Tween
 	{
 		internal float duration, delay, elapsed, waited;
 		internal Ease ease = Ease.OutQuad;

@@ -14,26 +14,25 @@ using PhotonWire;
 
 public static class Program
 {
-	// dotnet run --project stubs/GameServer -- --port PORT --replies FILE [--http PORT]   (or: PORT FILE)
+	// dotnet run --project stubs/GameServer -- --port PORT --replies FILE   (or: PORT FILE)
 	public static int Main(string[] args)
 	{
-		int port = -1, http = 0;
+		int port = -1;
 		string file = null;
 		for (int i = 0; i < args.Length; i++)
 		{
 			if (args[i] == "--port" && i + 1 < args.Length) port = int.Parse(args[++i]);
-			else if (args[i] == "--http" && i + 1 < args.Length) http = int.Parse(args[++i]);
 			else if (args[i] == "--replies" && i + 1 < args.Length) file = args[++i];
 			else if (port < 0 && int.TryParse(args[i], out int p)) port = p;
 			else file = args[i];
 		}
 		if (port < 0 || file == null)
 		{
-			Console.Error.WriteLine("usage: GameServer --port PORT --replies FILE [--http PORT]");
+			Console.Error.WriteLine("usage: GameServer --port PORT --replies FILE");
 			return 2;
 		}
 		var server = new GameServerStandIn(File.ReadAllText(file));
-		server.Start(port, http);
+		server.Start(port);
 		string line;
 		while ((line = Console.ReadLine()) != null) server.Command(line);
 		Thread.Sleep(Timeout.Infinite);
@@ -69,11 +68,10 @@ public sealed class GameServerStandIn
 	public int Port { get; private set; }
 
 	// Port 0 picks a free port (see Port). Each port takes both the game protocol and plain HTTP GETs.
-	public void Start(int port, int httpPort = 0)
+	public void Start(int port)
 	{
 		Port = Listen(port);
 		Log("game-server stand-in on 127.0.0.1:" + Port);
-		if (httpPort != 0) Log("http on 127.0.0.1:" + Listen(httpPort));
 	}
 
 	public void Stop()

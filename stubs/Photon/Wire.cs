@@ -8,13 +8,12 @@ namespace PhotonWire
 	using System.Text.Encodings.Web;
 	using System.Text.Json;
 
-	// {"kind":"request"|"response"|"event","op":byte,"code":short,"msg":string,"params":{"<byte>":value}}
+	// {"kind":"request"|"response"|"event","op":byte,"code":short,"params":{"<byte>":value}}
 	internal sealed class WireMessage
 	{
 		public string Kind = "request";
 		public byte Op;
 		public short Code;
-		public string Msg;
 		public Dictionary<byte, object> Params = new Dictionary<byte, object>();
 
 		static readonly char[] Marks = { '.', 'E', 'e' };
@@ -29,7 +28,6 @@ namespace PhotonWire
 				w.WriteString("kind", Kind);
 				w.WriteNumber("op", Op);
 				w.WriteNumber("code", Code);
-				if (Msg != null) w.WriteString("msg", Msg);
 				w.WriteStartObject("params");
 				foreach (var p in Params)
 				{
@@ -70,7 +68,6 @@ namespace PhotonWire
 				if (r.TryGetProperty("kind", out e)) m.Kind = e.GetString();
 				if (r.TryGetProperty("op", out e)) m.Op = e.GetByte();
 				if (r.TryGetProperty("code", out e)) m.Code = e.GetInt16();
-				if (r.TryGetProperty("msg", out e) && e.ValueKind == JsonValueKind.String) m.Msg = e.GetString();
 				if (r.TryGetProperty("params", out e))
 					foreach (var p in e.EnumerateObject())
 						m.Params[byte.Parse(p.Name, CultureInfo.InvariantCulture)] = Value(p.Value);

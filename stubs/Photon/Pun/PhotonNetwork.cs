@@ -13,7 +13,6 @@ public static class PhotonNetwork
 	public static bool autoJoinLobby = true;
 	public static bool automaticallySyncScene;
 	public static int sendRateOnSerialize = 10;
-	public static IPunPrefabPool PrefabPool;
 	public static readonly PhotonPlayer player = new PhotonPlayer(true, 1, string.Empty);
 
 	static readonly Dictionary<string, Room> rooms = new Dictionary<string, Room>();
@@ -183,23 +182,12 @@ public static class PhotonNetwork
 	static GameObject DoInstantiate(string prefabName, Vector3 position, Quaternion rotation, Func<int> newId)
 	{
 		if (room == null) { Debug.LogError("Failed to Instantiate prefab: " + prefabName + ". Client should be in a room. Current connectionStateDetailed: " + (connected ? "ConnectedToMaster" : "Disconnected")); return null; }
-		GameObject go;
-		if (PrefabPool != null)
-		{
-			go = PrefabPool.Instantiate(prefabName, position, rotation);
-			if (go == null) return null;
-			SetViews(go, newId);
-			go.SetActive(true);
-		}
-		else
-		{
-			GameObject prefab = Resources.Load<GameObject>(prefabName);
-			if (prefab == null) { Debug.LogError("Failed to Instantiate prefab: " + prefabName + ". Verify the Prefab is in a Resources folder (and not in a subfolder)"); return null; }
-			PhotonView[] views = SetViews(prefab, newId);
-			go = UnityEngine.Object.Instantiate(prefab, position, rotation);
-			PhotonView[] copies = go.GetComponentsInChildren<PhotonView>(true);
-			for (int i = 0; i < views.Length && i < copies.Length; i++) { copies[i].viewID = views[i].viewID; views[i].viewID = 0; }
-		}
+		GameObject prefab = Resources.Load<GameObject>(prefabName);
+		if (prefab == null) { Debug.LogError("Failed to Instantiate prefab: " + prefabName + ". Verify the Prefab is in a Resources folder (and not in a subfolder)"); return null; }
+		PhotonView[] views = SetViews(prefab, newId);
+		GameObject go = UnityEngine.Object.Instantiate(prefab, position, rotation);
+		PhotonView[] copies = go.GetComponentsInChildren<PhotonView>(true);
+		for (int i = 0; i < views.Length && i < copies.Length; i++) { copies[i].viewID = views[i].viewID; views[i].viewID = 0; }
 		instantiated.Add(go);
 		SendMonoMessage(go, "OnPhotonInstantiate", new PhotonMessageInfo());
 		return go;

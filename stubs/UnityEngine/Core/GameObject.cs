@@ -56,7 +56,7 @@ namespace UnityEngine
 			Component c = comps.FirstOrDefault(x => type.IsInstanceOfType(x));
 			// Not when the object already holds another kind of T's abstract project base (PoolTick vs AttackPoolTick): a presence check then sees null.
 			Type b = type.BaseType;
-			if (c == null && HeadlessPlayer.AutoAddOnGetComponent && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract
+			if (c == null && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract
 				&& !(b != null && b.IsAbstract && !Filler.IsEngine(b) && comps.Any(x => b.IsInstanceOfType(x))))
 				c = AddComponent(type);
 			return c;

@@ -12,8 +12,6 @@ namespace UnityEngine
 		public static string PersistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "HeadlessPlayer");
 		public static RuntimePlatform Platform { get; set; } = RuntimePlatform.LinuxPlayer;
 		public static string ResourcesRoot { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
-		// GetComponent<T>() adds a missing concrete T (the scene stand-in rule); false gives Unity's null.
-		public static bool AutoAddOnGetComponent { get; set; } = true;
 		public static bool QuitRequested { get; internal set; }
 		// The accelerometer reading Input.acceleration gives (zero: the device lies still); a test shakes it.
 		public static Vector3 Acceleration { get; set; }

@@ -43,10 +43,9 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		internal bool done;
-		internal Action<AsyncOperation> onDone;
 		public bool isDone { get { return done; } }
 		public bool allowSceneActivation { get; set; } = true;
-		internal void Finish() { done = true; onDone?.Invoke(this); }
+		internal void Finish() { done = true; }
 	}
 	public class ResourceRequest : AsyncOperation
 	{
