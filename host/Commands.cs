@@ -64,11 +64,16 @@ public class Commands
 				else if ((go = Find(arg)) != null) Show(go.transform, 0, output);
 				else output.WriteLine("no object " + arg);
 				break;
+			case "accel":
+				float[] a = w.Select(v => float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : float.NaN).ToArray();
+				if (a.Length != 3 || a.Any(float.IsNaN)) goto default;
+				HeadlessPlayer.Acceleration = new Vector3(a[0], a[1], a[2]);
+				break;
 			case "quit":
 				Quit = true;
 				break;
 			default:
-				output.WriteLine("? commands: click PATH | type PATH TEXT | drag PATH DX DY | wait SECONDS | show [PATH] | quit");
+				output.WriteLine("? commands: click PATH | type PATH TEXT | drag PATH DX DY | accel X Y Z | wait SECONDS | show [PATH] | quit");
 				break;
 		}
 	}
@@ -85,9 +90,11 @@ public class Commands
 		}
 	}
 
-	// An active object by path (GameObject.Find), else any object by its path from a root.
+	// An active object by path (GameObject.Find), else any object by its path from a root. "NAME#N" in a path
+	// is the Nth object of that name there (rows are clones of one name), as `show` lists them.
 	public static GameObject Find(string path)
 	{
+		if (path.Contains('#')) return FindNth(path);
 		GameObject go = path == "" ? null : GameObject.Find(path);
 		if (go != null) return go;
 		string[] s = path.Trim('/').Split('/', 2);
@@ -99,6 +106,26 @@ public class Commands
 		return null;
 	}
 
+	static GameObject FindNth(string path)
+	{
+		GameObject found = null;
+		foreach (string part in path.Trim('/').Split('/'))
+		{
+			int hash = part.LastIndexOf('#'), n = 1;
+			bool nth = hash >= 0 && int.TryParse(part.Substring(hash + 1), out n) && n > 0;
+			string name = nth ? part.Substring(0, hash) : part;
+			found = Level(found).Where(g => g.name == name).Skip(n - 1).FirstOrDefault();
+			if (found == null) return null;
+		}
+		return found;
+	}
+
+	// The roots, or the children of an object.
+	static System.Collections.Generic.IEnumerable<GameObject> Level(GameObject parent)
+	{
+		return parent == null ? HeadlessPlayer.AllRoots() : Enumerable.Range(0, parent.transform.childCount).Select(i => parent.transform.GetChild(i).gameObject);
+	}
+
 	static void Report(TextWriter output, bool ok, string what, string path)
 	{
 		output.WriteLine(ok ? what + " " + path : "cannot " + what + " " + path);
@@ -108,7 +135,8 @@ public class Commands
 	{
 		if (!t.gameObject.activeInHierarchy) return;
 		string d = HeadlessUi.Describe(t.gameObject);
-		output.WriteLine(new string(' ', depth * 2) + t.name + (d == "" ? "" : "  " + d));
+		int n = Level(t.parent == null ? null : t.parent.gameObject).TakeWhile(g => g != t.gameObject).Count(g => g.name == t.name) + 1;
+		output.WriteLine(new string(' ', depth * 2) + t.name + (n > 1 ? "#" + n : "") + (d == "" ? "" : "  " + d));
 		for (int i = 0; i < t.childCount; i++) Show(t.GetChild(i), depth + 1, output);
 	}
 }

@@ -1,4 +1,4 @@
-// The start: dotnet run --project host -- --server HOST:PORT [--data DIR] [--platform Android]; then commands on stdin.
+// The start: dotnet run --project host -- --server HOST:PORT [--data DIR] [--platform Android] [--reyun]; then commands on stdin.
 using System;
 using System.IO;
 using UnityEngine;
@@ -8,15 +8,17 @@ internal static class Program
 	static int Main(string[] args)
 	{
 		string server = null, data = "playerdata";
-		for (int i = 0; i + 1 < args.Length; i += 2)
+		for (int i = 0; i < args.Length; i++)
 		{
-			if (args[i] == "--server") server = args[i + 1];
-			else if (args[i] == "--data") data = args[i + 1];
-			else if (args[i] == "--platform") HeadlessPlayer.Platform = Enum.Parse<RuntimePlatform>(args[i + 1], true);
+			if (args[i] == "--reyun") Scenes.OpenReYunGame = true;
+			else if (i + 1 == args.Length) break;
+			else if (args[i] == "--server") server = args[++i];
+			else if (args[i] == "--data") data = args[++i];
+			else if (args[i] == "--platform") HeadlessPlayer.Platform = Enum.Parse<RuntimePlatform>(args[++i], true);
 		}
 		if (server == null)
 		{
-			Console.Error.WriteLine("usage: Host --server HOST:PORT [--data DIR] [--platform Android]");
+			Console.Error.WriteLine("usage: Host --server HOST:PORT [--data DIR] [--platform Android] [--reyun]");
 			return 2;
 		}
 		Scenes.Start(server, Path.GetFullPath(data));

@@ -8,6 +8,8 @@ using UnityEngine.SceneManagement;
 public static class Scenes
 {
 	public static readonly string[] Names = { "Scene_Login", "Scene_Ui", "PunBasics-Room for Guid", "PunBasics_Room_7", "PunBasics_Room_10001" };
+	// The Android bridge's inspector switch for the ReYun analytics SDK (--reyun).
+	public static bool OpenReYunGame;
 
 	// Player settings from the command line, the scene list, then the first scene.
 	public static void Start(string server, string dataDir)
@@ -48,7 +50,7 @@ public static class Scenes
 		BattlePrefabs.Build();
 		Root<LoginController>("LoginController");
 		Root<WeaponPool>("WeaponPool");
-		Root<Android2Unity>("Android2Unity");
+		Root<Android2Unity>("Android2Unity").OpenReYunGame = OpenReYunGame;
 		Root<TimerSystem>("TimerSystem");
 	}
 

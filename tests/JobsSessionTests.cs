@@ -1,5 +1,6 @@
 // Session and account (jobs 1-8) and settings and system (jobs 69-73), through the real buttons and server replies.
 using System;
+using System.Linq;
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
@@ -27,6 +28,7 @@ public class JobsSessionTests
 		finally
 		{
 			HeadlessPlayer.Platform = RuntimePlatform.LinuxPlayer;
+			Scenes.OpenReYunGame = false;
 			HeadlessPlayer.LogWriter = Console.WriteLine;
 		}
 	}
@@ -74,7 +76,7 @@ public class JobsSessionTests
 			Assert.Null(GameObject.Find("Canvas"));
 
 			run.Do("click LoginController/touristLoginButton", "wait 3");
-			Assert.Equal("Tester", run.Text(Ui + "wndCommonMono/Txt_Name"));
+			Assert.Equal("Tester 3 1200 300", string.Join(" ", new[] { "Txt_Name", "Txt_Lvl", "Txt_Gold", "Txt_Crystal" }.Select(t => run.Text(Ui + "wndCommonMono/" + t))));
 			Assert.True(Until(run, () => GameRun.Shown(Ui + "wndNoticeMono")));
 			Assert.Equal("Welcome, Tester!", run.Text(Ui + "wndNoticeMono/txtNoticeContent"));
 			run.Do("click " + Ui + "wndNoticeMono/objClose");
@@ -96,9 +98,9 @@ public class JobsSessionTests
 	[Fact]
 	public void WeChatLoginOnAndroidLogsInWithTheOpenIdAndReportsToReYun()
 	{
+		Scenes.OpenReYunGame = true;
 		Session("session.json", (run, log) =>
 		{
-			Android2Unity.instance.OpenReYunGame = true;
 			Login(run, "wechatLoginButton");
 			Assert.Equal("Tester", run.Text(Ui + "wndCommonMono/Txt_Name"));
 			string openId = PlayerPrefs.GetString(LoginController.PlayerPrefs_Key_WeChatID);
@@ -267,6 +269,10 @@ public class JobsSessionTests
 			run.Do("wait 5");
 			Assert.True(GameRun.Shown(Ui + "wndLoadingMono"));
 			Assert.True(Until(run, () => { lock (run.ServerLog) return run.ServerLog.FindAll(l => l.StartsWith("[request] MyMails/AddItem")).Count >= 4; }, 5));
+
+			// The unnamed download test fetches from the game server's address; "Hello World!" hides the panel.
+			run.Do("click ");
+			Assert.True(Until(run, () => !McDebug.isShow, 5));
 		});
 	}
 }

@@ -100,6 +100,11 @@ public class JobsShopMailTests : System.IDisposable
 			Assert.Equal("Buy buff success", run.Text(Ui + "wndHintMono/Txt_HintContent"));
 			Assert.Equal(1700003600, MgrLogin.Instance.UserInfo.GoldBuffTime);
 			Assert.StartsWith("00:5", run.Text(B + "GoldRemainingTime"));
+			// The other rows are clones of the same name: the host's "#N" reaches the Nth.
+			run.Do("click " + B + "Grid/ItemPrefab(Clone)#2/Btn", "wait 0.3");
+			Assert.Equal("Exp x2", run.Text(B + "BuyPanel/Txt_Name"));
+			run.Do("click " + B + "Grid/ItemPrefab(Clone)#3/Btn", "wait 0.3");
+			Assert.Equal("Rename card", run.Text(B + "BuyPanel/Txt_Name"));
 		}
 	}
 

@@ -215,9 +215,7 @@ public class JobsSocialTests
 
 			run.Do("click " + M + "Btn_Shake", "wait 0.1");
 			Assert.True(Active(M + "UnShake_Text"));
-			HeadlessPlayer.Acceleration = new Vector3(0, 4, 0);
-			run.Do("wait 0.04");
-			HeadlessPlayer.Acceleration = Vector3.zero;
+			run.Do("accel 0 4 0", "wait 0.04", "accel 0 0 0");
 			Sent(run, "MyShake/AddItem", "{}");
 			Until(run, () => run.Text(M + "ShakeNameText") == "Shaker");
 			Assert.True(Active(M + "Shake_Female_Obj"));
