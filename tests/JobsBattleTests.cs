@@ -7,7 +7,7 @@ using Xunit;
 [Collection("game")]
 public class JobsBattleTests
 {
-	const string Room = "{\"GameRoomName\":\"room_1\",\"GameRoomMasterId\":1,\"GameStartTime\":\"{0}\",\"PlayersList\":{\"1\":{\"UserId\":1,\"UserName\":\"Tester\",\"IsRobot\":0,\"TeamId\":1,\"HeroId\":10002,\"HeroSkinId\":10002,\"Skill1Id\":2001,\"Skill2Id\":1002,\"Skill3Id\":2003}{1}}}";
+	const string Room = "{\"GameRoomName\":\"room_1\",\"GameRoomMasterId\":1,\"GameStartTime\":\"{0}\",\"PlayersList\":{\"1\":{\"UserId\":1,\"UserName\":\"Tester\",\"IsRobot\":0,\"TeamId\":1,\"HeroId\":10002,\"HeroSkinId\":10002,\"Skill1Id\":2001,\"Skill2Id\":1002,\"Skill3Id\":2002}{1}}}";
 	const string Robot = ",\"2\":{\"UserId\":2,\"UserName\":\"r\",\"IsRobot\":1,\"TeamId\":2}";
 
 	// Logs in, picks the battle (button of the menu) and lets the server's room event start it: a battle of that many seconds.
@@ -27,8 +27,8 @@ public class JobsBattleTests
 
 	// Frames until the condition holds (server replies come over loopback TCP, in real time).
 	// 53 move, 54 skills, 56 beans, 63 voice (Android), 64 clock and ranks, 65 quest count: the player opens the team
-	// mic, steers to the nearest bean and eats it, casts a click skill and an aimed one; the clock runs out, the
-	// damage-skill quest reports its count and the battle ends in the menu.
+	// mic, steers to the nearest bean and eats it, casts a walk-and-aim skill, a click skill and an aimed one; the clock
+	// runs out, the damage-skill quest reports its count and the battle ends in the menu.
 	[Fact]
 	public void TimedBattleRunsAndReturnsToTheMenu()
 	{
@@ -47,7 +47,9 @@ public class JobsBattleTests
 				Assert.NotEqual(start, me.transform.position);
 				Assert.Matches("fill=0\\.[0-9]", Show(run, "HpUIRoot/Hp_1/Exp"));
 				const string hud = "PlayerJoyStickPrefab(Clone)/";
+				run.Do("click " + hud + "WalkingAimSkillJsPrefab(Clone)/Js", "wait 1");
 				run.Do("click " + hud + "ClickSkillButtonPrefab(Clone)/Js", "drag " + hud + "DirectionAimSkillJsPrefab(Clone)/Js -100 0");
+				Assert.Equal("3", run.Text(hud + "WalkingAimSkillJsPrefab(Clone)/skillClock/clockText"));
 				Assert.Equal("3", run.Text(hud + "ClickSkillButtonPrefab(Clone)/skillClock/clockText"));
 				Assert.Equal("1", run.Text(hud + "DirectionAimSkillJsPrefab(Clone)/skillClock/clockText"));
 				Assert.Matches("00:[0-2][0-9]", run.Text("MyGameManager/timeText"));

@@ -158,21 +158,23 @@ public class JobsCollectionTests
 		}
 	}
 
-	// Job 23: an emote bought with gold; the list marks it owned and the top bar takes the server's balance.
+	// Job 23: an emote composed from its pieces (the item of the emote's id) and gold; the list marks it owned and
+	// the top bar takes the server's balance.
 	[Fact]
 	public void EmoteListAndBuy()
 	{
 		using (GameRun run = Login())
 		{
 			run.Do("click " + W + "wndCommonMono/Tab_face", "wait 0.5");
-			Assert.True(Shown(Row("wndExpressionMono/grid", "Smile"), "objNotFree"));
-			Click(run, Row("wndExpressionMono/grid", "Wave"));
+			Assert.True(Shown(Row("wndExpressionMono/grid", "Smile"), "objCanGet"));
+			Click(run, Row("wndExpressionMono/grid", "Smile"));
+			Assert.Equal("10", run.Text(W + "wndExpressionDetailMono/txtCurrentFrag"));
 			Assert.Equal("100", run.Text(W + "wndExpressionDetailMono/txtExpressionSpendValue"));
 			run.Do("click " + W + "wndExpressionDetailMono/objGet", "wait 1");
-			Assert.True(run.Requested("MyExpressions/AddItem", "{\"ExpressionId\":2}"));
+			Assert.True(run.Requested("MyExpressions/AddItem", "{\"ExpressionId\":201}"));
 			Assert.Equal("Face success", run.Text(W + "wndHintMono/Txt_HintContent"));
 			Assert.False(Open("wndExpressionDetailMono"));
-			Assert.True(Shown(Row("wndExpressionMono/grid", "Wave"), "objHaveGet"));
+			Assert.True(Shown(Row("wndExpressionMono/grid", "Smile"), "objHaveGet"));
 			Assert.Equal("1100", run.Text(W + "wndCommonMono/Txt_Gold"));
 		}
 	}
@@ -185,7 +187,8 @@ public class JobsCollectionTests
 		using (GameRun run = Login())
 		{
 			run.Server.Command("event MyItems/AddReward [{\"Id\":1,\"ItemId\":10002,\"ItemCount\":125,\"ItemGetTime\":0,\"ItemAddCount\":5,\"ItemeExchangeCount\":0,\"IsExchange\":0,\"SummonType\":0},"
-				+ "{\"Id\":0,\"ItemId\":10001,\"ItemCount\":0,\"ItemGetTime\":0,\"ItemAddCount\":1,\"ItemeExchangeCount\":30,\"IsExchange\":1,\"SummonType\":1}]");
+				+ "{\"Id\":0,\"ItemId\":10001,\"ItemCount\":0,\"ItemGetTime\":0,\"ItemAddCount\":1,\"ItemeExchangeCount\":30,\"IsExchange\":1,\"SummonType\":1},"
+				+ "{\"Id\":2,\"ItemId\":3002,\"ItemCount\":17,\"ItemGetTime\":0,\"ItemAddCount\":5,\"ItemeExchangeCount\":0,\"IsExchange\":0,\"SummonType\":0}]");
 			run.Do("wait 0.5");
 			Transform piece = Rows("wndRewardMono/Grid_Parents")[0], hero = Row("wndRewardMono/Grid_Parents", "Hero 10001");
 			Assert.Equal("5", Txt(piece, "Txt_Count"));
@@ -198,6 +201,11 @@ public class JobsCollectionTests
 
 			Click(run, piece);
 			Assert.Equal("Hero 2 piece", run.Text(W + "wndItemDetailMono/txtItemName"));
+			run.Do("click " + W + "wndItemDetailMono/objBgClose");
+			Transform skillPiece = Rows("wndRewardMono/Grid_Parents")[2];
+			Assert.True(Shown(skillPiece, "objSkillPiece"));
+			Click(run, skillPiece);
+			Assert.Equal("Skill 3002 piece", run.Text(W + "wndItemDetailMono/txtItemName"));
 		}
 	}
 

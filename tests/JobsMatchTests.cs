@@ -101,6 +101,7 @@ public class JobsMatchTests
 			run.Do("click " + W + "wndTeamMono/fightBtn");
 			Assert.True(Sent(run, "MyGameRooms/AddItem", "{\"BattleType\":1}"));
 			Assert.True(run.Until(() => Open("wndWaitMono")));
+			Assert.Equal("music_1", GameObject.Find("SoundClip Shot").GetComponent<AudioSource>().clip.name);
 			run.Do("wait 2.5");
 			Assert.Equal("3", run.Text(W + "wndWaitMono/Txt_Time"));
 			Assert.Contains(run.Text(W + "wndWaitMono/Txt_Value"), new[] { "Tip 2", "Tip 4" });

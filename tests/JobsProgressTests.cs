@@ -10,10 +10,10 @@ public class JobsProgressTests
 	const string Ui = "Canvas/Ui_Main/", Quest = Ui + "wndDailyQuestMono/", Day = Quest + "Obj_DayTaskMono/", Reward = Ui + "wndRewardMono/";
 
 	// Tourist login; the server notice (shown after a real 500 ms) is dismissed, then the main-menu button is clicked
-	// (and the window's last request, if any, answered).
-	static GameRun Open(string button, string request = null)
+	// (and the window's last request, if any, answered). Further reply files go over progress.json.
+	static GameRun Open(string button, string request = null, params string[] replies)
 	{
-		GameRun run = new GameRun("progress.json");
+		GameRun run = new GameRun(new[] { "progress.json" }.Concat(replies).ToArray());
 		run.Start();
 		run.Do("wait 1", "click LoginController/touristLoginButton", "wait 2");
 		Until(run, () => WndNotice.Instance.isOpen);
@@ -101,7 +101,7 @@ public class JobsProgressTests
 		using (GameRun run = Open("Btn_Quest", "MyDayTask/GetList"))
 		{
 			Assert.Equal("2", run.Text(Day + "Txt_CurCount"));
-			Assert.Equal("3", run.Text(Day + "Txt_AllCount"));
+			Assert.Equal("5", run.Text(Day + "Txt_AllCount"));
 			Assert.Equal("00:00:02", run.Text(Day + "Txt_Time"));
 			Assert.False(GameRun.Shown(Day + "Btn_Get"));
 			run.Do("wait 3");
@@ -111,6 +111,18 @@ public class JobsProgressTests
 			Assert.True(run.Requested("MyDayTask/AddItem", "{\"DayTaskId\":2}"));
 			AssertReward(run, "5");
 			Assert.Equal("305", run.Text(Ui + "wndCommonMono/Txt_Crystal"));
+		}
+	}
+
+	// The day's fifth and last task claimed: the panel shows that all are done, and no claim button.
+	[Fact]
+	public void AllDayTasksDoneShowOnlyTheDoneMark()
+	{
+		using (GameRun run = Open("Btn_Quest", "MyDayTask/GetList", "progress-daydone.json"))
+		{
+			Assert.Equal("5", run.Text(Day + "Txt_CurCount"));
+			Assert.True(GameRun.Shown(Day + "Obj_AllHadGet"));
+			Assert.False(GameRun.Shown(Day + "Btn_Get"));
 		}
 	}
 

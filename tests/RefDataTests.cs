@@ -62,6 +62,12 @@ public class RefDataTests
 			// Robots and the random-skill offers draw 3 distinct ready skills of a type that have info rows.
 			Assert.Equal(3, skills.GetRandomSkill(MySkillType.ACTIVE, 3).Select(s => s.skillId).Distinct().Count());
 			Assert.Equal(3, skills.GetRandomSkill(MySkillType.PASSIVE, 3).Select(s => s.skillId).Distinct().Count());
+			// Rewards name heroes, skills and emotes by id and their detail opens the item of that id (job 24); the skills
+			// a button casts and the kill streaks 102-106 play the sound of their id (job 70).
+			RefItemList items = BaseRefDataSingleton<RefItemList>.Instance;
+			List<RefMusic> music = BaseRefDataSingleton<RefMusicList>.Instance.refList;
+			Assert.Empty(heroes.Select(h => h.heroId).Concat(skills.refList.Select(s => s.skillId)).Concat(BaseRefDataSingleton<RefExpressionList>.Instance.refList.Select(e => e.expressionId)).Where(id => items.GetRefItemByID(id) == null));
+			Assert.Empty(heroes.Select(h => h.heroSkillId).Concat(skills.refList.Where(s => s.skillType == MySkillType.ACTIVE && s.skillIsReady).Select(s => s.skillId)).Concat(Enumerable.Range(102, 5)).Where(id => !music.Any(m => m.musicId == id)));
 
 			// The example user (replies.example.json) is level 3 at rank 0.
 			Assert.NotNull(BaseRefDataSingleton<RefLevelList>.Instance.GetDtByLevel(3));
