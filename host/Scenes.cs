@@ -60,12 +60,22 @@ public static class Scenes
 		WndMono wndMono = ui.AddComponent<WndMono>();
 		// The top bar's tabs (one toggle group, main on): WndCommon tells them apart by name.
 		Tabs(wndMono.wndCommonMono, wndMono.wndCommonMono.toggleList, "Tab_Main", "Tab_Hero", "Tab_Skill", "Tab_Summon", "Tab_face", "Tab_Shop");
-		// The skill window's filter buttons, one per SkillTag, each with its selected mark.
-		foreach (IO.Operations.SkillTag tag in System.Enum.GetValues(typeof(IO.Operations.SkillTag)))
+		// The skill window's and the skill picker's filter buttons, one per SkillTag, each with its selected mark.
+		foreach (var (w, tags) in new[] { (wndMono.wndSkillMono.transform, wndMono.wndSkillMono.toggleList), (wndMono.wndSkillListMono.transform, wndMono.wndSkillListMono.toggleList) })
+			foreach (IO.Operations.SkillTag tag in System.Enum.GetValues(typeof(IO.Operations.SkillTag)))
+			{
+				GameObject f = Child("Tag_" + tag, w);
+				tags.Add(new skillToggleInfo { skillType = tag, skillObj = f, toggleObj = Child("Selected", f.transform) });
+			}
+		// The loadout's hero and skin tabs (its two buttons, each with its selected marks) and their pages, each with its list.
+		WndHeroEditMono edit = wndMono.wndHeroEditMono;
+		foreach (HeroToggleType type in new[] { HeroToggleType.Hero, HeroToggleType.Skin })
 		{
-			GameObject f = Child("Tag_" + tag, wndMono.wndSkillMono.transform);
-			wndMono.wndSkillMono.toggleList.Add(new skillToggleInfo { skillType = tag, skillObj = f, toggleObj = Child("Selected", f.transform) });
+			GameObject b = type == HeroToggleType.Hero ? edit.btnHeroObj : edit.btnHeroSkinObj;
+			edit.toggleList.Add(new WndHeroEditToggleInfo { heroType = type, objToggle = b, objSelect = Child("Select", b.transform), objTxtWhite = Child("TxtWhite", b.transform) });
 		}
+		edit.Grid_HeroList.transform.SetParent(edit.objHeroList.transform, false);
+		edit.Grid_HeroSkinList.transform.SetParent(edit.objHeroSkinList.transform, false);
 		// The profile's tabs, likewise (WndPlayer tells them apart by name).
 		UnityEngine.UI.ToggleGroup playerTabs = wndMono.wndPlayerMono.gameObject.AddComponent<UnityEngine.UI.ToggleGroup>();
 		foreach (string tab in new[] { "Tab_Main", "Tab_Rank", "Tab_History", "Tab_Season" })
@@ -108,12 +118,15 @@ public static class Scenes
 		buffRow.BuyPanel = Child("BuyPanel", shop.BuffShop.transform).AddComponent<WndBuffShopBuyMono>();
 		buffRow.BuyPanel.gameObject.SetActive(false);
 		shop.BuffShop.ItemPrefab.SetActive(false);
-		// The settings' two tabs with their panels; the report panel holds the six reasons, the text and the send button.
+		// The settings' two tabs with their panels and its two battle controls, one toggle group; the report panel holds the
+		// six reasons, the text and the send button.
 		WndSettingMono set = wndMono.wndSettingMono;
 		Tabs(set, set.Tog_Tab, "Tab_Setting", "Tab_Report");
 		set.Obj_List.Add(Child("Panel_Setting", set.transform));
 		set.Obj_List.Add(Child("Panel_Report", set.transform));
 		set.Obj_List[1].SetActive(false);
+		UnityEngine.UI.ToggleGroup operation = set.gameObject.AddComponent<UnityEngine.UI.ToggleGroup>();
+		foreach (UnityEngine.UI.Toggle t in new[] { set.Tog_OperationFix, set.Tog_OperationMove }) t.group = operation;
 		for (int i = 1; i <= 6; i++) set.Tog_List.Add(Child("Tog" + i, set.Obj_List[1].transform).AddComponent<UnityEngine.UI.Toggle>());
 		set.Ipt_Other.transform.SetParent(set.Obj_List[1].transform, false);
 		set.Btn_Report.transform.SetParent(set.Obj_List[1].transform, false);
@@ -121,23 +134,37 @@ public static class Scenes
 		// each window tells them apart by name.
 		Tabs(wndMono.wndChatMono, wndMono.wndChatMono.Tog_List, "Tab_World", "Tab_Friend", "Tab_Team");
 		Tabs(wndMono.wndRelationMono, wndMono.wndRelationMono.toggleList, "Tab_Follow", "Tab_Fan", "Tab_Blacklist");
+		// The relation window's make-friend panel and, in it, the QR and shake panels with their parts lie closed.
+		WndRelationMakeFriend mf = wndMono.wndRelationMono.wndMF;
+		foreach (Component c in new Component[] { mf.Btn_CloseCheckQRPanel.transform, mf.QRcodeImage, mf.QRcodeBG })
+			c.transform.SetParent(mf.CheckQR_Panel.transform, false);
+		foreach (Component c in new Component[] { mf.BtnClose_Shake_Panel.transform, mf.UnShake_Text.transform, mf.InShake_Text.transform, mf.OverShake_Text.transform, mf.ShakeRankImage,
+			mf.ShakeHeadImage, mf.ShakeNameText, mf.ShakeRankText, mf.Shake_Male_Obj.transform, mf.Shake_Female_Obj.transform, mf.Shake_Secret_Obj.transform })
+			c.transform.SetParent(mf.Shake_Panel.transform, false);
+		foreach (GameObject g in new[] { mf.CheckQR_Panel, mf.Shake_Panel, mf.gameObject }) g.SetActive(false);
 		// The event window's two tabs; the leaderboard's boards and periods ([2] all-time), one column title per board.
 		Tabs(wndMono.wndEventMono, wndMono.wndEventMono.Tog_List, "Tab_sign", "Tab_milepost");
 		WndRankMono rank = wndMono.wndRankMono;
 		Tabs(rank, rank.Tog_RankTypeList, "Tab_Rank", "Tab_Point", "Tab_Win", "Tab_Follower", "Tab_Like");
 		Tabs(rank, rank.Tog_RankTimeTypeList, "Tab_Daily", "Tab_Weekly", "Tab_All");
 		foreach (UnityEngine.UI.Toggle t in rank.Tog_RankTypeList) rank.Obj_RankTitleList.Add(Child("Title" + t.name.Substring(3), rank.transform));
-		// Their row templates and the quest and sign-in tip panels lie hidden until shown.
+		// Their row templates (the rank row's medals and stripe too) and the quest and sign-in tip panels lie hidden until shown.
 		WndDailyQuestMono dq = wndMono.wndDailyQuestMono;
 		WndEventLevelRewardNewMono lvl = wndMono.wndEventMono.rewardLvlNewMono;
 		foreach (Component c in new Component[] { dq.Obj_Item, dq.Obj_GiftTips, dq.Obj_BookTips, wndMono.wndEventMono.SignOnMono.prefab, wndMono.wndEventMono.SignOnMono.Tips,
-			lvl.startPrefab, lvl.middlePrefab, lvl.endPrefab, rank.Obj_prefabs, wndMono.wndSeasonRewardMono.ItemPrefab, wndMono.wndSeasonRewardMono.ItemPrefab.ItemPrefab })
+			lvl.startPrefab, lvl.middlePrefab, lvl.endPrefab, rank.Obj_prefabs, wndMono.wndSeasonRewardMono.ItemPrefab, wndMono.wndSeasonRewardMono.ItemPrefab.ItemPrefab,
+			rank.Obj_prefabs.Rank1, rank.Obj_prefabs.Rank2, rank.Obj_prefabs.Rank3, rank.Obj_prefabs.ToggleBg })
 			c.gameObject.SetActive(false);
-		// The team lobby's three member slots; the custom room's 3 teams x 3 places.
+		// The team lobby's three member slots and its friends / recent teammates tabs; the custom room's 3 teams x 3 places.
 		for (int i = 1; i <= 3; i++) wndMono.wndTeamMono.teamList.Add(Child("Slot" + i, wndMono.wndTeamMono.transform).AddComponent<WndTeamItemMono>());
+		List<UnityEngine.UI.Toggle> teamTabs = new List<UnityEngine.UI.Toggle>();
+		Tabs(wndMono.wndTeamMono, teamTabs, "Tab_Friend", "Tab_Lately");
+		for (int i = 0; i < teamTabs.Count; i++) wndMono.wndTeamMono.toggleList.Add(new teamToggleInfo { teamType = (teamToggleType)i, teamObj = teamTabs[i].gameObject });
 		for (int t = 1; t <= 3; t++)
 			for (int i = 1; i <= 3; i++) wndMono.wndRoomMono.itemList.Add(new RoomItemInfo { teamId = t, itemId = i, itemMono = Child("Place" + t + i, wndMono.wndRoomMono.transform).AddComponent<WndRoomItemMono>() });
-		// The scrolling notice's inspector speed and the widths its layout gives the banner and the text.
+		// The scrolling notice's inspector speed and the widths its layout gives the banner and the text; like the horn
+		// banner below it runs over the main screen, not as a page.
+		wndMono.wndLoopTextMono.isALLWnd = false;
 		wndMono.wndLoopTextMono.loopSpeed = 100;
 		wndMono.wndLoopTextMono.objBg.AddComponent<RectTransform>().sizeDelta = new Vector2(600, 40);
 		wndMono.wndLoopTextMono.txtLoopContent.gameObject.AddComponent<RectTransform>().sizeDelta = new Vector2(400, 40);
@@ -196,7 +223,6 @@ public static class Scenes
 		for (int i = 0; i < 5; i++) combo.killCountList.Add(Child("killCount_" + (i + 2), combo.transform));
 		combo.Obj_FourPanel.SetActive(false);
 		combo.Obj_SuperPanel.SetActive(false);
-		BaseWndSingleton<WndCombo, WndComboMono>.Instance.OnInit(combo.gameObject);
 		if (index == 4)
 		{
 			WarLockScene warlock = mode.gameObject.AddComponent<WarLockScene>();

@@ -96,12 +96,14 @@ public class MyGameManager : Photon.PunBehaviour
 	}
 
 	/// <summary>
-	/// Starts the clock, spawns the local player at the team's born point, reports the battle to
-	/// the game server (not in the tutorial or on reconnect), then syncs the chosen loadout.
+	/// Sets up the kill feed, starts the clock, spawns the local player at the team's born point,
+	/// reports the battle to the game server (not in the tutorial or on reconnect), then syncs the
+	/// chosen loadout.
 	/// </summary>
 	void Start()
 	{
 		bool guide = MyIOPhotonListener.instance.IsOpenGuid && MgrLogin.Instance.UserInfo.IsOpenGuid == 1;
+		WndCombo.Instance.OnInit(FindObjectOfType<WndComboMono>().gameObject);
 		LaunchManager.instance.BeginGameTimeCountDown(timeText, countDownText);
 		if (PlayerCtrl.LocalPlayerInstance == null)
 		{

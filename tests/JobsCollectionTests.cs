@@ -144,12 +144,18 @@ public class JobsCollectionTests
 			run.Do("click " + W + "wndMainMono/Btn_BattleSignle", "wait 1", "click " + W + "wndTeamMono/Slot1/editBtn", "wait 0.5");
 			Assert.Equal("Hero 10001", run.Text(W + "wndHeroEditMono/Txt_Name"));
 
-			Click(run, Row("wndHeroEditMono/Grid_HeroList", "Hero 10003"));
+			Click(run, Row("wndHeroEditMono/objHeroList/Grid_HeroList", "Hero 10003"));
 			Assert.True(run.Requested("MyHeroCombatConfig/UpdateItem", "{\"HeroId\":10003,\"HeroSkinId\":10003,\"SkillOneId\":1002,\"SkillTwoId\":2002,\"SkillThreeId\":2003}"));
 			Assert.Equal("Hero 10003", run.Text(W + "wndHeroEditMono/Txt_Name"));
+			run.Do("click " + W + "wndHeroEditMono/btnHeroSkinObj");
+			Assert.False(Open("wndHeroEditMono/objHeroList"));
+			Assert.Equal("经典", Txt(Rows("wndHeroEditMono/objHeroSkinList/Grid_HeroSkinList")[0], "heroName"));
 
 			run.Do("click " + W + "wndHeroEditMono/Btn_Skill3", "wait 0.5");
 			Assert.Equal("Skill 2003", run.Text(W + "wndSkillListMono/Txt_Name"));
+			run.Do("click " + W + "wndSkillListMono/Tag_Defense");
+			Assert.Equal(new[] { "Skill 2002" }, Rows("wndSkillListMono/Grid_Parents").Select(t => Txt(t, "Txt_Name")));
+			run.Do("click " + W + "wndSkillListMono/Tag_All");
 			Click(run, Row("wndSkillListMono/Grid_Parents", "Skill 1002"));
 			run.Do("click " + W + "wndSkillListMono/Btn_Save", "wait 0.5");
 			Assert.True(run.Requested("MyHeroCombatConfig/UpdateItem", "{\"HeroId\":10003,\"HeroSkinId\":10003,\"SkillThreeId\":1002,\"SkillOneId\":2003,\"SkillTwoId\":2002}"));

@@ -92,6 +92,8 @@ public class JobsMatchTests
 			Assert.True(Sent(run, "MyTeam/AddItem", "{\"RoomType\":1}"));
 			Push(run, "MyTeam/UpdateItem", Team(1, Member(1, "Tester", 1, 1, 0, true), Member(7, "Mate", 1, 2, 0, false)));
 			Assert.Equal("Mate", run.Text(W + "wndTeamMono/Slot2/friendName"));
+			run.Do("click " + W + "wndTeamMono/Tab_Lately");
+			Assert.Equal("Teammate", run.Text(W + "wndTeamMono/friendGrid/friendPrefab(Clone)/friendName"));
 			run.Do("click " + W + "wndTeamMono/fightBtn", "wait 0.3");
 			Assert.Equal("Can not all ready", run.Text(Hint));
 			Assert.True(Sent(run, "MyTeamExtend/GetList", "{}"));

@@ -181,6 +181,7 @@ public class JobsProgressTests
 			Assert.Equal("Ace", Txt(grid, 0, "Txt_Name"));
 			Assert.Equal("Rank 5", Txt(grid, 0, "Txt_Rank"));
 			Assert.Equal("2", Txt(grid, 1, "Txt_Number"));
+			Assert.True(Row(grid, 1, "Rank2").activeSelf && !Row(grid, 1, "Rank1").activeSelf && !Row(grid, 1, "Rank3").activeSelf && !Row(grid, 1, "ToggleBg").activeSelf);
 			run.Do("click " + Ui + "wndRankMono/Tab_Win");
 			Answered(run, "MyRanks/GetWinRankList");
 			Assert.True(run.Requested("MyRanks/GetWinRankList", "{\"RankType\":0}"));

@@ -88,6 +88,7 @@ public class JobsSessionTests
 			run.Do("wait 1");
 			Assert.True(GameRun.Shown(Ui + "wndLoopTextMono"));
 			Assert.Equal("Maintenance at 5", run.Text(Ui + "wndLoopTextMono/txtLoopContent"));
+			Assert.True(GameRun.Shown(Ui + "wndMainMono") && Commands.Find(Ui + "wndLoopTextMono").GetComponent<CanvasGroup>().alpha == 1);
 			run.Do("wait 10");
 			Assert.False(GameRun.Shown(Ui + "wndLoopTextMono"));
 		});
@@ -232,7 +233,7 @@ public class JobsSessionTests
 			run.Do("click " + Ui + "wndMainMono/Btn_Setting", "wait 0.5", "click " + w + "Tog_Fps", "click " + w + "Tog_MusicBg", "click " + w + "Tog_OperationFix", "wait 1");
 			Assert.False(bgm.isPlaying);
 			Assert.Equal("50", run.Text(Ui + "wndFpsMono/Txt_FpsValue"));
-			Assert.False(MgrMusic.Instance.BattleOpType);
+			Assert.False(MgrMusic.Instance.BattleOpType || Commands.Find(w + "Tog_OperationMove").GetComponent<Toggle>().isOn);
 			run.Do("click " + w + "Btn_Back");
 			Assert.False(GameRun.Shown(Ui + "wndSettingMono"));
 

@@ -197,7 +197,10 @@ public class JobsSocialTests
 		using (GameRun run = Login())
 		{
 			const string M = R + "wndMF/";
-			run.Do("click " + W + "wndMainMono/Btn_Relation", "wait 0.5", "click " + R + "Btn_MakeFriend");
+			run.Do("click " + W + "wndMainMono/Btn_Relation", "wait 0.5");
+			Assert.False(Active(M));
+			run.Do("click " + R + "Btn_MakeFriend");
+			Assert.False(Active(M + "Shake_Panel") || Active(M + "CheckQR_Panel"));
 			Assert.Equal("1", run.Text(M + "myID_Text"));
 			run.Do("click " + M + "Btn_Search");
 			Assert.Equal("NameCanNotNull", run.Text(W + "wndHintMono/Txt_HintContent"));
@@ -214,14 +217,14 @@ public class JobsSocialTests
 			run.Do("click " + W + "wndSearchMono/VagueMono/Btn_Close");
 
 			run.Do("click " + M + "Btn_Shake", "wait 0.1");
-			Assert.True(Active(M + "UnShake_Text"));
+			Assert.True(Active(M + "Shake_Panel/UnShake_Text"));
 			HeadlessPlayer.Acceleration = new Vector3(0, 4, 0);
 			run.Do("wait 0.04");
 			HeadlessPlayer.Acceleration = Vector3.zero;
 			Sent(run, "MyShake/AddItem", "{}");
-			Until(run, () => run.Text(M + "ShakeNameText") == "Shaker");
-			Assert.True(Active(M + "Shake_Female_Obj"));
-			run.Do("click " + M + "ShakeHeadImage");
+			Until(run, () => run.Text(M + "Shake_Panel/ShakeNameText") == "Shaker");
+			Assert.True(Active(M + "Shake_Panel/Shake_Female_Obj"));
+			run.Do("click " + M + "Shake_Panel/ShakeHeadImage");
 			Sent(run, "MyUsers/GetMyUsersItemInfo", "{\"RoleName\":\"6\",\"RoleType\":3}");
 		}
 	}
