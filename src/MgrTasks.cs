@@ -476,6 +476,7 @@ public class MgrTasks : BaseMgrSingleton<MgrTasks>
     /// <param name="skillId"></param>
     public void RefreshSkillUseTask(int skillId)
     {
+        skillUseCount++;
         RefSkill refSkill = BaseRefDataSingleton<RefSkillList>.Instance.GetRefSkillBySkillId(skillId);
         if (!string.IsNullOrEmpty(refSkill.tag))
         {

@@ -407,6 +407,7 @@ public class MgrTeam : BaseMgrSingleton<MgrTeam>
         jsonData.Add("BattleRoomName", BaseMgrSingleton<MgrLogin>.Instance.UserInfo.LastBattleRoomName);
         jsonData.Add("BattlePlayerNum", _playerNum);
         BaseProtocolRequest.SendProtocalContent(IO.Operations.MyOperationCode.MyBattleRoom, IO.Operations.MySubOperationCode.UpdateItem, jsonData, true);
+        UnityEngine.PlayerPrefs.SetInt(BaseMgrSingleton<MgrLogin>.Instance.UserInfo.Id.ToString(), 1);
         //统计功能
         if (Android2Unity.instance.OpenReYunGame && Android2Unity.InAndroid)
         {

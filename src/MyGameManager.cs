@@ -60,7 +60,7 @@ public class MyGameManager : Photon.PunBehaviour
 	private bool _beansStarted;
 	private float _nextRefill;
 	private bool _leaving;
-	private int _guidRobotLevel;
+	private int _guidLevel;
 
 	void Awake()
 	{
@@ -96,14 +96,15 @@ public class MyGameManager : Photon.PunBehaviour
 	}
 
 	/// <summary>
-	/// Starts the clock, spawns the local player at the team's born point, reports the battle to
+	/// Starts the clock, spawns the local player at the team's born point (a rejoining player gets
+	/// its own back from the room), reports the battle to
 	/// the game server (not in the tutorial or on reconnect), then syncs the chosen loadout.
 	/// </summary>
 	void Start()
 	{
 		bool guide = MyIOPhotonListener.instance.IsOpenGuid && MgrLogin.Instance.UserInfo.IsOpenGuid == 1;
 		LaunchManager.instance.BeginGameTimeCountDown(timeText, countDownText);
-		if (PlayerCtrl.LocalPlayerInstance == null)
+		if (PlayerCtrl.LocalPlayerInstance == null && !LaunchManager.instance.onReconnect)
 		{
 			PhotonNetwork.Instantiate(playerPrefabName, GetRandomPos(GetPosId(LaunchManager.instance.localPlayerTeamID)), Quaternion.identity, 0);
 		}
@@ -308,7 +309,8 @@ public class MyGameManager : Photon.PunBehaviour
 	}
 
 	/// <summary>
-	/// Tutorial levels 2 and 3 are fights against one and then two robots, each spawned once.
+	/// Tutorial level 1 is the movement stage on the local player; levels 2 and 3 are fights
+	/// against one and then two robots. Each level is set up once.
 	/// </summary>
 	public void UpdateGuidTest()
 	{
@@ -317,10 +319,17 @@ public class MyGameManager : Photon.PunBehaviour
 		{
 			return;
 		}
-		if (user.InGuidLargeLevel >= 2 && _guidRobotLevel < user.InGuidLargeLevel)
+		if (_guidLevel < user.InGuidLargeLevel)
 		{
-			_guidRobotLevel = user.InGuidLargeLevel;
-			LaunchManager.instance.CreateOneRobot(user.InGuidLargeLevel - 1);
+			_guidLevel = user.InGuidLargeLevel;
+			if (user.InGuidLargeLevel == (int)PlayerMoveGuidComponent.GuidLargeLevelType.MoveGuidType)
+			{
+				PlayerCtrl.LocalPlayerInstance.gameObject.AddComponent<PlayerMoveGuidComponent>();
+			}
+			else
+			{
+				LaunchManager.instance.CreateOneRobot(user.InGuidLargeLevel - 1);
+			}
 		}
 	}
 	#endregion

@@ -28,7 +28,7 @@ public class JobsBattleTests
 	// Frames until the condition holds (server replies come over loopback TCP, in real time).
 	// 53 move, 54 skills, 56 beans, 63 voice (Android), 64 clock and ranks, 65 quest count: the player opens the team
 	// mic, steers to the nearest bean and eats it, casts a click skill and an aimed one; the clock runs out, the
-	// damage-skill quest reports its count and the battle ends in the menu.
+	// damage-skill quest reports its count and the battle ends in the menu, where the result sends the skills cast.
 	[Fact]
 	public void TimedBattleRunsAndReturnsToTheMenu()
 	{
@@ -56,6 +56,9 @@ public class JobsBattleTests
 				Assert.True(run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Scene_Ui"));
 				Assert.True(run.Until(() => run.Requested("MyBattleRoom/DeleteItem", "{}")));
 				Assert.True(run.Until(() => run.Requested("MyTasks/DeleteItem", "{\"TaskId\":4,\"Count\":1}")));
+				Assert.True(run.Until(() => GameRun.Shown("Canvas/Ui_Main/wndBattleEndMono")));
+				run.Do("click Canvas/Ui_Main/wndBattleEndMono/Btn_Close");
+				Assert.True(run.Until(() => run.Requested("MyBattleResult/AddItem", "\"Task6Value\":2")));
 			}
 		}
 		finally { HeadlessPlayer.Platform = RuntimePlatform.LinuxPlayer; }
@@ -197,6 +200,26 @@ public class JobsBattleTests
 			Assert.True(run.Until(() => WndReward.Instance.isOpen));
 			Assert.Equal("Scene_Ui", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 			Assert.Equal(new[] { "Hero 10001", "Hero 10002" }, GameObject.Find("Canvas/Ui_Main/wndRewardMono/Grid_Parents").GetComponentsInChildren<UnityEngine.UI.Text>().Where(t => t.name == "txtHeroname").Select(t => t.text));
+		}
+	}
+
+	// 9 tutorial, first stage: at level 1 there are no robots; once the player moves, the tutorial asks for its next
+	// level (this server's answer ends it).
+	[Fact]
+	public void TutorialMoveStage()
+	{
+		using (GameRun run = new GameRun("battle.json", "battle-guide.json", "battle-guide-move.json"))
+		{
+			run.Start();
+			McDebugCheat.IsOpenGuideAndCG = true;
+			run.Do("wait 1", "click LoginController/touristLoginButton");
+			Assert.True(run.Until(() => PlayerCtrl.LocalPlayerInstance != null && PlayerCtrl.LocalPlayerInstance.InitDown));
+			run.Do("wait 2");
+			Assert.False(run.Requested("MyGuid/UpdateItem", ""));
+			Assert.DoesNotContain(Object.FindObjectsOfType<PlayerCtrl>(), p => p.isRobot);
+			run.Do("drag PlayerJoyStickPrefab(Clone)/playerMoveJS 100 0");
+			Assert.True(run.Until(() => run.Requested("MyGuid/UpdateItem", "{}")));
+			Assert.True(run.Until(() => WndReward.Instance.isOpen));
 		}
 	}
 

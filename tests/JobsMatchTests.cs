@@ -204,7 +204,7 @@ public class JobsMatchTests
 	}
 
 	// Job 52: the last battle is still running: rejoining a room that is gone opens a new lobby; after a restart in
-	// the middle of the next battle, rejoining takes the player straight back into its room and map.
+	// the middle of the next battle, rejoining takes the player straight back into its room and map, with its robot.
 	[Fact]
 	public void RunningBattleIsRejoinedAfterARestart()
 	{
@@ -229,6 +229,12 @@ public class JobsMatchTests
 			Assert.True(run.Until(() => InScene("PunBasics_Room_7")));
 			Assert.Equal("R52", PhotonNetwork.room.Name);
 			Assert.False(run.Requested("MyTeam/AddItem", "") || run.Requested("MyGameRooms/AddItem", ""));
+			PlayerCtrl robot = null;
+			Assert.True(run.Until(() => (robot = Object.FindObjectsOfType<PlayerCtrl>().FirstOrDefault(p => p.isRobot && p.InitDown)) != null));
+			Vector3 at = robot.transform.position;
+			run.Do("wait 2");
+			Assert.NotEqual(at, robot.transform.position);
+			Assert.Single(Object.FindObjectsOfType<PlayerCtrl>(), p => !p.isRobot);
 		}
 	}
 

@@ -81,7 +81,11 @@ public static class PhotonNetwork
 		return true;
 	}
 
-	public static bool JoinRoom(string roomName)
+	public static bool JoinRoom(string roomName) { return Join(roomName, false); }
+
+	public static bool ReJoinRoom(string roomName) { return Join(roomName, true); }
+
+	static bool Join(string roomName, bool rejoin)
 	{
 		if (!Ready("JoinRoom")) return false;
 		busy = true;
@@ -91,12 +95,10 @@ public static class PhotonNetwork
 			if (r == null) Failed("OnPhotonJoinRoomFailed", 32758, "Game does not exist");
 			else if (!r.IsOpen) Failed("OnPhotonJoinRoomFailed", 32764, "Game closed");
 			else if (r.MaxPlayers > 0 && r.PlayerCount >= r.MaxPlayers) Failed("OnPhotonJoinRoomFailed", 32765, "Game full");
-			else Enter(r, false);
+			else Enter(r, false, rejoin);
 		});
 		return true;
 	}
-
-	public static bool ReJoinRoom(string roomName) { return JoinRoom(roomName); }
 
 	public static bool JoinRandomRoom(Hashtable expectedCustomRoomProperties, byte expectedMaxPlayers, MatchmakingMode matchingType, TypedLobby typedLobby, string sqlLobbyFilter, string[] expectedUsers = null)
 	{
@@ -124,13 +126,21 @@ public static class PhotonNetwork
 		SendMonoMessage(callback, (object)new object[] { code, msg });
 	}
 
-	static void Enter(Room r, bool created)
+	static void Enter(Room r, bool created, bool rejoin = false)
 	{
 		busy = false;
 		player.IsInactive = false;
 		r.Players.Add(player);
 		if (r.Master == null || !r.Players.Contains(r.Master)) r.Master = player;
 		room = r;
+		// A rejoining player gets the room's cached instantiations again (its own objects and the scene's), with their view ids.
+		if (rejoin)
+			foreach (Room.Instantiation c in r.Cached.ToList())
+			{
+				int i = 0;
+				r.Cached.Remove(c);
+				Cache(DoInstantiate(c.Prefab, c.Position, c.Rotation, () => c.ViewIds[i++]), c.Prefab, c.Position, c.Rotation);
+			}
 		if (created) SendMonoMessage("OnCreatedRoom");
 		SendMonoMessage("OnJoinedRoom");
 	}
@@ -143,7 +153,7 @@ public static class PhotonNetwork
 		return true;
 	}
 
-	// As PUN's LeftRoomCleanup: objects made by PhotonNetwork.Instantiate go with the room.
+	// As PUN's LeftRoomCleanup: this client's copies of the room's objects go (the room keeps them for a rejoin).
 	static void LeftRoom()
 	{
 		foreach (GameObject go in instantiated) if (go != null) UnityEngine.Object.Destroy(go);
@@ -170,13 +180,20 @@ public static class PhotonNetwork
 
 	public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, byte group, object[] data = null)
 	{
-		return DoInstantiate(prefabName, position, rotation, AllocateViewID);
+		return Cache(DoInstantiate(prefabName, position, rotation, AllocateViewID), prefabName, position, rotation);
 	}
 
 	public static GameObject InstantiateSceneObject(string prefabName, Vector3 position, Quaternion rotation, byte group, object[] data)
 	{
 		if (!isMasterClient) { Debug.LogError("Failed to InstantiateSceneObject prefab: " + prefabName + ". Client is not the MasterClient in this room."); return null; }
-		return DoInstantiate(prefabName, position, rotation, AllocateSceneViewID);
+		return Cache(DoInstantiate(prefabName, position, rotation, AllocateSceneViewID), prefabName, position, rotation);
+	}
+
+	// As PUN's cached instantiation events: the room keeps what is instantiated in it (until destroyed) for a rejoin.
+	static GameObject Cache(GameObject go, string prefabName, Vector3 position, Quaternion rotation)
+	{
+		if (go != null) room.Cached.Add(new Room.Instantiation { Go = go, Prefab = prefabName, Position = position, Rotation = rotation, ViewIds = go.GetComponentsInChildren<PhotonView>(true).Select(v => v.viewID).ToArray() });
+		return go;
 	}
 
 	// As PUN: the prefab's views get their ids before the copy is made, so Awake already sees them.
@@ -224,6 +241,7 @@ public static class PhotonNetwork
 		PhotonView v = targetGo.GetComponent<PhotonView>();
 		if (room != null && v != null && !v.isMine && !isMasterClient) { Debug.LogError("Failed to 'network-remove' GameObject. Client is neither owner nor masterClient taking over for owner who left: " + v); return; }
 		instantiated.Remove(targetGo);
+		if (room != null) room.Cached.RemoveAll(c => c.Go == targetGo);
 		UnityEngine.Object.Destroy(targetGo);
 	}
 

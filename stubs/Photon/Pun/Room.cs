@@ -35,6 +35,16 @@ public class Room : RoomInfo
 	internal RoomOptions Options;
 	internal float EmptySince;
 	internal PhotonPlayer Master;
+	internal readonly List<Instantiation> Cached = new List<Instantiation>();
+
+	internal class Instantiation
+	{
+		public UnityEngine.GameObject Go;
+		public string Prefab;
+		public UnityEngine.Vector3 Position;
+		public UnityEngine.Quaternion Rotation;
+		public int[] ViewIds;
+	}
 
 	internal Room(string name, RoomOptions options)
 	{
