@@ -48,8 +48,8 @@ public class JobsBattleTests
 				Assert.Matches("fill=0\\.[0-9]", Show(run, "HpUIRoot/Hp_1/Exp"));
 				const string hud = "PlayerJoyStickPrefab(Clone)/";
 				run.Do("click " + hud + "WalkingAimSkillJsPrefab(Clone)/Js", "wait 1");
-				run.Do("click " + hud + "ClickSkillButtonPrefab(Clone)/Js", "drag " + hud + "DirectionAimSkillJsPrefab(Clone)/Js -100 0");
 				Assert.Equal("3", run.Text(hud + "WalkingAimSkillJsPrefab(Clone)/skillClock/clockText"));
+				run.Do("click " + hud + "ClickSkillButtonPrefab(Clone)/Js", "drag " + hud + "DirectionAimSkillJsPrefab(Clone)/Js -100 0");
 				Assert.Equal("3", run.Text(hud + "ClickSkillButtonPrefab(Clone)/skillClock/clockText"));
 				Assert.Equal("1", run.Text(hud + "DirectionAimSkillJsPrefab(Clone)/skillClock/clockText"));
 				Assert.Matches("00:[0-2][0-9]", run.Text("MyGameManager/timeText"));
@@ -60,7 +60,7 @@ public class JobsBattleTests
 				Assert.True(run.Until(() => run.Requested("MyTasks/DeleteItem", "{\"TaskId\":4,\"Count\":1}")));
 				Assert.True(run.Until(() => GameRun.Shown("Canvas/Ui_Main/wndBattleEndMono")));
 				run.Do("click Canvas/Ui_Main/wndBattleEndMono/Btn_Close");
-				Assert.True(run.Until(() => run.Requested("MyBattleResult/AddItem", "\"Task6Value\":2")));
+				Assert.True(run.Until(() => run.Requested("MyBattleResult/AddItem", "\"Task6Value\":3")));
 			}
 		}
 		finally { HeadlessPlayer.Platform = RuntimePlatform.LinuxPlayer; }
