@@ -111,10 +111,10 @@ public class Commands
 		GameObject found = null;
 		foreach (string part in path.Trim('/').Split('/'))
 		{
-			int hash = part.LastIndexOf('#'), n = 1;
+			int hash = part.LastIndexOf('#'), n = 0;
 			bool nth = hash >= 0 && int.TryParse(part.Substring(hash + 1), out n) && n > 0;
 			string name = nth ? part.Substring(0, hash) : part;
-			found = Level(found).Where(g => g.name == name).Skip(n - 1).FirstOrDefault();
+			found = Level(found).Where(g => g.name == name).Skip(nth ? n - 1 : 0).FirstOrDefault();
 			if (found == null) return null;
 		}
 		return found;
