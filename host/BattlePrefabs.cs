@@ -79,7 +79,10 @@ public static class BattlePrefabs
 		foreach (GameObject button in new[] { reg.ClickSkillButtonPrefab, reg.DirectionAimSkillJsPrefab, reg.CircleAimSkillJsPrefab, reg.WalkingAimSkillJsPrefab })
 		{
 			button.SetActive(false);
-			button.AddComponent<SkillJsComponent>();
+			// The stick's background ring is art only: its thumb's image takes the touch (SetEnable turns that off).
+			NORRIVIK_JoyStick stick = button.AddComponent<SkillJsComponent>().Js;
+			stick.bgImage.raycastTarget = false;
+			stick.thumbTransform.gameObject.AddComponent<Image>();
 		}
 		return js;
 	}

@@ -49,7 +49,8 @@ public class JobsBattleTests
 				const string hud = "PlayerJoyStickPrefab(Clone)/";
 				run.Do("click " + hud + "WalkingAimSkillJsPrefab(Clone)/Js", "wait 1");
 				Assert.Equal("3", run.Text(hud + "WalkingAimSkillJsPrefab(Clone)/skillClock/clockText"));
-				run.Do("click " + hud + "ClickSkillButtonPrefab(Clone)/Js", "drag " + hud + "DirectionAimSkillJsPrefab(Clone)/Js -100 0");
+				// Its stick takes no tap while it cools down: the result below counts three casts, not four.
+				run.Do("click " + hud + "WalkingAimSkillJsPrefab(Clone)/Js", "click " + hud + "ClickSkillButtonPrefab(Clone)/Js", "drag " + hud + "DirectionAimSkillJsPrefab(Clone)/Js -100 0");
 				Assert.Equal("3", run.Text(hud + "ClickSkillButtonPrefab(Clone)/skillClock/clockText"));
 				Assert.Equal("1", run.Text(hud + "DirectionAimSkillJsPrefab(Clone)/skillClock/clockText"));
 				Assert.Matches("00:[0-2][0-9]", run.Text("MyGameManager/timeText"));

@@ -49,6 +49,15 @@ namespace UnityEngine
 			return true;
 		}
 
+		// A touch lands on the object through its raycast-target Graphics (hidden ones too: the headless scenes lay out
+		// no art, so which one lies under the finger is not known). Where it holds Graphics and every one has raycasts
+		// off (a skill stick's thumb while the skill cools down), no touch reaches it; with no Graphic it is touched as before.
+		static bool Touchable(GameObject go)
+		{
+			Graphic[] g = go.GetComponentsInChildren<Graphic>(true);
+			return g.Length == 0 || g.Any(x => x.raycastTarget);
+		}
+
 		// The screen point lies in the object's RectTransform box centred on its world position (100x100 without one).
 		internal static bool Contains(Transform t, Vector2 p)
 		{
@@ -107,7 +116,7 @@ namespace UnityEngine
 		public static bool Click(GameObject go)
 		{
 			Release();
-			if (!Reachable(go)) return false;
+			if (!Reachable(go) || !Touchable(go)) return false;
 			bool any = Handled(go);
 			Lift(Press(go));
 			return any;
@@ -120,7 +129,7 @@ namespace UnityEngine
 			if (held == null || held.pointerCurrentRaycast.gameObject != go)
 			{
 				Release();
-				if (!Reachable(go)) return false;
+				if (!Reachable(go) || !Touchable(go)) return false;
 				held = Press(go);
 			}
 			PointerEventData d = held;
