@@ -78,6 +78,15 @@ public static class Scenes
 		}
 		edit.Grid_HeroList.transform.SetParent(edit.objHeroList.transform, false);
 		edit.Grid_HeroSkinList.transform.SetParent(edit.objHeroSkinList.transform, false);
+		// The robot match's hero and skin tabs and pages, likewise.
+		WndRobotMatchMono robot = wndMono.wndRobotMatchMono;
+		foreach (HeroToggleType type in new[] { HeroToggleType.Hero, HeroToggleType.Skin })
+		{
+			GameObject b = type == HeroToggleType.Hero ? robot.btnHeroObj : robot.btnHeroSkinObj;
+			robot.toggleList.Add(new WndHeroEditToggleInfo { heroType = type, objToggle = b, objSelect = Child("Select", b.transform), objTxtWhite = Child("TxtWhite", b.transform) });
+		}
+		robot.Grid_HeroList.transform.SetParent(robot.objHeroList.transform, false);
+		robot.Grid_HeroSkinList.transform.SetParent(robot.objHeroSkinList.transform, false);
 		// The profile's tabs, likewise (WndPlayer tells them apart by name).
 		UnityEngine.UI.ToggleGroup playerTabs = wndMono.wndPlayerMono.gameObject.AddComponent<UnityEngine.UI.ToggleGroup>();
 		foreach (string tab in new[] { "Tab_Main", "Tab_Rank", "Tab_History", "Tab_Season" })
@@ -120,8 +129,8 @@ public static class Scenes
 		buffRow.BuyPanel = Child("BuyPanel", shop.BuffShop.transform).AddComponent<WndBuffShopBuyMono>();
 		buffRow.BuyPanel.gameObject.SetActive(false);
 		shop.BuffShop.ItemPrefab.SetActive(false);
-		// The settings' two tabs with their panels and its two battle controls, one toggle group; the report panel holds the
-		// six reasons, the text and the send button.
+		// The settings' two tabs with their panels and its two battle controls, one toggle group; the setting panel holds the
+		// sound, control and overlay switches, the report panel the six reasons, the text and the send button.
 		WndSettingMono set = wndMono.wndSettingMono;
 		Tabs(set, set.Tog_Tab, "Tab_Setting", "Tab_Report");
 		set.Obj_List.Add(Child("Panel_Setting", set.transform));
@@ -129,6 +138,8 @@ public static class Scenes
 		set.Obj_List[1].SetActive(false);
 		UnityEngine.UI.ToggleGroup operation = set.gameObject.AddComponent<UnityEngine.UI.ToggleGroup>();
 		foreach (UnityEngine.UI.Toggle t in new[] { set.Tog_OperationFix, set.Tog_OperationMove }) t.group = operation;
+		foreach (UnityEngine.UI.Toggle t in new[] { set.Tog_Music, set.Tog_MusicBg, set.Tog_OperationFix, set.Tog_OperationMove, set.Tog_Fps, set.Tog_Ping })
+			t.transform.SetParent(set.Obj_List[0].transform, false);
 		for (int i = 1; i <= 6; i++) set.Tog_List.Add(Child("Tog" + i, set.Obj_List[1].transform).AddComponent<UnityEngine.UI.Toggle>());
 		set.Ipt_Other.transform.SetParent(set.Obj_List[1].transform, false);
 		set.Btn_Report.transform.SetParent(set.Obj_List[1].transform, false);
@@ -157,13 +168,24 @@ public static class Scenes
 			lvl.startPrefab, lvl.middlePrefab, lvl.endPrefab, rank.Obj_prefabs, wndMono.wndSeasonRewardMono.ItemPrefab, wndMono.wndSeasonRewardMono.ItemPrefab.ItemPrefab,
 			rank.Obj_prefabs.Rank1, rank.Obj_prefabs.Rank2, rank.Obj_prefabs.Rank3, rank.Obj_prefabs.ToggleBg })
 			c.gameObject.SetActive(false);
-		// The team lobby's three member slots and its friends / recent teammates tabs; the custom room's 3 teams x 3 places.
+		// The team lobby's three member slots; its and the custom room's friends / recent teammates tabs; the custom room's
+		// 3 teams x 3 places, each with its player's parts in its player item.
 		for (int i = 1; i <= 3; i++) wndMono.wndTeamMono.teamList.Add(Child("Slot" + i, wndMono.wndTeamMono.transform).AddComponent<WndTeamItemMono>());
-		List<UnityEngine.UI.Toggle> teamTabs = new List<UnityEngine.UI.Toggle>();
-		Tabs(wndMono.wndTeamMono, teamTabs, "Tab_Friend", "Tab_Lately");
-		for (int i = 0; i < teamTabs.Count; i++) wndMono.wndTeamMono.toggleList.Add(new teamToggleInfo { teamType = (teamToggleType)i, teamObj = teamTabs[i].gameObject });
+		foreach (var (w, list) in new (Component, List<teamToggleInfo>)[] { (wndMono.wndTeamMono, wndMono.wndTeamMono.toggleList), (wndMono.wndRoomMono, wndMono.wndRoomMono.toggleList) })
+		{
+			List<UnityEngine.UI.Toggle> teamTabs = new List<UnityEngine.UI.Toggle>();
+			Tabs(w, teamTabs, "Tab_Friend", "Tab_Lately");
+			for (int i = 0; i < teamTabs.Count; i++) list.Add(new teamToggleInfo { teamType = (teamToggleType)i, teamObj = teamTabs[i].gameObject });
+		}
 		for (int t = 1; t <= 3; t++)
-			for (int i = 1; i <= 3; i++) wndMono.wndRoomMono.itemList.Add(new RoomItemInfo { teamId = t, itemId = i, itemMono = Child("Place" + t + i, wndMono.wndRoomMono.transform).AddComponent<WndRoomItemMono>() });
+			for (int i = 1; i <= 3; i++)
+			{
+				WndRoomItemMono p = Child("Place" + t + i, wndMono.wndRoomMono.transform).AddComponent<WndRoomItemMono>();
+				foreach (Component c in new Component[] { p.playerIcon, p.playerSkill_1, p.playerSkill_2, p.playerSkill_3, p.playerSkill_tf, p.playerName, p.Obj_RoomMaster.transform,
+					p.Obj_Ready.transform, p.objTxtReady.transform, p.objTxtCancelReady.transform, p.objGridSkill.transform, p.objTxtUnknow.transform })
+					c.transform.SetParent(p.playerItem.transform, false);
+				wndMono.wndRoomMono.itemList.Add(new RoomItemInfo { teamId = t, itemId = i, itemMono = p });
+			}
 		// The scrolling notice's inspector speed and the widths its layout gives the banner and the text; like the horn
 		// banner below it runs over the main screen, not as a page.
 		wndMono.wndLoopTextMono.isALLWnd = false;
@@ -222,7 +244,10 @@ public static class Scenes
 		voice.micGO.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(voice.MicBtn_Click);
 		voice.speakerGO.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(voice.SpeakerBtn_Click);
 		WndComboMono combo = Root<WndComboMono>("WndCombo");
-		for (int i = 0; i < 5; i++) combo.killCountList.Add(Child("killCount_" + (i + 2), combo.transform));
+		// The four-kill panel (up to 4 kills) holds its names and markers 2-4, the super panel its names and markers 5-6.
+		foreach (UnityEngine.UI.Text t in new[] { combo.Txt_FourKiller, combo.Txt_FourKilled }) t.transform.SetParent(combo.Obj_FourPanel.transform, false);
+		foreach (UnityEngine.UI.Text t in new[] { combo.Txt_SuperKiller, combo.Txt_SuperKilled }) t.transform.SetParent(combo.Obj_SuperPanel.transform, false);
+		for (int i = 0; i < 5; i++) combo.killCountList.Add(Child("killCount_" + (i + 2), (i < 3 ? combo.Obj_FourPanel : combo.Obj_SuperPanel).transform));
 		combo.Obj_FourPanel.SetActive(false);
 		combo.Obj_SuperPanel.SetActive(false);
 		if (index == 4)

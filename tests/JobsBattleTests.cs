@@ -81,6 +81,7 @@ public class JobsBattleTests
 		using (GameRun run = Enter("Btn_BattleSignle", 90))
 		{
 			PlayerCtrl me = PlayerCtrl.LocalPlayerInstance, robot = Object.FindObjectsOfType<PlayerCtrl>().Single(p => p.isRobot);
+			Assert.Equal("WndCombo", Show(run, "WndCombo").Trim());
 			run.Until(() => { Steer(run, me, robot.transform.position, 2); return me.HasDead; });
 			const string death = "MyGameManager/deathPanel/";
 			Assert.Equal(robot.ppData.NickName, run.Text(death + "_beSkillName"));
@@ -93,13 +94,14 @@ public class JobsBattleTests
 				return robot.HasDead;
 			});
 			run.Do("wait 0.6");
-			Assert.Equal("Tester", run.Text("WndCombo/Txt_FourKiller"));
-			Assert.Equal(robot.ppData.NickName, run.Text("WndCombo/Txt_FourKilled"));
+			Assert.Equal("Tester", run.Text("WndCombo/Obj_FourPanel/Txt_FourKiller"));
+			Assert.Equal(robot.ppData.NickName, run.Text("WndCombo/Obj_FourPanel/Txt_FourKilled"));
 			run.Do("wait 1");
 			Assert.Equal("1", run.Text("MyGameManager/skillNum"));
 			Assert.Equal("1", run.Text("MyGameManager/beSkillNum"));
 			run.Do("wait 2");
 			Assert.True(!robot.HasDead && robot.Health == robot.maxHealth);
+			Assert.Equal("WndCombo", Show(run, "WndCombo").Trim());
 		}
 	}
 

@@ -130,20 +130,24 @@ public class JobsMatchTests
 			run.Do("click " + W + "wndMainMono/Btn_BattleTeam");
 			Assert.True(Sent(run, "MyTeam/AddItem", "{\"RoomType\":2}"));
 			Push(run, "MyTeam/UpdateItem", Team(2, Member(1, "Tester", 1, 1, 0, true)));
-			Assert.Equal("Tester", run.Text(Room + "Place11/playerName"));
-			Assert.True(Open("wndRoomMono/Place11/Obj_RoomMaster") && Open("wndRoomMono/Place21/emptyIcon"));
+			Assert.Equal("Tester", run.Text(Room + "Place11/playerItem/playerName"));
+			Assert.True(Open("wndRoomMono/Place11/playerItem/Obj_RoomMaster") && Open("wndRoomMono/Place21/emptyIcon"));
+			run.Do("click " + Room + "Tab_Lately");
+			Assert.Equal("Teammate", run.Text(Room + "friendGrid/friendPrefab(Clone)/friendName"));
+			run.Do("click " + Room + "friendGrid/friendPrefab(Clone)/inviteBtn");
+			Assert.True(Sent(run, "MyTeamInvite/AddItem", "{\"InviteUserId\":\"9\",\"InviteType\":1,\"RoomType\":2}"));
 
 			run.Do("click " + Room + "btnAddRobot_2");
 			Assert.True(Sent(run, "MyRobotOp/AddItem", "{\"TeamId\":2,"));
 			Push(run, "MyTeam/UpdateItem", Team(2, Member(1, "Tester", 1, 1, 0, true), Member(900, "", 2, 1, 1, true)));
-			Assert.Equal("Robot name", run.Text(Room + "Place21/playerName"));
-			Assert.True(Open("wndRoomMono/Place21/objTxtUnknow"));
+			Assert.Equal("Robot name", run.Text(Room + "Place21/playerItem/playerName"));
+			Assert.True(Open("wndRoomMono/Place21/playerItem/objTxtUnknow"));
 			run.Do("click " + Room + "Place21/playerItem");
 			Assert.True(Sent(run, "MyRobotOp/DeleteItem", "{\"Id\":900}"));
 			run.Do("click " + Room + "Place32");
 			Assert.True(Sent(run, "MyTeam/UpdateItem", "{\"TeamId\":3,\"ItemId\":2}"));
-			Assert.True(run.Until(() => run.Text(Room + "Place32/playerName") == "Tester"));
-			Assert.True(Open("wndRoomMono/Place11/emptyIcon") && Open("wndRoomMono/Place32/playerItem"));
+			Assert.True(run.Until(() => run.Text(Room + "Place32/playerItem/playerName") == "Tester"));
+			Assert.True(Open("wndRoomMono/Place11/emptyIcon") && Open("wndRoomMono/Place32/playerItem") && !Open("wndRoomMono/Place11/playerItem/playerName"));
 
 			run.Do("click " + Room + "fightBtn");
 			Assert.True(Sent(run, "MyGameRooms/AddItem", "{\"BattleType\":2}"));
@@ -164,7 +168,13 @@ public class JobsMatchTests
 			Assert.True(Sent(run, "MyTeam/AddItem", "{\"RoomType\":9}"));
 			Push(run, "MyTeam/UpdateItem", Team(9, Member(1, "Tester", 1, 1, 0, true)));
 			Assert.Equal("Hero 10001", run.Text(W + "wndRobotMatchMono/Txt_Name"));
-			Assert.True(Open("wndRobotMatchMono/Grid_HeroList/Obj_HeroPrefabs(Clone)"));
+			Assert.True(Open("wndRobotMatchMono/objHeroList/Grid_HeroList/Obj_HeroPrefabs(Clone)") && !Open("wndRobotMatchMono/objPanelProperty"));
+			Assert.False(Open("wndRobotMatchMono/objHeroSkinList/Grid_HeroSkinList/Obj_HeroSkinPrefabs(Clone)"));
+			run.Do("click " + W + "wndRobotMatchMono/btnHeroSkinObj");
+			Assert.True(Open("wndRobotMatchMono/objPanelProperty") && Open("wndRobotMatchMono/btnHeroSkinObj/Select") && !Open("wndRobotMatchMono/objHeroList"));
+			Assert.Equal("Hero 20001", run.Text(W + "wndRobotMatchMono/objHeroSkinList/Grid_HeroSkinList/Obj_HeroSkinPrefabs(Clone)#2/heroName"));
+			run.Do("click " + W + "wndRobotMatchMono/objHeroSkinList/Grid_HeroSkinList/Obj_HeroSkinPrefabs(Clone)#2");
+			Assert.True(Sent(run, "MyHeros/UpdateItem", "{\"HeroId\":20001}"));
 
 			run.Do("click " + W + "wndRobotMatchMono/btnFight");
 			Assert.True(Sent(run, "MyGameRooms/AddItem", "{\"BattleType\":9}"));

@@ -231,11 +231,11 @@ public class JobsSessionTests
 			AudioSource bgm = GameObject.Find("MgrMain/LoopSound").GetComponent<AudioSource>();
 			Assert.True(bgm.isPlaying);
 			Assert.True(GameRun.Shown(Ui + "wndFpsMono/Txt_PingValue") && !GameRun.Shown(Ui + "wndFpsMono/Txt_FpsValue"));
-			const string w = Ui + "wndSettingMono/";
-			run.Do("click " + Ui + "wndMainMono/Btn_Setting", "wait 0.5", "click " + w + "Tog_Fps", "click " + w + "Tog_MusicBg", "click " + w + "Tog_OperationFix", "wait 1");
+			const string w = Ui + "wndSettingMono/", s = w + "Panel_Setting/";
+			run.Do("click " + Ui + "wndMainMono/Btn_Setting", "wait 0.5", "click " + s + "Tog_Fps", "click " + s + "Tog_MusicBg", "click " + s + "Tog_OperationFix", "wait 1");
 			Assert.False(bgm.isPlaying);
 			Assert.Equal("50", run.Text(Ui + "wndFpsMono/Txt_FpsValue"));
-			Assert.False(MgrMusic.Instance.BattleOpType || Commands.Find(w + "Tog_OperationMove").GetComponent<Toggle>().isOn);
+			Assert.False(MgrMusic.Instance.BattleOpType || Commands.Find(s + "Tog_OperationMove").GetComponent<Toggle>().isOn);
 			run.Do("click " + w + "Btn_Back");
 			Assert.False(GameRun.Shown(Ui + "wndSettingMono"));
 
@@ -246,9 +246,9 @@ public class JobsSessionTests
 			Assert.Null(GameObject.Find("MgrMain/LoopSound"));
 			Assert.True(GameRun.Shown(Ui + "wndFpsMono/Txt_FpsValue"));
 			run.Do("click " + Ui + "wndMainMono/Btn_Setting", "wait 0.5");
-			Assert.True(Commands.Find(w + "Tog_Fps").GetComponent<Toggle>().isOn);
-			Assert.False(Commands.Find(w + "Tog_MusicBg").GetComponent<Toggle>().isOn || Commands.Find(w + "Tog_OperationMove").GetComponent<Toggle>().isOn);
-			run.Do("click " + w + "Tog_MusicBg", "wait 0.5");
+			Assert.True(Commands.Find(s + "Tog_Fps").GetComponent<Toggle>().isOn);
+			Assert.False(Commands.Find(s + "Tog_MusicBg").GetComponent<Toggle>().isOn || Commands.Find(s + "Tog_OperationMove").GetComponent<Toggle>().isOn);
+			run.Do("click " + s + "Tog_MusicBg", "wait 0.5");
 			Assert.True(GameObject.Find("MgrMain/LoopSound").GetComponent<AudioSource>().isPlaying);
 		});
 	}

@@ -140,6 +140,7 @@ public class JobsShopMailTests : System.IDisposable
 			string R = Ui + "wndSettingMono/Panel_Report/";
 			run.Do("click " + Ui + "wndMailMono/Btn_Return", "click " + Ui + "wndMainMono/Btn_Setting", "wait 0.5", "click " + Ui + "wndSettingMono/Tab_Report", "click " + R + "Btn_Report", "wait 0.3");
 			Assert.Equal("Please write your reports", run.Text(Ui + "wndHintMono/Txt_HintContent"));
+			Assert.False(GameRun.Shown(Ui + "wndSettingMono/Panel_Setting") || GameRun.Shown(Ui + "wndSettingMono/Tog_Fps"));
 			Assert.Equal(0, Sent(run, "MyReports/AddItem"));
 			run.Do("click " + R + "Tog2", "type " + R + "Ipt_Other lag in battle", "click " + R + "Btn_Report", "wait 0.3");
 			Assert.True(run.Requested("MyReports/AddItem", "{\"Tog1\":false,\"Tog2\":true,\"Tog3\":false,\"Tog4\":false,\"Tog5\":false,\"Tog6\":false,\"Suggest\":\"lag in battle\"}"));
