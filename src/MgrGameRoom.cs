@@ -80,6 +80,7 @@ public class MgrGameRoom : BaseMgrSingleton<MgrGameRoom> {
         _startTime = json.Get("GameStartTime").GetString();
         _gameRoomName = gameRoomName;
         MgrLogin.Instance.UserInfo.LastBattleRoomName = gameRoomName;
+        MgrLogin.Instance.UserInfo.LastBattleRoomType = MgrTeam.Instance.GetCurrBattleType();
         // int.Parse throws when the start time string is not a whole number, so the start time
         // must arrive as digits.
         MgrLogin.Instance.UserInfo.LastBattleCreatedDate = int.Parse(_startTime);
@@ -97,6 +98,7 @@ public class MgrGameRoom : BaseMgrSingleton<MgrGameRoom> {
         _startTime = json.Get("GameStartTime").GetString();
         _gameRoomName = gameRoomName;
         MgrLogin.Instance.UserInfo.LastBattleRoomName = gameRoomName;
+        MgrLogin.Instance.UserInfo.LastBattleRoomType = MgrTeam.Instance.GetCurrBattleType();
         MgrLogin.Instance.UserInfo.LastBattleCreatedDate = int.Parse(_startTime);
         int _gameRoomMasterId = json.Get("GameRoomMasterId").GetInt();
         // Joiners get no player list; only the creator stores PlayersList.

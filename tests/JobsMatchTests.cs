@@ -117,6 +117,14 @@ public class JobsMatchTests
 			Assert.Equal(2, teams[2]);
 			Assert.Equal("Map 1", RoomDataExtensions.GetRoomMapName(PhotonNetwork.room));
 			Assert.Equal("5EEE3CFF", LaunchManager.instance.teamColor_Dic[1]);
+
+			// Job 52: the connection drops (the game leaves the room) and the battle is rejoined in the same run, as the
+			// rank battle it is: its mode has started, so the robots' AI runs.
+			Push(run, "MyTeam/CancelTeamWait", "{}");
+			Assert.True(run.Until(() => InScene("Scene_Ui")));
+			run.Do("click " + W + "wndMainMono/Btn_BattleSignle", "click " + W + "wndReConnectMono/btnReconnect");
+			Assert.True(run.Until(() => InScene("PunBasics_Room_7") && Object.FindObjectsOfType<PlayerCtrl>().Any(p => p.isRobot && p.InitDown)));
+			Assert.Equal(GameModeBase.ModeState.Start, GameModeManager.Instance.GameMode.ModeState1);
 		}
 	}
 
