@@ -69,24 +69,11 @@ public static class Scenes
 				GameObject f = Child("Tag_" + tag, w);
 				tags.Add(new skillToggleInfo { skillType = tag, skillObj = f, toggleObj = Child("Selected", f.transform) });
 			}
-		// The loadout's hero and skin tabs (its two buttons, each with its selected marks) and their pages, each with its list.
+		// The loadout's and the robot match's hero and skin tabs (two buttons, each with its selected marks) and their pages, each with its list.
 		WndHeroEditMono edit = wndMono.wndHeroEditMono;
-		foreach (HeroToggleType type in new[] { HeroToggleType.Hero, HeroToggleType.Skin })
-		{
-			GameObject b = type == HeroToggleType.Hero ? edit.btnHeroObj : edit.btnHeroSkinObj;
-			edit.toggleList.Add(new WndHeroEditToggleInfo { heroType = type, objToggle = b, objSelect = Child("Select", b.transform), objTxtWhite = Child("TxtWhite", b.transform) });
-		}
-		edit.Grid_HeroList.transform.SetParent(edit.objHeroList.transform, false);
-		edit.Grid_HeroSkinList.transform.SetParent(edit.objHeroSkinList.transform, false);
-		// The robot match's hero and skin tabs and pages, likewise.
+		HeroTabs(edit.toggleList, edit.btnHeroObj, edit.btnHeroSkinObj, edit.Grid_HeroList, edit.objHeroList, edit.Grid_HeroSkinList, edit.objHeroSkinList);
 		WndRobotMatchMono robot = wndMono.wndRobotMatchMono;
-		foreach (HeroToggleType type in new[] { HeroToggleType.Hero, HeroToggleType.Skin })
-		{
-			GameObject b = type == HeroToggleType.Hero ? robot.btnHeroObj : robot.btnHeroSkinObj;
-			robot.toggleList.Add(new WndHeroEditToggleInfo { heroType = type, objToggle = b, objSelect = Child("Select", b.transform), objTxtWhite = Child("TxtWhite", b.transform) });
-		}
-		robot.Grid_HeroList.transform.SetParent(robot.objHeroList.transform, false);
-		robot.Grid_HeroSkinList.transform.SetParent(robot.objHeroSkinList.transform, false);
+		HeroTabs(robot.toggleList, robot.btnHeroObj, robot.btnHeroSkinObj, robot.Grid_HeroList, robot.objHeroList, robot.Grid_HeroSkinList, robot.objHeroSkinList);
 		// The profile's tabs, likewise (WndPlayer tells them apart by name).
 		UnityEngine.UI.ToggleGroup playerTabs = wndMono.wndPlayerMono.gameObject.AddComponent<UnityEngine.UI.ToggleGroup>();
 		foreach (string tab in new[] { "Tab_Main", "Tab_Rank", "Tab_History", "Tab_Season" })
@@ -275,6 +262,18 @@ public static class Scenes
 		ChronosphereSystem tele = Trigger<ChronosphereSystem>("ChronosphereSystem", new Vector3(12, 0, -8), new Vector3(2, 2, 2));
 		tele.targetPosList.Add(Child("Target", tele.transform).transform);
 		tele.targetPosList[0].position = new Vector3(-12, 0, -8);
+	}
+
+	// A hero tab and a skin tab, each with its selected marks, and each page with its list.
+	static void HeroTabs(List<WndHeroEditToggleInfo> tabs, GameObject heroButton, GameObject skinButton, Component heroList, GameObject heroPage, Component skinList, GameObject skinPage)
+	{
+		foreach (HeroToggleType type in new[] { HeroToggleType.Hero, HeroToggleType.Skin })
+		{
+			GameObject b = type == HeroToggleType.Hero ? heroButton : skinButton;
+			tabs.Add(new WndHeroEditToggleInfo { heroType = type, objToggle = b, objSelect = Child("Select", b.transform), objTxtWhite = Child("TxtWhite", b.transform) });
+		}
+		heroList.transform.SetParent(heroPage.transform, false);
+		skinList.transform.SetParent(skinPage.transform, false);
 	}
 
 	// One toggle group of tabs under the window, the first on.
