@@ -207,10 +207,17 @@ public static class Scenes
 		Camera camera = Root<Camera>("Main Camera");
 		camera.gameObject.tag = "MainCamera";
 		camera.gameObject.AddComponent<FollowTarget>();
-		// The floor the players stand on (top at y 0); in the lava map the lava's bed (top at -5), under the areas.
+		// The floor the players stand on (top at y 0); in the lava map the lava's bed (top at -0.25), a step below the areas.
 		GameObject ground = new GameObject("Ground");
 		ground.AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
-		ground.transform.position = new Vector3(0, index == 4 ? -5.5f : -0.5f, 0);
+		ground.transform.position = new Vector3(0, index == 4 ? -0.75f : -0.5f, 0);
+		// The arena's edge: a wall on each side of the floor holds the players in.
+		for (int side = 0; side < 4; side++)
+		{
+			GameObject wall = new GameObject("Wall_" + side);
+			wall.AddComponent<BoxCollider>().size = side < 2 ? new Vector3(1, 20, 102) : new Vector3(102, 20, 1);
+			wall.transform.position = side < 2 ? new Vector3(side * 101 - 50.5f, 0, 0) : new Vector3(0, 0, (side - 2) * 101 - 50.5f);
+		}
 		GameObject manager = new GameObject("MyGameManager");
 		// The death screen counts down as long as a robot takes to come back.
 		MyGameManager game = manager.AddComponent<MyGameManager>();
@@ -242,7 +249,7 @@ public static class Scenes
 			WarLockScene warlock = mode.gameObject.AddComponent<WarLockScene>();
 			game.mapRadius = 8; // players start on the areas
 			Object.DestroyImmediate(warlock.Lava.gameObject);
-			warlock.Lava = Trigger<LavaSystem>("LavaSystem", new Vector3(0, -3, 0), new Vector3(60, 4, 60));
+			warlock.Lava = Trigger<LavaSystem>("LavaSystem", new Vector3(0, -1, 0), new Vector3(100, 1.8f, 100)); // over all of the bed, under the areas' top
 			for (int id = 1; id <= 11; id++)
 			{
 				GameObject area = Trigger<LavaCubeSystem>("LavaCube_" + id, new Vector3((id - 1) % 4 * 8 - 12, -0.5f, (id - 1) / 4 * 8 - 8), new Vector3(8, 1, 8)).gameObject;

@@ -74,8 +74,8 @@ public class JobsBattleTests
 		return run.Output.ToString().Substring(n);
 	}
 
-	// 57, 61: the robot hunts and shoots the player down (death screen, reborn), then the player shoots the robot down
-	// (kill feed, kill/death counts) and the robot comes back.
+	// 57, 61: the robot hunts and shoots the player down (death screen, kill feed, reborn), then the player shoots the
+	// robot down (kill/death counts) and the robot comes back.
 	[Fact]
 	public void CombatKillsAndRespawns()
 	{
@@ -83,24 +83,24 @@ public class JobsBattleTests
 		{
 			PlayerCtrl me = PlayerCtrl.LocalPlayerInstance, robot = Object.FindObjectsOfType<PlayerCtrl>().Single(p => p.isRobot);
 			Assert.Equal("WndCombo", Show(run, "WndCombo").Trim());
-			run.Until(() => { Steer(run, me, robot.transform.position, 2); return me.HasDead; });
+			run.Until(() => me.HasDead || Steer(run, me, robot.transform.position, 2) && false);
 			const string death = "MyGameManager/deathPanel/";
 			Assert.Equal(robot.ppData.NickName, run.Text(death + "_beSkillName"));
 			Assert.Equal("3", run.Text(death + "_txtRebornTime"));
-			run.Do("wait 3.1", "click " + death + "btnReborn");
+			run.Do("wait 0.6");
+			Assert.Equal(robot.ppData.NickName, run.Text("WndCombo/Obj_FourPanel/Txt_FourKiller"));
+			Assert.Equal("Tester", run.Text("WndCombo/Obj_FourPanel/Txt_FourKilled"));
+			run.Do("wait 2.5", "click " + death + "btnReborn");
 			Assert.True(!me.HasDead && me.Health == me.maxHealth);
+			// The robot fights back: shot down again, the player comes back and goes on until the robot falls.
 			run.Until(() =>
 			{
-				if (Steer(run, me, robot.transform.position, 7)) run.Do("click PlayerJoyStickPrefab(Clone)/DirectionAimSkillJsPrefab(Clone)/Js", "wait 0.5");
-				return robot.HasDead;
-			});
-			run.Do("wait 0.6");
-			Assert.Equal("Tester", run.Text("WndCombo/Obj_FourPanel/Txt_FourKiller"));
-			Assert.Equal(robot.ppData.NickName, run.Text("WndCombo/Obj_FourPanel/Txt_FourKilled"));
-			run.Do("wait 1");
-			Assert.Equal("1", run.Text("MyGameManager/skillNum"));
-			Assert.Equal("1", run.Text("MyGameManager/beSkillNum"));
-			run.Do("wait 2");
+				if (me.HasDead) run.Do("wait 3.1", "click " + death + "btnReborn");
+				else if (Steer(run, me, robot.transform.position, 7)) run.Do("click PlayerJoyStickPrefab(Clone)/DirectionAimSkillJsPrefab(Clone)/Js", "wait 0.5");
+				return run.Text("MyGameManager/skillNum") == "1";
+			}, 60);
+			Assert.NotEqual("0", run.Text("MyGameManager/beSkillNum"));
+			run.Do("wait 3");
 			Assert.True(!robot.HasDead && robot.Health == robot.maxHealth);
 			Assert.Equal("WndCombo", Show(run, "WndCombo").Trim());
 		}
@@ -157,7 +157,7 @@ public class JobsBattleTests
 		}
 	}
 
-	// 60 lava: after the start countdown the areas begin to collapse; the player walks off into the lava, dies there,
+	// 60 lava: after the start countdown the areas begin to collapse; the player walks off into the lava to the arena's edge, dies there,
 	// is ranked by the order of death and the battle ends back in the menu.
 	[Fact]
 	public void LavaLastStanding()
@@ -169,7 +169,11 @@ public class JobsBattleTests
 			run.Until(() => GameModeManager.Instance.GameMode.ModeState1 == GameModeBase.ModeState.Start);
 			run.Do("wait 1.2");
 			Assert.StartsWith("塌陷:", run.Text("MyGameManager/WarlockTimeText"));
-			run.Until(() => me.HasDead || Steer(run, me, new Vector3(20, 0, 0), 0) && false);
+			// It heads east past the arena's edge (x 50): the lava covers the whole bed and the wall holds it in.
+			float far = 0;
+			run.Until(() => { far = Mathf.Max(far, me.transform.position.x); return me.HasDead || Steer(run, me, new Vector3(80, 0, 0), 0) && false; }, 60);
+			Assert.True(me.HasDead);
+			Assert.InRange(far, 45, 50);
 			Assert.Equal("8", run.Text("MyGameManager/AliveCount"));
 			Assert.True(run.Until(() => GameObject.Find("MyGameManager/Rank_9") != null));
 			Assert.True(run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Scene_Ui"));

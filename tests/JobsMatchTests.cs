@@ -125,6 +125,11 @@ public class JobsMatchTests
 			run.Do("click " + W + "wndMainMono/Btn_BattleSignle", "click " + W + "wndReConnectMono/btnReconnect");
 			Assert.True(run.Until(() => InScene("PunBasics_Room_7") && Object.FindObjectsOfType<PlayerCtrl>().Any(p => p.isRobot && p.InitDown)));
 			Assert.Equal(GameModeBase.ModeState.Start, GameModeManager.Instance.GameMode.ModeState1);
+			// After its first basic attack a robot goes back to collecting beans.
+			PlayerCtrl robot = Object.FindObjectsOfType<PlayerCtrl>().First(p => p.isRobot && p.InitDown);
+			Assert.True(run.Until(() => robot.SkillComponent.InSkillCD(robot.ppData.SkillIDList[3])));
+			int score = robot.ppData.PlayerScore;
+			Assert.True(run.Until(() => robot.ppData.PlayerScore > score));
 		}
 	}
 
@@ -190,6 +195,15 @@ public class JobsMatchTests
 			Assert.True(run.Until(() => InScene("PunBasics_Room_10001")));
 			Assert.Equal(1, new PlayerPrivateData(JsonUtility.ToObjectFromJS(RoomDataExtensions.GetJson(PhotonNetwork.room, 2))).TeamID);
 			Assert.NotNull(RoomDataExtensions.GetModeDeadCount(PhotonNetwork.room));
+			// After the robot's first attack the player and the robot are knocked off the areas into the lava: the robot
+			// heads back to an area (its way to land) rather than after the player.
+			PlayerCtrl robot = null;
+			Assert.True(run.Until(() => (robot = Object.FindObjectsOfType<PlayerCtrl>().FirstOrDefault(p => p.isRobot && p.InitDown)) != null
+				&& (robot.SkillComponent.InSkillCD(robot.ppData.SkillIDList[3]) || robot.SkillComponent.InSkillCD(2001))));
+			PlayerCtrl.LocalPlayerInstance.transform.position = new Vector3(0, 0, 40);
+			robot.transform.position = new Vector3(0, 0, 16);
+			Assert.True(run.Until(() => robot.InUnsafeArea));
+			Assert.True(run.Until(() => !robot.InUnsafeArea && !robot.HasDead));
 		}
 	}
 

@@ -69,6 +69,7 @@ namespace UnityEngine
 		public float radius { get; set; } = 0.5f;
 		public float height { get; set; } = 2f;
 		public bool isGrounded { get; private set; }
+		public float stepOffset { get; set; } = 0.3f;
 
 		// Upright capsule in world space, whatever the object's rotation.
 		internal override Shape WorldShape()
@@ -91,7 +92,7 @@ namespace UnityEngine
 			Vector3 n;
 			CollisionFlags f = CollisionFlags.None;
 			Vector3 h = new Vector3(motion.x, 0f, motion.z);
-			if (h.sqrMagnitude > 0f && Sweep(h, out n, out h))
+			if (h.sqrMagnitude > 0f && Sweep(h, out n, out h) && !Step(h))
 			{
 				f |= CollisionFlags.Sides;
 				n.y = 0f;
@@ -108,6 +109,21 @@ namespace UnityEngine
 			}
 			isGrounded = (f & CollisionFlags.Below) != 0;
 			return f;
+		}
+
+		// A ledge no higher than stepOffset is climbed: up by it, on along the rest of the motion, and down again.
+		private bool Step(Vector3 rest)
+		{
+			Vector3 start = transform.position, n;
+			if (stepOffset <= 0f) return false;
+			Sweep(Vector3.up * stepOffset, out n, out _);
+			if (Sweep(rest, out n, out _))
+			{
+				transform.position = start;
+				return false;
+			}
+			Sweep(Vector3.down * stepOffset, out n, out _);
+			return true;
 		}
 
 		// Moves the transform as far as delta allows; returns whether something was hit, its normal and the motion left.
