@@ -103,7 +103,7 @@ namespace UnityEngine
 				}
 			}
 			Vector3 v = new Vector3(0f, motion.y, 0f);
-			if (motion.y != 0f && Sweep(v, out n, out v))
+			if (v.sqrMagnitude > 0f && Sweep(v, out n, out v))
 			{
 				f |= motion.y < 0f ? CollisionFlags.Below : CollisionFlags.Above;
 			}
@@ -115,7 +115,7 @@ namespace UnityEngine
 		private bool Step(Vector3 rest)
 		{
 			Vector3 start = transform.position, n;
-			if (stepOffset <= 0f) return false;
+			if (stepOffset <= 0f || rest.sqrMagnitude <= 0f) return false;
 			Sweep(Vector3.up * stepOffset, out n, out _);
 			if (Sweep(rest, out n, out _))
 			{
