@@ -114,15 +114,15 @@ namespace UnityEngine
 		// A ledge no higher than stepOffset is climbed: up by it, on along the rest of the motion, and down again.
 		private bool Step(Vector3 rest)
 		{
-			Vector3 start = transform.position, n;
 			if (stepOffset <= 0f || rest.sqrMagnitude <= 0f) return false;
-			Sweep(Vector3.up * stepOffset, out n, out _);
-			if (Sweep(rest, out n, out _))
+			Vector3 start = transform.position;
+			Sweep(Vector3.up * stepOffset, out _, out _);
+			if (Sweep(rest, out _, out _))
 			{
 				transform.position = start;
 				return false;
 			}
-			Sweep(Vector3.down * stepOffset, out n, out _);
+			Sweep(Vector3.down * stepOffset, out _, out _);
 			return true;
 		}
 
