@@ -1,6 +1,8 @@
 // The start: dotnet run --project host -- --server HOST:PORT [--data DIR] [--platform Android] [--reyun]; then commands on stdin.
 using System;
+using System.Collections.Concurrent;
 using System.IO;
+using System.Threading;
 using UnityEngine;
 
 internal static class Program
@@ -23,8 +25,14 @@ internal static class Program
 		}
 		Scenes.Start(server, Path.GetFullPath(data));
 		Commands commands = new Commands();
-		string line;
-		while (!commands.Quit && (line = Console.ReadLine()) != null) commands.Execute(line, Console.Out);
+		// Lines are read on their own thread, so the frames go on, paced to real time, while the next one is awaited.
+		BlockingCollection<string> lines = new BlockingCollection<string>();
+		new Thread(() => { string l; while ((l = Console.ReadLine()) != null) lines.Add(l); lines.CompleteAdding(); }) { IsBackground = true }.Start();
+		while (!commands.Quit && !lines.IsCompleted)
+		{
+			if (lines.TryTake(out string line, (int)(HeadlessPlayer.FrameStep * 1000))) commands.Execute(line, Console.Out);
+			else commands.Run(HeadlessPlayer.FrameStep);
+		}
 		return 0;
 	}
 }
