@@ -88,7 +88,7 @@ namespace AI
                 if (dt.ActionType == (int)ActionType.UseSkill)
                 {
                     // Skill actions register their skill id with the player's skill component.
-                    _ctrl.SkillComponent.Skills.Add(dt.Id);
+                    _ctrl.SkillComponent.Skills.Add(int.Parse(CommonFunction.ParseString(dt.ActionParam1)[0]));
                 }
                 _aiList[i] = new AIBase();
                 _aiList[i].Init(this, dt);
