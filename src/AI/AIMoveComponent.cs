@@ -59,9 +59,9 @@ namespace AI
                 float dis = _moveDir.magnitude;
                 _ctrl.SmartMove(_moveDir.normalized);
                 _ctrl.JoyStickMoveStart();
-                // A corner counts as reached when the distance lies within one controller radius
-                // of the stop distance.
-                if (Mathf.Abs(dis - _stopDis) < _ctrl.playController.radius)
+                // A corner counts as reached when the distance is less than the stop distance
+                // plus one controller radius.
+                if (dis < _stopDis + _ctrl.playController.radius)
                 {
                     _index++;
                     // The finish callback is cleared after it runs so it fires only once per Move
