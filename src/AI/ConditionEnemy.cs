@@ -27,12 +27,13 @@ namespace AI
 
         public override bool CheckCondition(PlayerCtrl ctrl)
         {
-            // Only the first entry in the list is ever compared, because both branches return on
-            // the first pass; an empty list passes.
+            // Every other player in the list is compared: in found mode any one within the radius
+            // passes, otherwise any one within the radius fails; with none near, only the far mode passes.
             var list = RoomDataManager.instance.GetAllPlayerData();
             var count = list.Count;
             for (int i = 0; i < count; i++)
             {
+                if (list[i].playerCtrl == null || list[i].playerCtrl == ctrl) continue;
                 Vector3 p = list[i].playerCtrl.transform.position;
                 float dis = Vector2.SqrMagnitude(new Vector2(ctrl.transform.position.x, ctrl.transform.position.z) - new Vector2(p.x, p.z));
                 if (_isFound)
@@ -43,7 +44,7 @@ namespace AI
                     }
                     else
                     {
-                        return false;
+                        continue;
                     }
                 }
                 else
@@ -54,11 +55,11 @@ namespace AI
                     }
                     else
                     {
-                        return true;
+                        continue;
                     }
                 }
             }
-            return true;
+            return !_isFound;
         }
     }
 }
