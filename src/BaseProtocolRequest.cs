@@ -45,8 +45,12 @@ public class BaseProtocolRequest
 		ProtocolRequset protocolRequset = new ProtocolRequset(BaseOperationCode, subOperationCode, dictionary, tempJsonStr, BaseMgrSingleton<MgrLogin>.Instance.serverTime);
 		MyIOPhotonListener.peer.OpCustom((byte)protocolRequset.BaseOperationCode, protocolRequset.parameter, sendReliable: true);
 		DebugGame.ShowSendLog(protocolRequset.BaseOperationCode.ToString(), protocolRequset.subOperationCode.ToString(), protocolRequset.tempJsonStr);
-		// Every send is added as pending, including a repeat of an identical request.
-		protocolList.Add(protocolRequset);
+		// Every send that asks for the waiting list is added as pending, including a repeat of an
+		// identical request.
+		if (isAddWattingList)
+		{
+			protocolList.Add(protocolRequset);
+		}
 	}
 
 	public static void PushProtocolRequset()
