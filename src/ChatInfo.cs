@@ -32,8 +32,8 @@ public class ChatInfo
         this.sendName = _value.Get("RoleName").GetString();
         if (!_value.Get("SendMsg").IsNull())
         {
-            // Uses ToString instead of GetString, so the text keeps the JSON serialised form.
-            this.sendMsg = _value.Get("SendMsg").ToString();
+            // Uses GetString, so the text is the plain message.
+            this.sendMsg = _value.Get("SendMsg").GetString();
         }
         // Milliseconds; the key is lowercase here, unlike SendTime in ChatHornInfo.
         if (!_value.Get("sendTime").IsNull())
