@@ -20,10 +20,10 @@ public static class DateHandle
     public static int GetIntTimeStamp1970()
     {
         InitTimeStamp1970();
-        // Uses local time, unlike the UTC methods below, and ticks since 1970 far exceed int
-        // range, so Convert.ToInt32 throws OverflowException.
+        // Uses local time, unlike the UTC methods below. Ticks since 1970 far exceed int
+        // range, so the value is given in seconds.
         long curSubTicks = DateTime.Now.Ticks - TimeStamp1970;
-        return System.Convert.ToInt32(curSubTicks);
+        return System.Convert.ToInt32(Ticks2Second(curSubTicks));
     }
 
     /// <summary>
