@@ -28,8 +28,7 @@ public class DeemoRandomPosition : MonoBehaviour
 
 
     /// <summary>
-    /// Each axis step is deltaTime squared times sin(time + phase) times its range; at 60 fps with
-    /// x = 5 the peak is about 0.0014 units.
+    /// Each axis step is deltaTime times sin(time + phase) times its range.
     /// </summary>
     private void Update()
     {
@@ -38,7 +37,7 @@ public class DeemoRandomPosition : MonoBehaviour
 
         //随机方向运动 运动距离xyz为一个正弦值 所以为往复运动 xyz 的最大最小值为 原始值位置 +- xyz 
         //使用一个正弦曲线来决定xyz的值
-        transform.position += _move * Time.deltaTime;
+        transform.position += _move;
     }
 
 }
