@@ -29,13 +29,13 @@ public class AutoLookAtCamara : MonoBehaviour
         // Camera.main is null when no camera is tagged MainCamera, and this then throws.
         switch(lookAxis)
         {
-            case LookAtAxis.X:transform.LookAt(Camera.main.transform.right);break;
-            case LookAtAxis.Y:transform.LookAt(Camera.main.transform.up);break;
+            case LookAtAxis.X:transform.right = Camera.main.transform.right;break;
+            case LookAtAxis.Y:transform.up = Camera.main.transform.up;break;
             // The Z pair uses the opposite sign from the X and Y pairs.
-            case LookAtAxis.Z:transform.LookAt(-Camera.main.transform.forward);break;
-            case LookAtAxis.X_against:transform.LookAt(-Camera.main.transform.right);break;
-            case LookAtAxis.Y_against:transform.LookAt(-Camera.main.transform.up);break;
-            case LookAtAxis.Z_against:transform.LookAt(Camera.main.transform.forward);break;
+            case LookAtAxis.Z:transform.forward = -Camera.main.transform.forward;break;
+            case LookAtAxis.X_against:transform.right = -Camera.main.transform.right;break;
+            case LookAtAxis.Y_against:transform.up = -Camera.main.transform.up;break;
+            case LookAtAxis.Z_against:transform.forward = Camera.main.transform.forward;break;
         }
 
 

@@ -48,6 +48,20 @@ namespace UnityEngine
 			return FromBasis(r, u, f);
 		}
 
+		// The shortest turn that takes direction from onto direction to.
+		public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
+		{
+			Vector3 a = fromDirection.normalized, b = toDirection.normalized;
+			Vector3 axis = Vector3.Cross(a, b);
+			float cos = Mathf.Clamp(Vector3.Dot(a, b), -1f, 1f);
+			if (axis.sqrMagnitude < 1E-10f)
+			{
+				if (cos > 0f) return identity;
+				axis = Vector3.Cross(a, Mathf.Abs(a.x) < 0.9f ? Vector3.right : Vector3.up);
+			}
+			return AngleAxis(Mathf.Acos(cos) * Mathf.Rad2Deg, axis);
+		}
+
 		// Columns r, u, f of a rotation matrix to a quaternion.
 		private static Quaternion FromBasis(Vector3 r, Vector3 u, Vector3 f)
 		{
