@@ -161,10 +161,9 @@ namespace Draravo.Net
 							rs.response.Close();
 						if (onReadDataComplected != null)
 						{
-							// GetBuffer returns the whole backing array, which may be longer than
-							// the written data; receivers should use rs.ms.Length or
-							// contentLength.
-							onReadDataComplected (rs.ms.GetBuffer());
+							// ToArray returns only the written data, so receivers get the exact
+							// body length.
+							onReadDataComplected (rs.ms.ToArray());
 							rs.ms.Close ();
 						}
 					}
@@ -182,8 +181,8 @@ namespace Draravo.Net
 		{
 			var request = ar.AsyncState as HttpWebRequest;
 			if (request == null) return;
-			rsp = request.EndGetResponse (ar) as HttpWebResponse;
 			try{
+				rsp = request.EndGetResponse (ar) as HttpWebResponse;
 				// Any status other than 200 closes the response and calls no callback.
 				if (rsp.StatusCode != HttpStatusCode.OK) {
 					rsp.Close();
@@ -196,7 +195,8 @@ namespace Draravo.Net
 				rs.stream = rsp.GetResponseStream ();
 				rs.stream.BeginRead (rs.buffer, 0,  rs.bufferSize, ReadDataCallback, rs);
 			}catch(Exception e){
-				rsp.Close();
+				if(rsp!=null)
+					rsp.Close();
 				Debug.LogException(e);
 			}
 		}
