@@ -287,7 +287,7 @@ public class GameMode_WarlockBattle : GameModeBasic
                     if (i == startIndex - 1)
                     {
                         //塌陷已经下沉到底部，按最后区块掉落处理
-                        MyGameManager.Instance.photonView.RPC("DropArea", PhotonTargets.All, id);
+                        MyGameManager.Instance.photonView.RPC("DropArea", PhotonTargets.All, i);
                         _planIndex = startIndex + 1;
                     }
                     else
@@ -295,7 +295,7 @@ public class GameMode_WarlockBattle : GameModeBasic
                         //塌陷还在下沉
                         Transform tf = _warlockScene.DropAreaList[j].AreaObj.transform;
                         tf.position = new Vector3(tf.position.x, MinHeight, tf.position.z);
-                        SyncFx(i);
+                        SyncFx(j);
                     }
                 }
             }
@@ -330,7 +330,7 @@ public class GameMode_WarlockBattle : GameModeBasic
     /// <summary>
     /// 同步塌陷区块掉落
     /// </summary>
-    /// <param name="index">坍塌方案下标</param>
+    /// <param name="index">区块列表下标</param>
     void SyncFx(int index)
     {
         _warlockScene.AddBubble(index);
