@@ -134,10 +134,10 @@ public class InductorManager : MonoBehaviour {
         inSmartMove = true;
 
         RaycastHit hit;
-        if (Physics.Raycast(transform.position, AiPointRight_T.localPosition.normalized, out hit, smartAiDistance, 1 << LayerMask.NameToLayer("Wall")) == false) {
+        if (Physics.Raycast(transform.position, (AiPointRight_T.position - transform.position).normalized, out hit, smartAiDistance, 1 << LayerMask.NameToLayer("Wall")) == false) {
             canMovePlayerIndexList.Add(1);
         }
-        if (Physics.Raycast(transform.position, AiPointLeft_T.localPosition.normalized, out hit, smartAiDistance, 1 << LayerMask.NameToLayer("Wall")) == false) {
+        if (Physics.Raycast(transform.position, (AiPointLeft_T.position - transform.position).normalized, out hit, smartAiDistance, 1 << LayerMask.NameToLayer("Wall")) == false) {
             canMovePlayerIndexList.Add(2);
         }
         switch (canMovePlayerIndexList.Count) {
