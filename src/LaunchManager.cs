@@ -307,8 +307,7 @@ public class LaunchManager :Photon.PunBehaviour {
 
         allPlayerDataList.Sort((PlayerPrivateData a, PlayerPrivateData b) =>
         {
-            if (a.PlayerScore < b.PlayerScore) return 1;
-            return -1;
+            return b.PlayerScore.CompareTo(a.PlayerScore);
         });
 
         PlayerPrivateData _dataInfo_1 = null;
@@ -667,7 +666,7 @@ public class LaunchManager :Photon.PunBehaviour {
         {
             _normalCount = maxPlayersPerRoom;
         }
-        List<RefRandomRobotNameInfo> _nameList = BaseRefDataSingleton<RefRandomRobotName>.Instance.refList;
+        List<RefRandomRobotNameInfo> _nameList = new List<RefRandomRobotNameInfo>(BaseRefDataSingleton<RefRandomRobotName>.Instance.refList);
 
         if (BaseMgrSingleton<MgrTeam>.Instance.GetCurrBattleType() == (int)BattleType.CustomRoom)
         {
