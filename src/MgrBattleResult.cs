@@ -9,9 +9,9 @@ public class MgrBattleResult : BaseMgrSingleton<MgrBattleResult>
     /// <param name="_battleRank">战斗排名</param>
     public void RequestBattlerResult(int _battleRank)
     {
-        int newRank = 0;
-
         int oldRank = BaseMgrSingleton<MgrLogin>.Instance.UserInfo.PlayerRanking;
+        int newRank = oldRank;
+
         int oldScore = BaseMgrSingleton<MgrLogin>.Instance.UserInfo.ProtectScore;
         RefRank refRank = BaseRefDataSingleton<RefRankList>.Instance.GetCurRank(oldRank);
         bool isAdd = false;
