@@ -50,9 +50,10 @@ public class MgrMusic : MonoBehaviour
     public const string IsShowPingKey = "IsShowPingKey";
     public void InitLogout()
     {
-        // Objects already made for playing sounds are not destroyed here, only forgotten.
+        // Background music is destroyed here; other objects made for playing sounds are only forgotten.
         clipDic.Clear();
         poolList.Clear();
+        BGMStop();
         BGMAudioSource = null;
         LastAudioSource = null;
         ShotAudioSource = null;
