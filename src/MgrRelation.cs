@@ -265,8 +265,10 @@ public class MgrRelation : BaseMgrSingleton<MgrRelation>
     /// </summary>
     public void SetRelationsReadUpdate(JsonValue _value)
     {
-        // Assumes the relation exists; a null result makes the IsRead assignment throw.
+        // Does nothing when no relation with that player is cached.
         RelationInfo relationInfo = GetRelationByUserIdAndOtherId(BaseMgrSingleton<MgrLogin>.Instance.UserInfo.Id , _value.GetInt());
+        if (relationInfo == null)
+            return;
 
         // Removing and re-adding moves the entry to the end of the list, which changes its display
         // order.
