@@ -79,22 +79,29 @@ public class MgrSkill : BaseMgrSingleton<MgrSkill>
     }
 
     /// <summary>
-    /// Orders by id whenever the first quality is not lower; it never returns 0 and is not
-    /// symmetric, so equal items or mixed qualities can give an unstable order.
+    /// Orders by quality, lowest first, then by id; equal items compare as 0.
     /// </summary>
     public int SortSkillList(SkillInfo info1, SkillInfo Info2)
     {
-        if (info1.refSkill.skillQuality >= Info2.refSkill.skillQuality)
+        if (info1.refSkill.skillQuality == Info2.refSkill.skillQuality)
         {
             if(info1.refSkill.id > Info2.refSkill.id)
             {
                 return 1;
             }
-            else
+            else if (info1.refSkill.id < Info2.refSkill.id)
             {
                 return -1;
             }
+            else
+            {
+                return 0;
+            }
             
+        }
+        else if (info1.refSkill.skillQuality > Info2.refSkill.skillQuality)
+        {
+            return 1;
         }
         else
         {
