@@ -332,12 +332,11 @@ public class MgrTasks : BaseMgrSingleton<MgrTasks>
 
     /// <summary>
     /// Called every second while registered. It counts the wait down to zero, then unregisters
-    /// itself on the next tick after that. It relies on curDayTaskInfo being set when it was
-    /// registered.
+    /// itself on the next tick after that. A cleared curDayTaskInfo also unregisters it.
     /// </summary>
     private void DeleteDayTaskTime()
     {
-        if (curDayTaskInfo.dayTaskTime > 0)
+        if (curDayTaskInfo != null && curDayTaskInfo.dayTaskTime > 0)
         {
             curDayTaskInfo.dayTaskTime -= 1;
         }
@@ -346,7 +345,7 @@ public class MgrTasks : BaseMgrSingleton<MgrTasks>
             BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate((int)TimeDelegateType.DayTaskDeleteTime);
         }
 
-        if (BaseWndSingleton<WndDailyQuest, WndDailyQuestMono>.Instance.isOpen)
+        if (curDayTaskInfo != null && BaseWndSingleton<WndDailyQuest, WndDailyQuestMono>.Instance.isOpen)
         {
             BaseWndSingleton<WndDailyQuest, WndDailyQuestMono>.Instance.RefreshDayTaskTime();
         }
