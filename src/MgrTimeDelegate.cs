@@ -40,7 +40,8 @@ public class MgrTimeDelegate : BaseMgrSingleton<MgrTimeDelegate> {
                 {
                     // Repeats are scheduled from the current time, so late ticks are not made up.
                     info.nextTime = curTime + info.delayTime;
-
+                    if (i > list.Count)
+                        i = list.Count;
                 }
                 else
                 {
@@ -75,13 +76,14 @@ public class MgrTimeDelegate : BaseMgrSingleton<MgrTimeDelegate> {
         item.isRepeat = _isRepeat;
         item.delegateMethod = _delegateMethod;
 
+        int id = _timeType;
         if (_timeType == 0)
-            commonTimeType++;
-        else
+            id = ++commonTimeType;
+        else if (_timeType > commonTimeType)
             commonTimeType = _timeType;
-        item.delegateType = commonTimeType;
+        item.delegateType = id;
         list.Add(item);
-        return commonTimeType;
+        return id;
     }
 
     /// <summary>
