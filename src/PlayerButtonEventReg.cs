@@ -95,6 +95,10 @@ public class PlayerButtonEventReg : MonoBehaviour
     /// </summary>
     public void Init(PlayerCtrl playerCtrl, List<int> customSkillList = null)
     {
+        if (customSkillList == null)
+        {
+            customSkillList = new List<int>();
+        }
         DebugGame.Log("<Color=Cyan>初始化技能个数:" + customSkillList .Count+"</Color>");
 
         // Only when the tutorial is on both for this session and for the account is the random
@@ -409,6 +413,7 @@ public class PlayerButtonEventReg : MonoBehaviour
                             skillcom.Js.onMove = walkingAimSkillCtrl.InWalkingAim;
                             skillcom.Js.onTouchStart = walkingAimSkillCtrl.TouchStartWalkingAim;
                             skillcom.Js.onTouchEnd = walkingAimSkillCtrl.TouchUpWalkingAim;
+                            setSkillCancel += walkingAimSkillCtrl.SetInCancel;
                             walkingAimSkillCtrl.Init(_refSkillInfo, skillcom);
                             if (_refSkill != null)
                             {
