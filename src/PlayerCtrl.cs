@@ -669,7 +669,7 @@ public class PlayerCtrl : PunBehaviour, IPunObservable {
 		if (isSelf) {
 			playController.Move(movement);
 		} else {
-			photonView.RPC("RPC_ConstraintMove", PhotonTargets.AllBuffered, movement);
+			photonView.RPC("RPC_ConstraintMove", PhotonTargets.All, movement);
 		}
 	}
 	#endregion
@@ -867,7 +867,7 @@ public class PlayerCtrl : PunBehaviour, IPunObservable {
 		photonView.RPC("RPC_SkillAction", PhotonTargets.All, JsonUtility.ToStringForJS(skillParaData.ToJson()));
 		RefreshPlayerStateTo(PlayerState.RebornInvincible);
 		photonView.RPC("RPC_RefreshStateUI", PhotonTargets.All, (object)playerStateNum);
-		yield return new WaitForSeconds(3.0f);
+		yield return new WaitForSeconds(_rebornTime);
 		if (playerStateNum[(int)PlayerState.RebornInvincible] > 0) {
 			RefreshPlayerStateTo(PlayerState.Normal);
 			photonView.RPC("RPC_RefreshStateUI", PhotonTargets.All, (object)playerStateNum);
@@ -911,6 +911,8 @@ public class PlayerCtrl : PunBehaviour, IPunObservable {
 		//减伤
 		if (ppData.playerBuffReduceRate > 0 && ppData.playerBuffReduceRate <= 1) {
 			damage = Mathf.CeilToInt(damage * (1f - ppData.playerBuffReduceRate) * (1f + ppData.playerBuffInCrease));
+		} else if (ppData.playerBuffInCrease > 0) {
+			damage = Mathf.CeilToInt(damage * (1f + ppData.playerBuffInCrease));
 		}
 		#endregion
 		#region OnDamage计分逻辑
@@ -1004,7 +1006,7 @@ public class PlayerCtrl : PunBehaviour, IPunObservable {
 			}
 		}
 		if (damage > 0) {
-			photonView.RPC("RPC_ReceiveDamage", PhotonTargets.AllBuffered, damage, shoterID);
+			photonView.RPC("RPC_ReceiveDamage", PhotonTargets.All, damage, shoterID);
 			photonView.RPC("RPC_HitBulletEffectShow", PhotonTargets.All);
 		}
 
@@ -1266,7 +1268,7 @@ public class PlayerCtrl : PunBehaviour, IPunObservable {
 			timeCounter += Time.deltaTime;
 		}
 		if (photonView.isMine && recoverCounter < skillEffect.effectTime) {
-			AddBlood(Mathf.CeilToInt(skillEffect.effectTime - recoverCounter) * (int)skillEffect.effectValue);
+			AddBlood(Mathf.CeilToInt(skillEffect.effectTime - recoverCounter) * Mathf.CeilToInt(ppData.playerMaxHealth * skillEffect.effectValue));
 		}
 		if (playerStateNum[(int)PlayerState.EffectHpStop] > 0) {
 			playerStateNum[(int)PlayerState.EffectHpStop]--;
@@ -3182,6 +3184,7 @@ public class PlayerCtrl : PunBehaviour, IPunObservable {
 		case (int)SkillId.Vacuum_2101:
 		case (int)SkillId.ChaChaClose_3003:
 		case (int)SkillId.Teleport_3104:
+		case (int)SkillId.HolyShield_6003:
 			SkillEvent_OnlyEffectSK sc = gameObject.AddComponent<SkillEvent_OnlyEffectSK>();
 			sc.Init(skillid, this);
 			baseSkillEventDic.Add(skillid, sc);
