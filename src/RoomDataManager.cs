@@ -25,7 +25,7 @@ public class RoomDataManager : Photon.MonoBehaviour
 
     /// <summary>
     /// Holds the same entries as allPlayer_Dic in insertion order. An ID that is added again
-    /// replaces the dictionary value but not the entry here.
+    /// replaces the dictionary value and the entry here in place.
     /// </summary>
     List<PlayerPrivateData> _list = new List<PlayerPrivateData>();
     [HideInInspector]
@@ -266,19 +266,10 @@ public class RoomDataManager : Photon.MonoBehaviour
 
         for (int i = 0; i < sortList.Count; i++)
         {
-            // The rank panel has 9 rows. Players past the ninth still exist but are not drawn.
-            if (i >= 9)//最多显示9个玩家
-                continue;
-
-            WndPlayerRankMono item = MyGameManager.Instance.rankItemList[i];
-
             int rank = i + 1;
 
             PlayerPrivateData data = sortList[i];
 
-            CommonFunction.SetText(item.playerNameTxt, data.NickName);
-            CommonFunction.SetText(item.playerExpTxt, data.PlayerScore.ToString());
-           
             //设置自己的数据
             if (data.PlayerID == BaseMgrSingleton<MgrLogin>.Instance.UserInfo.Id)
             {
@@ -294,6 +285,15 @@ public class RoomDataManager : Photon.MonoBehaviour
                 CommonFunction.SetText(MyGameManager.Instance.beSkillNum, data.ScoreArray[1].ToString());
                 CommonFunction.SetText(MyGameManager.Instance.assistNum, data.ScoreArray[2].ToString());
             }
+
+            // The rank panel has 9 rows. Players past the ninth still exist but are not drawn.
+            if (i >= 9)//最多显示9个玩家
+                continue;
+
+            WndPlayerRankMono item = MyGameManager.Instance.rankItemList[i];
+
+            CommonFunction.SetText(item.playerNameTxt, data.NickName);
+            CommonFunction.SetText(item.playerExpTxt, data.PlayerScore.ToString());
 
             // Teammates of the local player get the highlight color and everyone else white.
             // localTeamID stays -1 until the local player is added.
@@ -352,18 +352,10 @@ public class RoomDataManager : Photon.MonoBehaviour
 
         for (int i = 0; i < sortList.Count; i++)
         {
-            if (i >= 9)//最多显示9个玩家
-                continue;
-
-            WndPlayerRankMono item = MyGameManager.Instance.rankItemList[i];
-
             int rank = i + 1;
 
             PlayerPrivateData data = sortList[i];
 
-            CommonFunction.SetText(item.playerNameTxt, data.NickName);
-            CommonFunction.SetText(item.playerExpTxt, data.Level.ToString());
-            
             //设置自己的数据
             if (data.PlayerID == BaseMgrSingleton<MgrLogin>.Instance.UserInfo.Id)
             {                
@@ -376,7 +368,18 @@ public class RoomDataManager : Photon.MonoBehaviour
                 CommonFunction.SetText(MyGameManager.Instance.skillNum, data.ScoreArray[0].ToString());
                 CommonFunction.SetText(MyGameManager.Instance.beSkillNum, data.ScoreArray[1].ToString());
                 CommonFunction.SetText(MyGameManager.Instance.assistNum, data.ScoreArray[2].ToString());
+            }
 
+            if (i >= 9)//最多显示9个玩家
+                continue;
+
+            WndPlayerRankMono item = MyGameManager.Instance.rankItemList[i];
+
+            CommonFunction.SetText(item.playerNameTxt, data.NickName);
+            CommonFunction.SetText(item.playerExpTxt, data.Level.ToString());
+            
+            if (data.PlayerID == BaseMgrSingleton<MgrLogin>.Instance.UserInfo.Id)
+            {
                 item.playerRankTxt.color = BaseMgrSingleton<MgrTeam>.Instance.HexToColor("5EEE3CFF");
                 item.playerNameTxt.color = BaseMgrSingleton<MgrTeam>.Instance.HexToColor("5EEE3CFF");
                 item.playerExpTxt.color = BaseMgrSingleton<MgrTeam>.Instance.HexToColor("5EEE3CFF");
@@ -406,6 +409,7 @@ public class RoomDataManager : Photon.MonoBehaviour
         }
         else
         {
+            _list[_list.IndexOf(allPlayer_Dic[pc.PlayerID])] = pc.ppData;
             allPlayer_Dic[pc.PlayerID] = pc.ppData;
         }
 
