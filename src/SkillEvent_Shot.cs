@@ -248,7 +248,7 @@ public class SkillEvent_Shot : BaseSkillEvent
 
             default:
                 DebugGame.LogError("调用了未定义技能" + skillID);
-                break;
+                yield break;
         }
         // Final scale is adjustScaleRate × paraData.adjustScale, so 2 × 1.5 gives 3.
         bullet.transform.localScale = Vector3.one * adjustScaleRate * paraData.adjustScale;
