@@ -68,7 +68,7 @@ public class SkillParameterData
         playerID = _json.Get("playerID").GetInt();
         targetPlayerID = _json.Get("targetPlayerID").GetInt();
         distance = _json.Get("distance").GetInt();
-        radius = _json.Get("radius").GetInt();
+        radius = _json.Get("radius").GetFloat();
         width = _json.Get("width").GetInt();
         center = _json.Get("center").GetInt();
         step = _json.Get("step").GetInt();
