@@ -451,6 +451,7 @@ public class SkillSystem : MonoBehaviour
 
         transform.position = newPos;
         reflectDirV3 = newDir;
+        waittingNextStep = true;
         StartCoroutine(resetReflectID());
     }
 
