@@ -85,12 +85,13 @@ public class SubExpressionItem : BaseSubWndItem<WndExpressionItemMono> {
                             }
                             else {
                                 _isNotFree = true;
+                                _currentFragCount = iteminfo.count;
                             }
                         }           
                         else {
                             _isNotFree = true;
-                            // Only the short-of-fragments case records the count; with no item or
-                            // too little gold the bar shows 0.
+                            // The count is recorded whenever the item exists; with no item the
+                            // bar shows 0.
                             _currentFragCount = iteminfo.count;
                         }
                     }
