@@ -57,7 +57,8 @@ public class SubSubWndShopSecretTrade : BaseSubWndItem<WndShopItemSubNormalTrade
         CommonFunction.SetObjActive(mono.imgHero.gameObject, false);
 
         // Kind 6 is handled as a hero and 7 as a skill; other kinds keep max 0 and leave
-        // hadSkillOrHero from the previous SetData.
+        // hadSkillOrHero false.
+        hadSkillOrHero = false;
         switch (int.Parse(secretTradeFitParamSplit[0]))
         {
             case 6:
