@@ -32,27 +32,28 @@ public class SubWndEventRewardLvlNew : BaseSubWndItem<WndEventLevelRewardNewMono
     {
         List<RefLevel> records = BaseRefDataSingleton<RefLevelList>.Instance.RefList;
 
-        int count = records.Count;
+        int count = records.FindAll(r => r != null).Count;
         int curCount = itemList.Count;
+        int row = 0;
         for (int i = 0; i < records.Count; i++)
         {
             RefLevel item = records[i];
-            // Null entries are skipped and get no row, so the later row indexes shift and no
-            // longer match the config indexes.
+            // Null entries are skipped and get no row; rows are indexed separately from the
+            // config list.
             if (item == null) continue;
 
-            if (i > curCount - 1)
+            if (row > curCount - 1)
             {
                 GameObject go;
                 // The first row uses the start prefab and the last row uses the end prefab,
                 // shifted by plus and minus 337 on the x axis. Every other row uses the middle
                 // prefab.
-                if (i + 1 == 1)
+                if (row + 1 == 1)
                 {
                     go = CommonFunction.GetItemWnd(mono.Grid.gameObject, mono.startPrefab.gameObject);
                     go.GetComponent<RectTransform>().anchoredPosition = new Vector2(337, 0);
                 }
-                else if (i + 1 == count)
+                else if (row + 1 == count)
                 {
                     go = CommonFunction.GetItemWnd(mono.Grid.gameObject, mono.endPrefab.gameObject);
                     go.GetComponent<RectTransform>().anchoredPosition = new Vector2(-337, -1);
@@ -70,9 +71,10 @@ public class SubWndEventRewardLvlNew : BaseSubWndItem<WndEventLevelRewardNewMono
             }
             else
             {
-                itemList[i].Show();
-                itemList[i].SetData(item);
+                itemList[row].Show();
+                itemList[row].SetData(item);
             }
+            row++;
         }
 
         // Extra rows from an earlier, longer list are hidden, not destroyed.
