@@ -406,10 +406,13 @@ public class SubWndHeroDetail : BaseWndSingleton<SubWndHeroDetail, WndHeroDetail
                     {
                         CommonFunction.SetObjActive(mono.btnBuy, true);
                         CommonFunction.SetObjActive(mono.objCurrency, true);
-                        // refSkinTrade is null when the skin has no trade entry, yet _ShowButton
-                        // is also set in that case, so this branch relies on a trade entry
-                        // existing whenever buying is possible.
-                        if (refSkinTrade.skinBuyType == 1)    //水晶购买
+                        // refSkinTrade is null when the skin has no trade entry; _ShowButton
+                        // is also set in that case, so no price is shown then.
+                        if (refSkinTrade == null)
+                        {
+                            CommonFunction.SetObjActive(mono.objCurrency, false);
+                        }
+                        else if (refSkinTrade.skinBuyType == 1)    //水晶购买
                         {
                             CommonFunction.SetText(mono.txtCurrencyValue, refSkinTrade.skinBuyForCrystals.ToString());
                         }
