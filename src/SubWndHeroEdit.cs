@@ -115,12 +115,12 @@ public class SubWndHeroEdit : BaseSubWndItem<WndHeroItemMono>
         {
             if (curRefHero != null)
             {
-                // curHeroInfo is dereferenced here, so a click on an entry for a hero that is
-                // neither owned nor free throws before the refresh can run.
-                HeroInfo heroInfo = MgrHero.Instance.GetHeroInfo(curHeroInfo.heroId);
+                // The lookup uses curRefHero, so a click on an entry for a hero that is
+                // neither owned nor free refreshes the window instead.
+                HeroInfo heroInfo = MgrHero.Instance.GetHeroInfo(curRefHero.heroId);
                 if (heroInfo == null)
                 {
-                    heroInfo = MgrRandomHeroAndSkill.Instance.GetHeroInfo(curHeroInfo.heroId);
+                    heroInfo = MgrRandomHeroAndSkill.Instance.GetHeroInfo(curRefHero.heroId);
                     if (heroInfo == null)
                     {
                         WndHeroEdit.Instance.SetInfo();
@@ -155,10 +155,10 @@ public class SubWndHeroEdit : BaseSubWndItem<WndHeroItemMono>
         {
             if (curRefHero != null)
             {
-                HeroInfo heroInfo = MgrHero.Instance.GetHeroInfo(curHeroInfo.heroId);
+                HeroInfo heroInfo = MgrHero.Instance.GetHeroInfo(curRefHero.heroId);
                 if (heroInfo == null)
                 {
-                    heroInfo = MgrRandomHeroAndSkill.Instance.GetHeroInfo(curHeroInfo.heroId);
+                    heroInfo = MgrRandomHeroAndSkill.Instance.GetHeroInfo(curRefHero.heroId);
                     if (heroInfo == null)
                     {
                         WndRobotMatch.Instance.SetInfo();
