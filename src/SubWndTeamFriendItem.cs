@@ -48,9 +48,9 @@ public class SubWndTeamFriendItem : BaseSubWndItem<WndTeamFriendItemMono>
         bool bIsNewFriend = _userId != _info.userId;
         _itemInfo = _info;
         _userId = _info.userId;
-        // The cooldown is cleared on every refresh, so the OnLine branch below sees 0 and shows
-        // the invite button even for the same friend.
-        if (curDelayInviteTime != 0)
+        // The cooldown is cleared only for a new friend, so the same friend keeps its running
+        // countdown across refreshes.
+        if (bIsNewFriend && curDelayInviteTime != 0)
         {
             curDelayInviteTime = 0;
         }
@@ -102,6 +102,7 @@ public class SubWndTeamFriendItem : BaseSubWndItem<WndTeamFriendItemMono>
                 CommonFunction.SetObjActive(mono.inviteBtn, false);
                 CommonFunction.SetObjActive(mono.Obj_Invited, false);
                 BaseMgrSingleton<MgrTimeDelegate>.Instance.OnUnReginTimeDelegate(timeTimeDelegate);
+                curDelayInviteTime = 0;
                 break;
             case IO.Operations.PlayerStatus.OnLine:
                 if (bIsNewFriend)
