@@ -73,7 +73,7 @@ public class TeamVoice : MonoBehaviour
                 micGO.SetActive(true);
 
             if (!speakerGO.activeSelf)
-                speakerGO.SetActive(false);
+                speakerGO.SetActive(true);
 
             // Both mic and speaker start closed, with their masks shown.
             bIsMicOpen = false;
