@@ -97,7 +97,7 @@ public class TowerPointCtrl : UnityEngine.MonoBehaviour { // qualified: with "us
         }
         else
         {
-            SetPoint(2, 0, true);
+            SetPoint(2, 0, needRetrunToNobody);
         }
 
         tempDic = PhotonNetwork.room.GetCaptureFlagTime_Dic(3);
