@@ -34,7 +34,6 @@ public class UI_Penetrate : MonoBehaviour, IPointerClickHandler, IPointerDownHan
     }
     public void OnPointerClick(PointerEventData eventData)
     {
-        PassEvent(eventData, ExecuteEvents.submitHandler);
         PassEvent(eventData, ExecuteEvents.pointerClickHandler);
   
     }
