@@ -201,7 +201,7 @@ public class WndBattleEnd : BaseWndSingleton<WndBattleEnd, WndBattleEndMono>
         {
             curValue = Mathf.Lerp(curValue, slider, Time.deltaTime * 3f);
             mono.objSlider.value = curValue;
-            if (mono.objSlider.value >= slider - 0.01f)
+            if (Mathf.Abs(mono.objSlider.value - slider) <= 0.01f)
             {
                 isStartLerp = false;
             }
