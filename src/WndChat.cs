@@ -260,12 +260,13 @@ public class WndChat : BaseWndSingleton<WndChat, WndChatMono>
                 {
                     itemCount = itemInfo.count;
                 }
-                // With no horns left, the hint and the buy panel are shown, but SendHornInfo below
-                // is still called. The message is cleared either way.
+                // With no horns left, the hint and the buy panel are shown and nothing is sent.
+                // The typed message is kept.
                 if (itemCount <= 0)
                 {
                     CommonFunction.ShowHint("HaveNeedHorn");
                     CommonFunction.SetObjActive(mono.objPanelNoHorn, true); 
+                    return;
                 }
                 BaseMgrSingleton<MgrChat>.Instance.SendHornInfo(mono.Input_Chat.text);
                 mono.Input_Chat.text = string.Empty;
