@@ -71,13 +71,14 @@ public class WndItemDetail : BaseWndSingleton<WndItemDetail, WndItemDetailMono>
 
         // All four name labels get the same item name, so whichever label a case turns on already
         // has text.
-        CommonFunction.SetText(mono.txtItemName, _info.refItem.itemName);
-        CommonFunction.SetText(mono.txtHeroName, _info.refItem.itemName);
-        CommonFunction.SetText(mono.txtSkillName, _info.refItem.itemName);
-        CommonFunction.SetText(mono.txtSkinName, _info.refItem.itemName);
+        string itemName = _info.refItem != null ? _info.refItem.itemName : string.Empty;
+        CommonFunction.SetText(mono.txtItemName, itemName);
+        CommonFunction.SetText(mono.txtHeroName, itemName);
+        CommonFunction.SetText(mono.txtSkillName, itemName);
+        CommonFunction.SetText(mono.txtSkinName, itemName);
         CommonFunction.SetText(
             mono.Txt_Des,
-            _info.refItem.itemDescribe
+            _info.refItem != null ? _info.refItem.itemDescribe : string.Empty
             );
 
         CommonFunction.SetObjActive(mono.imgSkin.gameObject, false);
@@ -251,9 +252,22 @@ public class WndItemDetail : BaseWndSingleton<WndItemDetail, WndItemDetailMono>
 
     public void SetInfoAndOpen(RefRank _refRank)
     {
-        // Opens first; only the item-name label and description are set, so other widgets keep
-        // whatever a previous open left.
+        // Opens first; only the item-name label and description are set, and every other name
+        // label and icon panel is hidden.
         OnOpen();
+
+        CommonFunction.SetObjActive(mono.txtItemName.gameObject, true);
+        CommonFunction.SetObjActive(mono.txtHeroName.gameObject, false);
+        CommonFunction.SetObjActive(mono.txtSkillName.gameObject, false);
+        CommonFunction.SetObjActive(mono.txtSkinName.gameObject, false);
+        CommonFunction.SetObjActive(mono.imgSkin.gameObject, false);
+        CommonFunction.SetObjActive(mono.imgFace.gameObject, false);
+        CommonFunction.SetObjActive(mono.imgCoin.gameObject, false);
+        CommonFunction.SetObjActive(mono.imgOtherItem.gameObject, false);
+        CommonFunction.SetObjActive(mono.objPanelHero, false);
+        CommonFunction.SetObjActive(mono.objPanelSkill, false);
+        CommonFunction.SetObjActive(mono.objPanelPieceHero, false);
+        CommonFunction.SetObjActive(mono.objPanelPieceSkill, false);
 
         CommonFunction.SetText(mono.txtItemName, _refRank.rankName);
         CommonFunction.SetText(
