@@ -223,8 +223,8 @@ public class WndRoom : BaseWndSingleton<WndRoom, WndRoomMono>
         else//只有10个 循环刷出
         {
             _wndItem = MyChatList[0];
-            // This result is never used; GetItemWnd is still called for every recycled message.
-            obj = CommonFunction.GetItemWnd(mono.chatGrid.gameObject, mono.chatPrefab.gameObject);
+            // The oldest row is moved to the end of the grid and refilled.
+            obj = CommonFunction.ResetItemWnd(mono.chatGrid.gameObject, _wndItem.baseWnd);
             MyChatList.Remove(_wndItem);
             MyChatList.Add(_wndItem);
             _wndItem.SetData(info);
