@@ -45,6 +45,7 @@ public class WndSearch : BaseWndSingleton<WndSearch, WndSearchMono>
         }
         else
         {
+            AccurateItem.Hide();
             VagueItem.SetInfoAndOpen(list);
         }
     }
