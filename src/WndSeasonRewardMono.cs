@@ -138,9 +138,9 @@ public class SubPlayerRankRewardItemMono : BaseMono
         CommonFunction.SetObjActive(imgSkill.gameObject, false);
         CommonFunction.SetObjActive(imgHero.gameObject, false);
         CommonFunction.SetObjActive(imgFace.gameObject, false);
-        // Only the piece panel is switched off here. The two piece images inside it are switched
-        // on in cases "6" and "7" but never switched off.
         CommonFunction.SetObjActive(objPanelPiece, false);
+        CommonFunction.SetObjActive(imgPieceHero.gameObject, false);
+        CommonFunction.SetObjActive(imgPieceSkill.gameObject, false);
         CommonFunction.SetObjActive(imgCoin.gameObject, false);
 
         CommonFunction.SetObjActive(txtName.gameObject, false);
@@ -199,6 +199,7 @@ public class SubPlayerRankRewardItemMono : BaseMono
                 RefItem _refItem = BaseRefDataSingleton<RefItemList>.Instance.GetRefItemByID(int.Parse(itemId));
                 if (_refItem != null)
                 {
+                    CommonFunction.SetObjActive(objPanelPiece, true);
                     if (_refItem.itemType == ItemType.HeroChip)
                     {
                         CommonFunction.SetObjActive(imgPieceHero.gameObject, true);
