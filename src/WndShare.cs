@@ -86,13 +86,14 @@ public class WndShare : BaseWndSingleton<WndShare, WndShareMono>
 	}
 
 	/// <summary>
-	/// Does nothing after the cooldown. Example: 150 seconds since sharing leaves 450, shown as
+	/// After the cooldown it refreshes the data. Example: 150 seconds since sharing leaves 450, shown as
 	/// 07:30.
 	/// </summary>
 	void ReFreshTime ()
 	{
 		if ((BaseMgrSingleton<MgrLogin>.Instance.serverTime - BaseMgrSingleton<MgrLogin>.Instance.UserInfo.ShareTime) < 600) {
 		}else {
+			OnData ();
             return;
 		}
 		System.TimeSpan ts = new System.TimeSpan (0, 0, (600 - (BaseMgrSingleton<MgrLogin>.Instance.serverTime - BaseMgrSingleton< MgrLogin>.Instance.UserInfo.ShareTime))).Duration();
