@@ -65,11 +65,11 @@ public class SubWndBuy : BaseSubWndItem<WndShopItemBuyMono> {
 		// Warns when buying would push the fragment count past the exchange cost, e.g. 8 owned
 		// plus 5 bought is 13, over a cost of 10. The description is hidden while this warning
 		// shows, so this must run before the next line reads activeSelf.
-		CommonFunction.SetObjActive (this.mono.Obj_Over, num + _info.NormalTradeCount > maxCount);
+		CommonFunction.SetObjActive (this.mono.Obj_Over, maxCount > 0 && num + _info.NormalTradeCount > maxCount);
 		CommonFunction.SetObjActive (this.mono.txtDesc.gameObject, !this.mono.Obj_Over.activeSelf);
 		// "Full" means not yet bought, not already owned, and owned fragments already reach the
 		// cost (num >= maxCount).
-		CommonFunction.SetObjActive (this.mono.Obj_Full, _info.NormalTradeHasBuy == 0 && !isHad && !(maxCount > num));
+		CommonFunction.SetObjActive (this.mono.Obj_Full, _info.NormalTradeHasBuy == 0 && !isHad && maxCount > 0 && !(maxCount > num));
 	}
 	
 	public void SetData (SecretTradeInfo _info) {
@@ -133,11 +133,11 @@ public class SubWndBuy : BaseSubWndItem<WndShopItemBuyMono> {
 		bool isBuy = false;
 		CommonFunction.SetObjActive (this.mono.Obj_HadBuy, isBuy);
 		CommonFunction.SetObjActive (this.mono.Btn_Buy, !isBuy);
-		CommonFunction.SetObjActive (this.mono.Obj_Full, !isBuy && !isHad && v >= 1);
+		CommonFunction.SetObjActive (this.mono.Obj_Full, !isBuy && !isHad && maxCount > 0 && v >= 1);
 		CommonFunction.SetObjActive (this.mono.Img_PriceType.gameObject, !isBuy);
 		CommonFunction.SetObjActive (this.mono.Sld.gameObject, !isHad);
 		CommonFunction.SetObjActive (this.mono.Obj_Count, !isHad);
-		CommonFunction.SetObjActive (this.mono.Obj_Over, num + int.Parse (rewardlist [2].ToString ()) > maxCount);
+		CommonFunction.SetObjActive (this.mono.Obj_Over, maxCount > 0 && num + int.Parse (rewardlist [2].ToString ()) > maxCount);
 		// Must follow the Obj_Over line above, since it reads that object's state.
 		CommonFunction.SetObjActive (this.mono.txtDesc.gameObject, !this.mono.Obj_Over.activeSelf);
 	}
@@ -548,8 +548,14 @@ public class WndShop : BaseWndSingleton<WndShop, WndShopMono> {
 
 	public override void OnClose () {
 		base.OnClose ();
+		this.subWndSecretTrade.Hide ();
 		MgrBroadCast.UnReginBroadCast (BroadCastType.UIRefreshShopCurrency);
 		MgrBroadCast.UnReginBroadCast(BroadCastType.UIRefreshHeroInfo);
+		if (this.closeAction != null) {
+			System.Action ac = this.closeAction;
+			this.closeAction = null;
+			ac ();
+		}
 	}
 	/// <summary>
 	/// Any hero info broadcast while the window is open re-shows the skin tab, whichever tab is
@@ -564,8 +570,8 @@ public class WndShop : BaseWndSingleton<WndShop, WndShopMono> {
 	}
 
 	/// <summary>
-	/// Opens straight onto the secret tab. The close action is added with +=, so each call adds
-	/// another handler. Only the currency broadcast is registered on this path.
+	/// Opens straight onto the secret tab. The close action is added with +=; OnClose runs it once
+	/// and clears it. Only the currency broadcast is registered on this path.
 	/// </summary>
 	public void OpenToSecret (System.Action closeAc) {
 		base.OnOpen ();
@@ -605,6 +611,7 @@ public class WndShop : BaseWndSingleton<WndShop, WndShopMono> {
 				CommonFunction.SetObjActive(this.mono.Tog_List[i].Obj_Select,false);
 				CommonFunction.SetObjActive(this.mono.Tog_List[i].Obj_MonoPanel,false);
 			}
+			this.subWndSecretTrade.Hide ();
 			switch(_obj.name) {
 			case "Tab_purchase":
 				CommonFunction.SetObjActive(this.mono.Tog_List[0].Obj_Select,true);
