@@ -37,7 +37,9 @@ public class WndSkillList : BaseWndSingleton<WndSkillList, WndSkillListMono>
                 _currSkillType = (SkillTag)_toggle.skillType;
                 // Switching tag refilters with the slot and selection already held, so the
                 // selection survives the filter change.
+                SkillInfo remembered = rememberSkillInfo;
                 SetInfo(curSkillInfo, index);
+                rememberSkillInfo = remembered;
             });
         }
     }
