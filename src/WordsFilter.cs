@@ -287,7 +287,8 @@ public class WordsFilter : MonoBehaviour
     /// Tries to match blackWord against the text starting right after cursor. Characters that are
     /// not CJK ideographs, digits or ASCII letters are skipped between letters, so "f.o.o" still
     /// matches. wordlenght ends up as the number of source chars covered after cursor, skipped
-    /// chars included. The comparison uses the raw source text, not ToDBC, so case matters here.
+    /// chars included. The comparison uses the ToDBC form of the source text, so case and width
+    /// do not matter.
     /// </summary>
     bool Check(string blackWord)
     {
@@ -295,6 +296,7 @@ public class WordsFilter : MonoBehaviour
         nextCursor = cursor + 1;
 
         bool rightCheck = false;
+        string dbcText = ToDBC(sourctText);
 
         int s = 0;
         for (int i = 0; i < blackWord.Length; i++)
@@ -307,7 +309,7 @@ public class WordsFilter : MonoBehaviour
             }
             for (int j = nextCursor; j < sourctText.Length; j++)
             {
-                if (!isCHS(sourctText[j]) && !isNum(sourctText[j]) && !isAlphabet(sourctText[j]))
+                if (!isCHS(dbcText[j]) && !isNum(dbcText[j]) && !isAlphabet(dbcText[j]))
                 {
                     nextOffset++;
                     if ((nextCursor + nextOffset) >= sourctText.Length)
@@ -319,7 +321,7 @@ public class WordsFilter : MonoBehaviour
             }
             if ((nextCursor + nextOffset) >= sourctText.Length)
                 break;
-            if (blackWord[i] == sourctText[nextCursor + nextOffset])
+            if (blackWord[i] == dbcText[nextCursor + nextOffset])
             {
                 s = i;
                 rightCheck = true;
@@ -351,8 +353,7 @@ public class WordsFilter : MonoBehaviour
             
             for (int i = 0; i < SourctText.Length; i++)
             {
-                // ToDBC runs on the whole text for every position. Only the first char is
-                // normalised before the lookup.
+                // ToDBC runs on the whole text for every position; Check compares in the same form.
                 WordGroup gp = MEMORYLEXICON[(int)ToDBC(SourctText)[i]];
                 if (gp != null)
                 {
@@ -360,9 +361,9 @@ public class WordsFilter : MonoBehaviour
                     {
 
                         string str = gp.GetWord(j);
-                        // An empty remainder means a one-character banned word. wordlenght is then
-                        // still 0 from ResetData or the last Check, so only the current char gets
-                        // masked.
+                        // An empty remainder means a one-character banned word. wordlenght is reset
+                        // first, so only the current char gets masked.
+                        wordlenght = 0;
                         if (str.Length == 0 || Check(str))
                         {
                             string replaceString = string.Empty;
@@ -378,6 +379,8 @@ public class WordsFilter : MonoBehaviour
                             // Moves past the masked span so it is not scanned again. The loop's
                             // cursor++ below covers the first char.
                             i += wordlenght;
+                            if (wordlenght > 0)
+                                break;
                         }
                     }
                 }
