@@ -187,9 +187,9 @@ public class RefExpressionList : BaseRefDataSingleton<RefExpressionList>
                     {
                        if (item.expressionIsSynthesis == true)
                         {
-                            // The held count is looked up with expressionId as the item id and
+                            // The held count is looked up with expressionCostItemId as the item id and
                             // compared with expressionCostCount.
-                            if (BaseMgrSingleton<MgrItem>.Instance.GetItemInfo(item.expressionId) != null && BaseMgrSingleton<MgrItem>.Instance.GetItemInfo(item.expressionId).count >= item.expressionCostCount)
+                            if (BaseMgrSingleton<MgrItem>.Instance.GetItemInfo(item.expressionCostItemId) != null && BaseMgrSingleton<MgrItem>.Instance.GetItemInfo(item.expressionCostItemId).count >= item.expressionCostCount)
                             {
                                 //可以合成的
                                 if (item.expressionSpendType == 1)
