@@ -106,19 +106,8 @@ public class RefHeroList : BaseRefDataSingleton<RefHeroList>
     /// </summary>
     protected override void LoadSuccess()
     {
-        // Orders by heroQuality, lowest first. The comparer never returns 0, so heroes of equal
-        // quality have no fixed order between loads.
-        refList.Sort((RefHero a, RefHero b) =>
-        {
-            if (a.heroQuality >= b.heroQuality)
-            {
-                return 1;
-            }
-            else
-            {
-                return -1;
-            }
-        });
+        // Orders by heroQuality, lowest first.
+        refList.Sort((RefHero a, RefHero b) => a.heroQuality.CompareTo(b.heroQuality));
     }
 
     /// <summary> 根据英雄id获取英雄信息 </summary>

@@ -114,14 +114,8 @@ public class WndBattleResult : BaseWndSingleton<WndBattleResult, WndBattleResult
             _m_lItemDic[i].Hide();
         }
         int redScore = 0, blueScore = 0, yellowScore = 0;
-        // The comparer never returns 0, so equal scores give an inconsistent ordering and their
-        // relative order after the sort is not fixed; the list passed in is sorted in place, so
-        // the caller sees the new order.
-        _dataList.Sort((a, b) => {
-            if (a.PlayerScore < b.PlayerScore)
-                return 1;
-            return -1;
-        });
+        // The list passed in is sorted in place, so the caller sees the new order.
+        _dataList.Sort((a, b) => b.PlayerScore.CompareTo(a.PlayerScore));
         int index = 1;
         PlayerPrivateData winPPD = null;
         for (int i = 0; i < _dataList.Count; i++)
