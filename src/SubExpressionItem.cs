@@ -72,8 +72,8 @@ public class SubExpressionItem : BaseSubWndItem<WndExpressionItemMono> {
             }
             else {
                 if (resdata.expressionIsSynthesis) {
-                    // Fragments are looked up as an item whose id equals the emote id.
-                    ItemInfo iteminfo = MgrItem.Instance.GetItemInfo(_currentExpressionId);
+                    // Fragments are looked up as the item named by expressionCostItemId.
+                    ItemInfo iteminfo = MgrItem.Instance.GetItemInfo(resdata.expressionCostItemId);
                     bool _isNotFree = false;
                     int _currentFragCount = 0;
                     if (iteminfo != null) {

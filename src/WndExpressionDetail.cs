@@ -68,8 +68,8 @@ public class WndExpressionDetail : BaseWndSingleton<WndExpressionDetail,WndExpre
             if (resdata.expressionIsSynthesis) {
                 CommonFunction.SetObjActive(mono.sliderExpression.gameObject,true);
                 CommonFunction.SetText(mono.txtMaxFrag, resdata.expressionCostCount.ToString());
-                // Fragments are held as an item whose id equals the emote id; no item counts as 0.
-                ItemInfo iteminfo = MgrItem.Instance.GetItemInfo(_curExpressionId);
+                // Fragments are held as the item named by expressionCostItemId; no item counts as 0.
+                ItemInfo iteminfo = MgrItem.Instance.GetItemInfo(resdata.expressionCostItemId);
                 //拥有碎片数量
                 int _curCount = 0;
                 if (iteminfo != null) {
