@@ -268,9 +268,8 @@ public class WndTeam : BaseWndSingleton<WndTeam, WndTeamMono>
         else//只有10个 循环刷出
         {
             _wndItem = MyChatList[0];
-            // The object returned here is never used, though GetItemWnd is still called per
-            // message.
-            obj = CommonFunction.GetItemWnd(mono.chatGrid.gameObject, mono.chatPrefab.gameObject);
+            // The oldest row is moved to the end of the grid and refilled.
+            obj = CommonFunction.ResetItemWnd(mono.chatGrid.gameObject, _wndItem.baseWnd);
             MyChatList.Remove(_wndItem);
             MyChatList.Add(_wndItem);
             _wndItem.SetData(info);
