@@ -115,7 +115,7 @@ public class SubSubWndShopNormalTrade : BaseSubWndItem<WndShopItemSubNormalTrade
         CommonFunction.SetObjActive(mono.Sld.gameObject, _info.NormalTradeHasBuy == 0 && !hadSkillOrHero && value < 1.0f);
         CommonFunction.SetObjActive(mono.Obj_Count, _info.NormalTradeHasBuy == 0 && !hadSkillOrHero && value < 1.0f);
         // Marks when this purchase would pass the target, e.g. holding 8 of 10 and buying 5.
-        CommonFunction.SetObjActive(mono.Obj_Over, itemCount + _info.NormalTradeCount > itemMaxCount && value < 1.0f && _info.NormalTradeHasBuy == 0);
+        CommonFunction.SetObjActive(mono.Obj_Over, itemMaxCount > 0 && itemCount + _info.NormalTradeCount > itemMaxCount && value < 1.0f && _info.NormalTradeHasBuy == 0);
 		CommonFunction.SetObjActive(mono.Obj_Full, value >= 1.0f && _info.NormalTradeHasBuy == 0 && !hadSkillOrHero);
         CommonFunction.SetObjActive(mono.objBg, _info.NormalTradeHasBuy != 0 || (!hadSkillOrHero && value < 1.0f));
         CommonFunction.SetObjActive(mono.btnBuy, _info.NormalTradeHasBuy == 0 && !hadSkillOrHero && value < 1.0f);

@@ -104,7 +104,7 @@ public class SubSubWndShopSecretTrade : BaseSubWndItem<WndShopItemSubNormalTrade
         CommonFunction.SetObjActive(mono.Sld.gameObject, !isBuy && !hadSkillOrHero && value < 1.0f);
         CommonFunction.SetObjActive(mono.Obj_Count, !isBuy && !hadSkillOrHero && value < 1.0f);
         // Shows the overflow marker when this purchase would pass the target count.
-        CommonFunction.SetObjActive(mono.Obj_Over, (itemCount2 + int.Parse(secretTradeFitParamSplit[2])) > maxItemCount && value < 1.0f && !isBuy);
+        CommonFunction.SetObjActive(mono.Obj_Over, maxItemCount > 0 && (itemCount2 + int.Parse(secretTradeFitParamSplit[2])) > maxItemCount && value < 1.0f && !isBuy);
     }
 
 	public override void Hide()
