@@ -168,6 +168,13 @@ public class JobsMatchTests
 			run.Do("click " + W + "wndWaitMono/btn_Cancel");
 			Assert.True(Sent(run, "MyGameRooms/DeleteItem", "{}"));
 			Assert.True(run.Until(() => !Open("wndWaitMono") && !Open("wndRoomMono") && Open("wndMainMono")));
+
+			// The room's chat keeps ten rows, the newest message last.
+			run.Do("click " + W + "wndMainMono/Btn_BattleTeam");
+			Push(run, "MyTeam/UpdateItem", Team(2, Member(1, "Tester", 1, 1, 0, true)));
+			for (int i = 1; i <= 11; i++)
+				Push(run, "MyChats/AddItem", "{\"Id\":7,\"SendType\":2,\"UserId\":7,\"RoleName\":\"Mate\",\"SendMsg\":\"m" + i + "\",\"PlayerRanking\":0,\"UserSex\":2,\"RoleIcon\":\"head_10001\",\"RoomId\":1,\"RoomType\":2}");
+			Assert.Equal(Enumerable.Range(2, 10).Select(i => "m" + i), GameObject.Find(Room + "chatGrid").GetComponentsInChildren<WndChatItemMono>().Select(c => c.Tex_Content.text));
 		}
 	}
 

@@ -112,6 +112,16 @@ public class RulesTests
 			items.Reply(MySubOperationCode.GetList, "[]");
 			Assert.Equal(new[] { "{}", "{}", "{\"Second\":1}" }, pending.Select(p => p.tempJsonStr));
 			Assert.False(BaseWndSingleton<WndLoading, WndLoadingMono>.Instance.isOpen);
+
+			// A chat message is sent without waiting for its reply: it is not kept pending, so it is not
+			// resent after the timeout and the loading window stays shut.
+			pending.Clear();
+			BaseMgrSingleton<MgrChat>.Instance.SendChatInfo("hello");
+			login.serverTime = 110;
+			BaseProtocolRequest.PushProtocolRequset();
+			Assert.Equal(1, menu.Received("MyChats/AddItem"));
+			Assert.Empty(pending);
+			Assert.False(BaseWndSingleton<WndLoading, WndLoadingMono>.Instance.isOpen);
 		}
 	}
 
