@@ -242,6 +242,10 @@ public class JobsMatchTests
 			Assert.Equal("Had invite", run.Text(Hint));
 			Push(run, "MyTeamInvite/UpdateItem", "{\"Result\":0}");
 			Assert.Equal("Refuse invite", run.Text(Hint));
+			// Refreshing the friend list during the invite's countdown keeps the button hidden and the countdown shown.
+			run.Do("click " + W + "wndTeamMono/Tab_Friend");
+			Assert.False(Open("wndTeamMono/friendGrid/friendPrefab(Clone)/inviteBtn"));
+			Assert.True(Open("wndTeamMono/friendGrid/friendPrefab(Clone)/Obj_Invited"));
 		}
 	}
 

@@ -45,6 +45,10 @@ public class RulesTests
 			Assert.Equal("", absent.GetString());
 			Assert.True(absent.Get(0).Get("Id").IsNull());
 		}
+
+		// A skill's parameters keep a fractional radius through the RPC text.
+		SkillParameterData skill = new SkillParameterData { skillID = 2002, radius = 0.5f };
+		Assert.Equal(0.5f, new SkillParameterData(JsonUtility.ToObjectFromJS(JsonUtility.ToStringForJS(skill.ToJson()))).radius);
 	}
 
 	[Fact]
