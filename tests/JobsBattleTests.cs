@@ -181,6 +181,30 @@ public class JobsBattleTests
 		}
 	}
 
+	// 60 lava, a late load: the connection drops after three areas have collapsed and the server sends the player back
+	// into the room; the map loaded then drops the areas of the room's plan before its area index (the last of them
+	// through its fall) and shows the fire on them.
+	[Fact]
+	public void LavaMapLoadedAfterDropsShowsThem()
+	{
+		using (GameRun run = Enter("Btn_battleRobot", 30, false))
+		{
+			PlayerCtrl me = PlayerCtrl.LocalPlayerInstance;
+			run.Until(() => GameModeManager.Instance.GameMode.ModeState1 == GameModeBase.ModeState.Start);
+			run.Until(() => Steer(run, me, new Vector3(4, 0, 8), 2)); // area 11, the last of every plan
+			Assert.True(run.Until(() => RoomDataExtensions.GetCurAreaIndex(PhotonNetwork.room) == 2, 60));
+			run.Server.Command("event MyTeam/CancelTeamWait {}");
+			Assert.True(run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Scene_Ui"));
+			run.Server.Command("event MyGameRooms/UpdateItem {\"GameRoomName\":\"room_1\",\"GameStartTime\":\"1700000000\",\"GameRoomMasterId\":2}");
+			Assert.True(run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "PunBasics_Room_10001" && PlayerCtrl.LocalPlayerInstance != null));
+			run.Do("wait 1");
+			int[] plan = GameMode_WarlockBattle.planList[RoomDataExtensions.GetRoomLavaPlan(PhotonNetwork.room)].Split(',').Select(int.Parse).ToArray();
+			List<WarLockScene.DropArea> areas = GameModeManager.Instance.GetComponent<WarLockScene>().DropAreaList;
+			Assert.Equal(new[] { plan[1] }, areas.Where(a => a.HasDrop).Select(a => a.AreaId));
+			Assert.Equal(new[] { plan[0], plan[1] }.OrderBy(id => id), areas.Where(a => a.Fx.activeSelf).Select(a => a.AreaId).OrderBy(id => id));
+		}
+	}
+
 	// 9 tutorial: a new player is sent straight into the tutorial battle (last stage: two trial robots); the player,
 	// invincible, shoots both down, the tutorial ends and the reward window lists what the player owns.
 	[Fact]

@@ -161,6 +161,12 @@ public class JobsCollectionTests
 			Assert.True(run.Requested("MyHeroCombatConfig/UpdateItem", "{\"HeroId\":10003,\"HeroSkinId\":10003,\"SkillThreeId\":1002,\"SkillOneId\":2003,\"SkillTwoId\":2002}"));
 			Assert.True(Open("wndHeroEditMono"));
 			Assert.False(Open("wndSkillListMono"));
+
+			// A skill picked before switching the tag filter is still the one saved.
+			run.Do("click " + W + "wndHeroEditMono/Btn_Skill3", "wait 0.5");
+			Click(run, Row("wndSkillListMono/Grid_Parents", "Skill 2002"));
+			run.Do("click " + W + "wndSkillListMono/Tag_All", "click " + W + "wndSkillListMono/Btn_Save", "wait 0.5");
+			Assert.True(run.Requested("MyHeroCombatConfig/UpdateItem", "\"SkillThreeId\":2002"));
 		}
 	}
 
