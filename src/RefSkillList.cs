@@ -154,8 +154,8 @@ public class RefSkillList : BaseRefDataSingleton<RefSkillList>
             if (!_skill.skillIsReady)
                 continue;
 
-            // A ready skill with a null tag throws here unless the filter is All.
-            if (_skillTag == SkillTag.All || _skill.tag.Contains(_skillTag.ToString()))
+            // A ready skill with a null tag is listed under All only.
+            if (_skillTag == SkillTag.All || (_skill.tag != null && _skill.tag.Contains(_skillTag.ToString())))
             {
                 // SortNum is written onto the shared row, so it changes for every holder of that
                 // RefSkill.

@@ -130,11 +130,11 @@ public class TraceSystem : PunBehaviour, IPunObservable
     {
         yield return new WaitForSeconds(t);
 
+		photonView.RPC ("RPC_DestroyAndCreateHitEffect",PhotonTargets.All,hitType);
+
 		//销毁
 		if(photonView.isMine)
 			PhotonNetwork.Destroy(photonView);
-
-		photonView.RPC ("RPC_DestroyAndCreateHitEffect",PhotonTargets.All,hitType);
     }
 
 	[PunRPC]

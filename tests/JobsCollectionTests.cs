@@ -112,16 +112,26 @@ public class JobsCollectionTests
 		}
 	}
 
-	// Job 21: the tag filter, the free skill, and a skill unlocked with its fragments.
+	// Job 21: the tag filter (a ready skill with no tag column is left out of a tag), the free skill, and a skill
+	// unlocked with its fragments.
 	[Fact]
 	public void SkillListFilterAndUnlockWithFragments()
 	{
 		using (GameRun run = Login())
 		{
-			run.Do("click " + W + "wndCommonMono/Tab_Skill", "wait 0.5", "click " + W + "wndSkillMono/Tag_Move");
-			List<string> move = Rows("wndSkillMono/grid").Select(t => Txt(t, "skillName")).ToList();
+			run.Do("click " + W + "wndCommonMono/Tab_Skill", "wait 0.5");
+			RefSkill untagged = new RefSkill { skillId = 2004, skillName = "Skill 2004", skillType = IO.Operations.MySkillType.ACTIVE, skillIsReady = true };
+			RefSkillList.Instance.refList.Add(untagged);
+			List<string> move;
+			try
+			{
+				run.Do("click " + W + "wndSkillMono/Tag_Move");
+				move = Rows("wndSkillMono/grid").Select(t => Txt(t, "skillName")).ToList();
+			}
+			finally { RefSkillList.Instance.refList.Remove(untagged); }
 			Assert.Contains("Skill 2003", move);
 			Assert.DoesNotContain("Skill 1002", move);
+			Assert.DoesNotContain("Skill 2004", move);
 			run.Do("click " + W + "wndSkillMono/Tag_All");
 			Assert.True(Shown(Row("wndSkillMono/grid", "Skill 2002"), "Obj_Free"));
 
