@@ -154,8 +154,8 @@ public class RefSkillList : BaseRefDataSingleton<RefSkillList>
             if (!_skill.skillIsReady)
                 continue;
 
-            // A ready skill with a null tag is listed under All only.
-            if (_skillTag == SkillTag.All || (_skill.tag != null && _skill.tag.Contains(_skillTag.ToString())))
+            // A ready skill with no Tag column has an empty tag, so it is listed under All only.
+            if (_skillTag == SkillTag.All || _skill.tag.Contains(_skillTag.ToString()))
             {
                 // SortNum is written onto the shared row, so it changes for every holder of that
                 // RefSkill.
@@ -429,8 +429,8 @@ public class RefSkill
     //技能品质
     public bool skillIsReady;
     //技能是否上架
-    public string tag;
-    // 技能标签
+    public string tag = string.Empty;
+    // 技能标签 (a row with no Tag column keeps it empty)
 
     public int SortNum;
     // 排序
